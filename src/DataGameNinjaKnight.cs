@@ -143,7 +143,6 @@ public class DataGameNinjaKnight {
 		MUSIC = CalveLin.SettingsController.Instance.isMusicEnabled ();
 		SOUNDFX = CalveLin.SettingsController.Instance.isSoundsEnabled ();
 		PRISONERS  = ControllPrisoners.Instance.OLD_NUMBER_FREE_PRISONERS;
-		Score = 1e+12f; //1 TRILLION POINTS
 
 		try {
 

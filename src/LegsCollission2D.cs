@@ -3,7 +3,7 @@ using System;
 
 public class LegsCollission2D : MonoBehaviour
 {
-	public Controller2D player;
+	public ControllerPlayer2D player;
 	
 	private const string ground = "ground";
 	private const string Platform = "Platform";

@@ -1,0 +1,146 @@
+// Scene 0: the loading screen that reads or makes the save, then the main menu.
+using CalveLin;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GameHost
+{
+    public static partial class Scenes
+    {
+        /// <summary>ReadDataManager with its CanvasLoadingUI prefab (LoadingUI, loadingUI and its slider).</summary>
+        static void LoadingScreen()
+        {
+            GameObject canvas = Ui.Obj("CanvasLoadingUI", null);
+            LoadingUI loading = canvas.AddComponent<LoadingUI>();
+            loading.loadingUI = Ui.Obj("loadingUI", canvas.transform, false);
+            loading.slider = Ui.Slider("slider", loading.loadingUI.transform, 1);
+            Engine.RegisterPrefab(canvas);
+            Ui.Add<ReadDataManager>("ReadDataManager", null).CanvasLoadingUI = canvas;
+        }
+
+        static void Music()
+        {
+            GameObject music = Ui.Obj("MusicTheme", null);
+            AudioSource source = music.AddComponent<AudioSource>();
+            AudioMainTheme theme = music.AddComponent<AudioMainTheme>();
+            theme._AudioSource = source;
+            theme._AudioClip1 = Ui.Clip("MainTheme1");
+            theme._AudioClip2 = Ui.Clip("MainTheme2");
+            music.AddComponent<MusicScript>().audioComponent = source;
+        }
+
+        static void MainMenu()
+        {
+            GameObject loadingScreen = Ui.Obj("LoadingScreen", null);
+            InitDataController init = loadingScreen.AddComponent<InitDataController>();
+            init.CanvasControllerMain = Ui.Obj("CanvasControllerMain", loadingScreen.transform);
+            init.textUpdating = Ui.Text("textUpdating", init.CanvasControllerMain.transform, "Starting...");
+            init.ControllMain = Ui.Obj("ControllMain", null, false);
+            LoadingScreen();
+            Music();
+            Menu(init.ControllMain.transform);
+        }
+
+        static void Menu(Transform root)
+        {
+            GameObject canvas = Ui.Obj("MainManagerCanvas", root);
+            MainManagerCanvas menu = canvas.AddComponent<MainManagerCanvas>();
+            menu.mAudio = canvas.AddComponent<AudioSource>();
+            Transform c = canvas.transform;
+
+            menu.FrontLogo = Ui.Obj("FrontLogo", c);
+            menu.Continue = Ui.Obj("Continue", c);
+            Ui.Button(menu.Continue.transform, menu.tapSTART);
+
+            menu.PANEL_ControllerGOLD = Ui.Obj("PANEL_ControllerGOLD", c, false);
+            ControllerGOLD gold = menu.PANEL_ControllerGOLD.AddComponent<ControllerGOLD>();
+            gold.mAudio = menu.mAudio;
+            gold.GoldTEXTSCORE = Ui.Text("GoldTEXTSCORE", menu.PANEL_ControllerGOLD.transform, "0");
+            Ui.Button(menu.PANEL_ControllerGOLD.transform, menu.openPanelPurchase);
+            Ui.Button(menu.PANEL_ControllerGOLD.transform, menu.moneyPLUS);
+
+            menu.PanelSelectWorld = Ui.Obj("PanelSelectWorld", c, false);
+            Transform select = menu.PanelSelectWorld.transform;
+            menu.World2 = Ui.Sprite("World2"); menu.World3 = Ui.Sprite("World3");
+            menu.World2locked = Ui.Sprite("World2locked"); menu.World3locked = Ui.Sprite("World3locked");
+            Ui.Button(select, menu.openLevelsWORLD1);
+            Ui.Button(select, menu.openLevelsWORLD2);
+            menu.BlockWorld2 = Ui.Image("BlockWorld2", select);
+            Ui.Text("TextWorld2", menu.BlockWorld2.transform, "World 2");
+            Ui.Button(select, menu.openLevelsWORLD3);
+            menu.BlockWorld3 = Ui.Image("BlockWorld3", select);
+            Ui.Text("TextWorld3", menu.BlockWorld3.transform, "World 3");
+            Ui.Button(select, menu.closePanelSelectWorld);
+            Ui.Button(select, menu.openSettings);
+
+            menu.PanelWorld1 = WorldPanel("PanelWorld1", c, menu, out menu.controllerWorldData1);
+            menu.PanelWorld2 = WorldPanel("PanelWorld2", c, menu, out menu.controllerWorldData2);
+            menu.PanelWorld3 = WorldPanel("PanelWorld3", c, menu, out menu.controllerWorldData3);
+
+            menu.panelPurchase = Ui.Obj("panelPurchase", c, false);
+            gold.panelPURCHASE = menu.panelPurchase;
+            Transform purchasePanel = menu.panelPurchase.transform;
+            menu.purchase = menu.panelPurchase.AddComponent<PurchaseScript>();
+            menu.panelPurchase.AddComponent<panelPurchase>();
+            menu.purchase.priceTexts = new Text[3];
+            Ui.Button(purchasePanel, menu.purchase.buyCoinsPack1);
+            menu.purchase.priceTexts[0] = Ui.Text("price1", purchasePanel);
+            Ui.Button(purchasePanel, menu.purchase.buyCoinsPack2);
+            menu.purchase.priceTexts[1] = Ui.Text("price2", purchasePanel);
+            Ui.Button(purchasePanel, menu.purchase.buyCoinsPack3);
+            menu.purchase.priceTexts[2] = Ui.Text("price3", purchasePanel);
+            Ui.Button(purchasePanel, gold.closePanelPurchase);
+
+            menu.panelNeedMoreCoins = Ui.Obj("panelNeedMoreCoins", c, false);
+            Ui.Text("needMoreCoins", menu.panelNeedMoreCoins.transform, "You need more coins");
+            Ui.Button(menu.panelNeedMoreCoins.transform, menu.openPanelPurchase);
+
+            menu.mPanelAcquiredScriptObject = Ui.Obj("PanelAcquired", c);
+            menu.mPanelAcquiredScript = menu.mPanelAcquiredScriptObject.AddComponent<PanelAcquiredScript>();
+            menu.mPanelAcquiredScript.textGold = Ui.Text("textGold", menu.mPanelAcquiredScriptObject.transform);
+            menu.mPanelAcquiredScript.packImages = new GameObject[3];
+            for (int i = 0; i < 3; i++) menu.mPanelAcquiredScript.packImages[i] = Ui.Image("pack" + (i + 1), menu.mPanelAcquiredScriptObject.transform).gameObject;
+            Ui.Button(menu.mPanelAcquiredScriptObject.transform, menu.closePanelAcquired);
+
+            menu.panelMARKET = Ui.Obj("panelMARKET", c, false);
+            menu.PanelSettings = Ui.Obj("PanelSettings", c, false);
+
+            GameObject loadObject = Ui.Obj("LoadOnClick", root);
+            LoadOnClick load = loadObject.AddComponent<LoadOnClick>();
+            load.mAudio = loadObject.AddComponent<AudioSource>();
+            load.PANEL_QUIT = Ui.Obj("PANEL_QUIT", loadObject.transform, false);
+            Ui.Text("quitQuestion", load.PANEL_QUIT.transform, "Quit the game?");
+            Ui.Button(load.PANEL_QUIT.transform, load.closePanelQUIT);
+            Ui.Button(load.PANEL_QUIT.transform, load.onQUITApplication);
+            Ui.Button(select, load.loadDUELROOM);
+        }
+
+        /// <summary>A world's ten level buttons, each with its three prisoner images and its number.</summary>
+        static GameObject WorldPanel(string name, Transform parent, MainManagerCanvas menu, out ControllerWorldData data)
+        {
+            GameObject panel = Ui.Obj(name, parent, false);
+            data = panel.AddComponent<ControllerWorldData>();
+            data.locked = Ui.Sprite("locked"); data.unLocked = Ui.Sprite("unLocked");
+            data.actualUnLocked = Ui.Sprite("actualUnLocked");
+            data.BossLocked = Ui.Sprite("BossLocked"); data.BossunLocked = Ui.Sprite("BossunLocked");
+            data.buttons = new Button[10];
+            for (int i = 0; i < 10; i++)
+            {
+                Button b = Ui.Add<Button>("loadScene", panel.transform);
+                b.gameObject.AddComponent<Image>().sprite = i == 9 ? data.BossLocked : data.locked;
+                for (int p = 1; p <= 3; p++) Ui.Image("prisoner" + p, b.transform).enabled = false;
+                Ui.Text("number", b.transform).enabled = false;
+                data.buttons[i] = b;
+            }
+            Ui.Button(panel.transform, menu.closeWorldsLevels);
+            return panel;
+        }
+
+        static void Intro()
+        {
+            IntroSceneScript intro = Ui.Add<IntroSceneScript>("IntroSceneScript", null);
+            Ui.Button(intro.transform, intro.onSkipAndGo);
+            LoadingScreen();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// The scenes that later steps fill: the levels, the credits, the duel arena and the real-time match.
+namespace GameHost
+{
+    public static partial class Scenes
+    {
+        static void Level(int level) { LoadingScreen(); }
+        static void CreditsScene() { LoadingScreen(); }
+        static void DuelArena() { LoadingScreen(); }
+        static void RealTimeMatch() { }
+    }
+}

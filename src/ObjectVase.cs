@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// A vase that a sword hit breaks.
+/// </summary>
+public class ObjectVase : MonoBehaviour {
+
+	public GameObject piecesPrefab;
+
+	public void DestroyObsject () {
+		DataGameNinjaKnight.Instance.onVasesBreak ();
+		if (piecesPrefab != null) {
+			Instantiate (piecesPrefab, transform.position, transform.rotation);
+		}
+		Destroy (gameObject);
+	}
+}
