@@ -88,19 +88,18 @@ namespace GameHost
 
         public static GameObject FindActive(string target)
         {
-            int k = 1;
-            int hash = target.LastIndexOf('#');
-            if (hash > 0) { k = int.Parse(target.Substring(hash + 1)); target = target.Substring(0, hash); }
-            string[] path = target.Split('/');
-            foreach (GameObject go in Engine.AllActive())
+            GameObject found = null;
+            foreach (string part in target.Split('/'))
             {
-                if (go.name != path[path.Length - 1]) continue;
-                Transform t = go.transform;
-                bool ok = true;
-                for (int i = path.Length - 2; i >= 0 && ok; i--) { t = t.parent; ok = t != null && t.name == path[i]; }
-                if (ok && --k == 0) return go;
+                int k = 1, hash = part.LastIndexOf('#');
+                string name = hash > 0 ? part.Substring(0, hash) : part;
+                if (hash > 0) k = int.Parse(part.Substring(hash + 1));
+                List<GameObject> among = found == null ? Engine.AllActive()
+                    : found.transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeInHierarchy).ToList();
+                found = among.Where(g => g.name == name).Skip(k - 1).FirstOrDefault();
+                if (found == null) return null;
             }
-            return null;
+            return found;
         }
 
         /// <summary>The active scene, then each active object, indented, with its UI state.</summary>

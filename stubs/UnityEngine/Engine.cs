@@ -406,7 +406,7 @@ namespace UnityEngine
                 return n;
             }
             if (v is Events.UnityEventBase ev) return ev.CopyFor(map);
-            if (v.GetType().IsSerializable && !v.GetType().Namespace.StartsWith("System") && !(v is Delegate))
+            if (v.GetType().IsDefined(typeof(SerializableAttribute), false) && !v.GetType().Namespace.StartsWith("System") && !(v is Delegate))
             {
                 object n = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
                 foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))

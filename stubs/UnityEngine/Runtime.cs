@@ -152,7 +152,7 @@ namespace UnityEngine
                 if (fv is Object) continue;
                 if (fv == null && fi.FieldType == typeof(string)) o[fi.Name] = "";
                 else if (fv == null && (fi.FieldType.IsArray || typeof(IList).IsAssignableFrom(fi.FieldType))) o[fi.Name] = new JsonArray();
-                else if (fv == null && fi.FieldType.IsSerializable && fi.FieldType.IsClass) o[fi.Name] = Write(Activator.CreateInstance(fi.FieldType));
+                else if (fv == null && fi.FieldType.IsDefined(typeof(SerializableAttribute), false) && fi.FieldType.IsClass) o[fi.Name] = Write(Activator.CreateInstance(fi.FieldType));
                 else o[fi.Name] = Write(fv);
             }
             return o;
