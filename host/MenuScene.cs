@@ -103,6 +103,7 @@ namespace GameHost
             Ui.Button(menu.mPanelAcquiredScriptObject.transform, menu.closePanelAcquired);
 
             menu.panelMARKET = Ui.Obj("panelMARKET", c, false);
+            Shop(menu, select);
             menu.PanelSettings = Ui.Obj("PanelSettings", c, false);
 
             GameObject loadObject = Ui.Obj("LoadOnClick", root);
@@ -113,6 +114,71 @@ namespace GameHost
             Ui.Button(load.PANEL_QUIT.transform, load.closePanelQUIT);
             Ui.Button(load.PANEL_QUIT.transform, load.onQUITApplication);
             Ui.Button(select, load.loadDUELROOM);
+        }
+
+        /// <summary>panelMARKET: the kind toggles, the item list, the confirm panel and the item prefab.</summary>
+        static void Shop(MainManagerCanvas menu, Transform select)
+        {
+            Transform m = menu.panelMARKET.transform;
+            MarketGRID grid = menu.panelMARKET.AddComponent<MarketGRID>();
+            grid.mAudio = menu.panelMARKET.AddComponent<AudioSource>();
+            grid.MarketPanel = menu.panelMARKET;
+            grid.SelectWorldPanel = menu.PanelSelectWorld;
+            Ui.Button(select, grid.OpenMARKET);
+            grid.MY_COINS_SCORE = Ui.Obj("MY_COINS_SCORE", m);
+            GameObject kinds = Ui.Obj("Kinds", m);
+            grid.toggleGroup = kinds.AddComponent<ToggleGroup>();
+            grid.itemsToggle = new[] {
+                Ui.Toggle(kinds.transform, grid.getWeapons, grid.toggleGroup, "Weapons"),
+                Ui.Toggle(kinds.transform, grid.getArmours, grid.toggleGroup, "Armours"),
+                Ui.Toggle(kinds.transform, grid.getHelm, grid.toggleGroup, "Helms"),
+                Ui.Toggle(kinds.transform, grid.getArms, grid.toggleGroup, "Arms"),
+                Ui.Toggle(kinds.transform, grid.getLegs, grid.toggleGroup, "Legs"),
+                Ui.Toggle(kinds.transform, grid.getGraves, grid.toggleGroup, "Graves") };
+            grid.unSelectColorItem = Color.gray;
+            ScrollRect scroll = Ui.Add<ScrollRect>("Content", m);
+            grid.Content = scroll.gameObject.AddComponent<RectTransform>();
+            scroll.content = grid.Content;
+            grid.CONTENT = Ui.Obj("CONTENT", grid.Content);
+            grid.CONTENT.AddComponent<ToggleGroup>().allowSwitchOff = true;
+            grid.panelSureBUY = Ui.Obj("panelSureBUY", m, false);
+            grid.LABEL_BUY_SURE = Ui.Text("LABEL_BUY_SURE", grid.panelSureBUY.transform);
+            Ui.Button(grid.panelSureBUY.transform, grid.onBuyItem);
+            Ui.Button(grid.panelSureBUY.transform, grid.closePanelSureBUY);
+            Ui.Button(m, menu.closePanelMarket);
+            grid.itemPrefab = ItemPrefab();
+        }
+
+        /// <summary>The shop's item: an ItemMarket with its Toggle and every object and text it fills.</summary>
+        static GameObject ItemPrefab()
+        {
+            GameObject item = Ui.Obj("ItemMarket", null);
+            item.AddComponent<Toggle>();
+            ItemMarket market = item.AddComponent<ItemMarket>();
+            Transform t = item.transform;
+            market.mAudio = item.AddComponent<AudioSource>();
+            market.imageBackName = Ui.Obj("imageBackName", t);
+            market.LABELNAME = Ui.Text("LABELNAME", market.imageBackName.transform);
+            market.imageBackNameBIG = Ui.Obj("imageBackNameBIG", t);
+            market.labelNAME2 = Ui.Text("labelNAME2", market.imageBackNameBIG.transform);
+            market.img = Ui.Image("img", t);
+            market.imageBIG = Ui.Image("imageBIG", t);
+            market.ImagePOWER = Ui.Image("ImagePOWER", t);
+            market.LABEL1 = Ui.Text("LABEL1", t);
+            market.LABEL2 = Ui.Text("LABEL2", t);
+            market.LABEL3 = Ui.Text("LABEL3", t);
+            market.BLOCK_ITEM = Ui.Obj("BLOCK_ITEM", t, false);
+            market.worldTEXT_ITEM = Ui.Text("worldTEXT_ITEM", market.BLOCK_ITEM.transform);
+            market.buttonITEMSPRITE = Ui.Image("buttonITEMSPRITE", t);
+            Ui.Button(market.buttonITEMSPRITE.transform, market.onBuy);
+            market.propertyText = Ui.Text("propertyText", market.buttonITEMSPRITE.transform);
+            market.imgGOLDgameObject = Ui.Obj("imgGOLDgameObject", market.buttonITEMSPRITE.transform, false);
+            market.itemEquippedOK = Ui.Obj("itemEquippedOK", t, false);
+            market.imgButtonBought = Ui.Sprite("imgButtonBought");
+            market.spriteNORMAL = Ui.Sprite("spriteNORMAL"); market.spriteFIRE = Ui.Sprite("spriteFIRE");
+            market.spriteICE = Ui.Sprite("spriteICE"); market.spriteWIND = Ui.Sprite("spriteWIND"); market.spriteDARK = Ui.Sprite("spriteDARK");
+            market.NORMAL = market.FIRE = market.ICE = market.DARK = market.WIND = Color.white;
+            return Engine.RegisterPrefab(item);
         }
 
         /// <summary>A world's ten level buttons, each with its three prisoner images and its number.</summary>

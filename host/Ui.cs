@@ -32,6 +32,15 @@ namespace GameHost
             b.onClick.AddListener(handler);
             return b;
         }
+        /// <summary>A toggle named after the handler its onValueChanged calls, with a label.</summary>
+        public static Toggle Toggle(Transform parent, UnityAction handler, ToggleGroup group, string label)
+        {
+            Toggle t = Add<Toggle>(handler.Method.Name, parent);
+            Text(handler.Method.Name + "Label", t.transform, label);
+            t.group = group;
+            t.onValueChanged.AddListener(on => handler());
+            return t;
+        }
         public static Image Image(string name, Transform parent, Sprite sprite = null)
         {
             Image i = Add<Image>(name, parent);
