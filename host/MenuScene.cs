@@ -43,6 +43,7 @@ namespace GameHost
 
         static void Menu(Transform root)
         {
+            root.gameObject.AddComponent<AudioController>();
             GameObject canvas = Ui.Obj("MainManagerCanvas", root);
             MainManagerCanvas menu = canvas.AddComponent<MainManagerCanvas>();
             menu.mAudio = canvas.AddComponent<AudioSource>();
@@ -105,6 +106,7 @@ namespace GameHost
             menu.panelMARKET = Ui.Obj("panelMARKET", c, false);
             Shop(menu, select);
             menu.PanelSettings = Ui.Obj("PanelSettings", c, false);
+            Settings(menu);
 
             GameObject loadObject = Ui.Obj("LoadOnClick", root);
             LoadOnClick load = loadObject.AddComponent<LoadOnClick>();
@@ -114,6 +116,47 @@ namespace GameHost
             Ui.Button(load.PANEL_QUIT.transform, load.closePanelQUIT);
             Ui.Button(load.PANEL_QUIT.transform, load.onQUITApplication);
             Ui.Button(select, load.loadDUELROOM);
+        }
+
+        /// <summary>PanelSettings as SettingsMono asks: the music and sound toggles, info, links, delete, Play Games.</summary>
+        static void Settings(MainManagerCanvas menu)
+        {
+            Transform p = menu.PanelSettings.transform;
+            SettingsMono settings = menu.PanelSettings.AddComponent<SettingsMono>();
+            settings.PanelSettings = menu.PanelSettings;
+            settings.mainManager = menu;
+            settings.mAudio = menu.PanelSettings.AddComponent<AudioSource>();
+            settings.white = Color.white;
+            settings.grey = Color.gray;
+            settings._BackgroundActiveMusic = Ui.Sprite("BackgroundActiveMusic");
+            settings._BackgroundActiveSound = Ui.Sprite("BackgroundActiveSound");
+            settings.InactiveMusic = Ui.Sprite("InactiveMusic");
+            settings.InactiveSound = Ui.Sprite("InactiveSound");
+            settings._BackgroundMusic = Ui.Image("BackgroundMusic", p, settings._BackgroundActiveMusic);
+            settings.musicToggle = Ui.Toggle(p, settings.onMusicEnabed, null, "");
+            settings.musicToggleTEXT = settings.musicToggle.GetComponentInChildren<Text>(true);
+            settings.musicToggleTEXT.text = "Music ON";
+            settings._BackgroundSound = Ui.Image("BackgroundSound", p, settings._BackgroundActiveSound);
+            settings.soundsToggle = Ui.Toggle(p, settings.onSoundsEnabed, null, "");
+            settings.soundToggleTEXT = settings.soundsToggle.GetComponentInChildren<Text>(true);
+            settings.soundToggleTEXT.text = "Sound FX ON";
+            foreach (UnityEngine.Events.UnityAction a in new UnityEngine.Events.UnityAction[] {
+                settings.openInfo, settings.onRateThisApp, settings.goToFacebookPage, settings.onDeleteFile,
+                settings.onShowAchievement, settings.onShowLeaderboard, settings.onShowLeaderboardMultiplayer,
+                settings.onUploadDataToCloud, settings.onDownloadDataFromCloud, settings.closeSettings })
+                Ui.Button(p, a);
+            settings.PanelINFO = Ui.Obj("PanelINFO", p, false);
+            Ui.Button(settings.PanelINFO.transform, settings.WELVERA);
+            Ui.Button(settings.PanelINFO.transform, settings.ZENMEREN);
+            Ui.Button(settings.PanelINFO.transform, settings.closeInfo);
+            settings.popUpDELETE = Ui.Obj("popUpDELETE", p, false);
+            Ui.Text("deleteQuestion", settings.popUpDELETE.transform, "Delete all progress?");
+            Ui.Button(settings.popUpDELETE.transform, settings.okDeleteNow);
+            Ui.Button(settings.popUpDELETE.transform, settings.dismissPopUp);
+            settings.panelLoading = Ui.Obj("panelLoading", p, false);
+            settings.panelDescription = Ui.Obj("panelDescription", p, false);
+            settings.panelDescription.AddComponent<Animator>();
+            settings.descriptionText = Ui.Text("descriptionText", settings.panelDescription.transform);
         }
 
         /// <summary>panelMARKET: the kind toggles, the item list, the confirm panel and the item prefab.</summary>

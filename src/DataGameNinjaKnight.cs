@@ -87,9 +87,10 @@ public class DataGameNinjaKnight {
 			}
 		} else {
 
-			CalveLin.DataGameController.createFirstFileJSON (this,mDataReaderInterface);
+			_instance = new DataGameNinjaKnight ();
+			CalveLin.DataGameController.createFirstFileJSON (_instance,mDataReaderInterface);
 
-			updateStringDataNoSCORE();
+			_instance.updateStringDataNoSCORE();
 		}
 		ControllPrisoners.Instance.init ();
 	}

@@ -173,6 +173,7 @@ public class SettingsMono : MonoBehaviour,DataReaderInterface
 	public void okDeleteNow(){
 		playAudio ();
 		CalveLin.SecureDataGame.deleteFile ();
+		Constants.startGame = true;
 		popUpDELETE.SetActive (false);
 		StartCoroutine ("reloadScene");
 		

@@ -26,10 +26,11 @@ namespace GooglePlayGames
         internal PlayGamesLocalUser() : base("Player", "player_1", null) { }
         public bool authenticated { get; internal set; }
         public void Authenticate(Action<bool> callback) { Authenticate((ok, msg) => callback(ok)); }
+        /// <summary>The answer comes in the next frame, as the service's callback does.</summary>
         public void Authenticate(Action<bool, string> callback)
         {
-            authenticated = !PlayGamesPlatform.StartSignedOut || authenticated;
-            callback(authenticated, authenticated ? "" : "Not signed in");
+            bool ok = !PlayGamesPlatform.StartSignedOut || authenticated;
+            Engine.Later(() => { authenticated = ok; callback(ok, ok ? "" : "Not signed in"); });
         }
     }
 

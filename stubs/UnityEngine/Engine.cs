@@ -15,6 +15,7 @@ namespace UnityEngine
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invokes = new List<Invocation>();
+        static readonly List<Action> later = new List<Action>();
         static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly List<KeyValuePair<string, Action>> buildList = new List<KeyValuePair<string, Action>>();
         static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
@@ -33,7 +34,7 @@ namespace UnityEngine
         /// <summary>Forgets every object, scene, prefab and timer: a fresh run of the engine.</summary>
         public static void Reset()
         {
-            roots.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
+            roots.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); later.Clear();
             buildList.Clear(); prefabs.Clear(); Errors.Clear();
             activeScene = pendingScene = -1; pendingAsync = null; building = 0; QuitRequested = false;
             Time.Reset(); Input.Reset(); Physics2D.Reset(); Random.InitState(Environment.TickCount);
@@ -269,6 +270,9 @@ namespace UnityEngine
         public static void Step()
         {
             Time.BeginFrame();
+            Action[] due = later.ToArray();
+            later.Clear();
+            foreach (Action a in due) a();
             List<MonoBehaviour> live = Behaviours();
             foreach (MonoBehaviour mb in live)
                 if (!mb.startCalled && Alive(mb)) { mb.startCalled = true; Call(mb, "Start"); }
@@ -309,6 +313,9 @@ namespace UnityEngine
                 foreach (Component c in go.components) if (c is MonoBehaviour mb && mb.enabled && mb.awakeCalled) l.Add(mb);
             return l;
         }
+
+        /// <summary>For a service's answer that arrives in a later frame, as a callback does.</summary>
+        public static void Later(Action a) { later.Add(a); }
 
         /// <summary>Runs frames for that many seconds of unscaled time.</summary>
         public static void Run(float seconds)
