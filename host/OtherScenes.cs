@@ -3,7 +3,6 @@ namespace GameHost
 {
     public static partial class Scenes
     {
-        static void Level(int level) { LoadingScreen(); }
         static void CreditsScene() { LoadingScreen(); }
         static void DuelArena() { LoadingScreen(); }
         static void RealTimeMatch() { }

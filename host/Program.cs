@@ -132,6 +132,8 @@ namespace GameHost
             if (slider != null) parts.Add(Num(slider.value) + "/" + Num(slider.maxValue));
             if (go.GetComponent<Rigidbody2D>() != null || go.tag == "Player" || go.tag == "Enemy")
                 parts.Add("at " + Num(go.transform.position.x) + "," + Num(go.transform.position.y));
+            Animator anim = go.GetComponent<Animator>();
+            if (anim != null && anim.currentState != "") parts.Add("(" + anim.currentState + ")");
             return parts.Count == 0 ? "" : " " + string.Join(" ", parts);
         }
         static string Num(float v) { return Math.Round(v, 2).ToString(CultureInfo.InvariantCulture); }

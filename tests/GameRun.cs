@@ -66,6 +66,18 @@ namespace Game.Tests
             return run;
         }
 
+        /// <summary>Starts the game and goes into a level through the loading screen, as the world map does.</summary>
+        public static GameRun AtLevel(int level, string data = null)
+        {
+            GameRun run = AtMenu(data);
+            CalveLin.ExecutorSingleton.Instance.loadingSCRIPT.onProgress(level, false);
+            run.Wait(2);
+            Assert.Equal(level, run.Scene);
+            return run;
+        }
+
+        public GameObject Player { get { return CalveLin.ExecutorSingleton.Instance.TARGET; } }
+
         public void Dispose()
         {
             Assert.Empty(Engine.Errors);

@@ -222,6 +222,13 @@ namespace CalveLin
                     onQuit();
                 }
             }
+            // The player is made after this script starts, and it is the object carried across
+            // scenes that a restart or quit removes.
+            if (PLAYER == null)
+            {
+                PLAYER = ExecutorSingleton.Instance.TARGET;
+                DontDestroy = PLAYER;
+            }
             // Registers again if the singleton lost its reference, as after a scene change.
             if (ExecutorSingleton.Instance.loadOnClick == null)
             {
