@@ -38,6 +38,70 @@ namespace GameHost
             ground.layer = Layer(GroundLayer);
             ground.transform.position = new Vector3(145, -1.5f, 0);
             ground.AddComponent<BoxCollider2D>().size = new Vector2(310, 1);
+            Goals(load);
+        }
+
+        static BoxCollider2D Box(string name, Transform parent, float x, float y, float w, float h, bool trigger, string tag = "Untagged")
+        {
+            GameObject go = Ui.Obj(name, parent);
+            go.tag = tag;
+            go.transform.position = new Vector3(x, y, 0);
+            BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+            box.size = new Vector2(w, h);
+            box.isTrigger = trigger;
+            return box;
+        }
+
+        /// <summary>Cages, a vase, a star, the swamp, a trampoline, a moving platform, a secret wall and the portal.</summary>
+        static void Goals(LoadOnClick load)
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                PrisonHealth cage = Box("Cage" + (i + 1), null, 6 + 6 * i, 0, 1.5f, 2, true, "Prison").gameObject.AddComponent<PrisonHealth>();
+                cage.numberPrisoner = i;
+                cage.mAudio = cage.gameObject.AddComponent<AudioSource>();
+                cage.prefabDestroy = Effect("cageBroken");
+                cage.HearthEffect = Effect("hearthEffect");
+            }
+            Box("Vase", null, 24, -0.5f, 0.8f, 1, true, "Objects").gameObject.AddComponent<ObjectVase>().piecesPrefab = Effect("vasePieces");
+
+            GameObject star = Ui.Obj("StarPickup", null);
+            star.transform.position = new Vector3(30, -0.6f, 0);
+            star.AddComponent<Rigidbody2D>();
+            star.AddComponent<CircleCollider2D>().radius = 0.3f;
+            StarObjectsPick pick = star.AddComponent<StarObjectsPick>();
+            pick.mAudio = star.AddComponent<AudioSource>();
+            pick.effect = Effect("starPickEffect");
+            CircleCollider2D area = Ui.Add<CircleCollider2D>("PickArea", star.transform);
+            area.isTrigger = true;
+            area.radius = 0.6f;
+
+            Box("Swamp", null, 42, -0.8f, 6, 0.6f, true, "LiquidObstacles").gameObject.AddComponent<SwampLiquid>().splashObject = Effect("splash");
+            Trampoline trampoline = Box("Trampoline", null, 52, -0.8f, 1.5f, 0.4f, true).gameObject.AddComponent<Trampoline>();
+            trampoline.mAudio = trampoline.gameObject.AddComponent<AudioSource>();
+
+            MovingPlatform moving = Ui.Add<MovingPlatform>("MovingPlatform", null);
+            moving.startTransform = Ui.Obj("start", moving.transform).transform;
+            moving.startTransform.position = new Vector3(58, 1, 0);
+            moving.endTransform = Ui.Obj("end", moving.transform).transform;
+            moving.endTransform.position = new Vector3(66, 1, 0);
+            moving.platformSpeed = 2;
+            BoxCollider2D platform = Box("platform", moving.transform, 58, 1, 3, 0.4f, false);
+            platform.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+            moving.platform = platform.transform;
+            Box("top", platform.transform, 58, 1.25f, 3, 0.2f, true, "MovingPlatform");
+
+            WallSecret wall = Box("WallSecret", null, 76, 0.5f, 4, 3, true).gameObject.AddComponent<WallSecret>();
+            wall.obstalces = Ui.Obj("obstacles", wall.transform);
+            for (int i = 0; i < 2; i++) Ui.Add<SpriteRenderer>("wallPiece" + (i + 1), wall.obstalces.transform).gameObject.AddComponent<Fader>();
+            wall.secretTest = Ui.Obj("secretTest", wall.transform);
+
+            GameObject canvas = Ui.Obj("CanvasEnemy", null);
+            canvas.AddComponent<Canvas>();
+            CanvasEnemy canvasEnemy = canvas.AddComponent<CanvasEnemy>();
+            canvasEnemy.panelNEXTLEVEL = Ui.Obj("panelNEXTLEVEL", canvas.transform, false);
+            Ui.Button(canvasEnemy.panelNEXTLEVEL.transform, load.openPopUpLevel);
+            Box("Portal", null, 90, 0, 2, 3, true).gameObject.AddComponent<PortalNextLevel>();
         }
 
         /// <summary>LoadOnClick with its quit prompt and the end-of-level panel.</summary>

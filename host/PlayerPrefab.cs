@@ -52,7 +52,7 @@ namespace GameHost
             player.GROUND = 1 << Layer(GroundLayer);
             player.freePrison = Ui.Clip("freePrison");
             player.voiceHP = Ui.Clip("voiceHP");
-            player.voicesClipsKills = Ui.Clips("voiceKill", 3);
+            player.voicesClipsKills = Ui.Clips("voiceKill", 8);
             player.slashClips = Ui.Clips("slash", 4);
             player.MediumSlashClips = Ui.Clips("mediumSlash", 4);
             player.HeavySlashClips = Ui.Clips("heavySlash", 1);
