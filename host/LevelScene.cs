@@ -39,6 +39,7 @@ namespace GameHost
             ground.transform.position = new Vector3(145, -1.5f, 0);
             ground.AddComponent<BoxCollider2D>().size = new Vector2(310, 1);
             Goals(load);
+            Enemies();
         }
 
         static BoxCollider2D Box(string name, Transform parent, float x, float y, float w, float h, bool trigger, string tag = "Untagged")

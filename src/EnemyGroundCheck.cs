@@ -14,6 +14,7 @@ public class EnemyGroundCheck : MonoBehaviour {
 		// animator parameter name.
 		if (c.gameObject.tag == ground || c.gameObject.tag == Platform) {
 			aiEnemy.grounded = true;
+			aiEnemy.isFoundGround = true;
 			aiEnemy.anim.SetBool (Ground, aiEnemy.grounded);
 			aiEnemy.iCanJump = true;
 		}
@@ -24,6 +25,7 @@ public class EnemyGroundCheck : MonoBehaviour {
 	void OnCollisionExit2D (Collision2D c) {
 		if (c.gameObject.tag == ground || c.gameObject.tag == Platform) {
 			aiEnemy.grounded = false;
+			aiEnemy.isFoundGround = false;
 			aiEnemy.anim.SetBool (Ground, aiEnemy.grounded);
 			aiEnemy.iCanJump = false;
 		}

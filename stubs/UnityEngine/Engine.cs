@@ -379,6 +379,18 @@ namespace UnityEngine
             }
             return g;
         }
+        /// <summary>A script's serialized strings, arrays and lists are never null, as the engine deserializes them.</summary>
+        internal static void SerializedDefaults(Component c)
+        {
+            for (Type t = c.GetType(); t != null && !IsEngineType(t); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.GetValue(c) != null || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))) continue;
+                    if (f.FieldType == typeof(string)) f.SetValue(c, "");
+                    else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                }
+        }
         static bool IsEngineType(Type t) { string ns = t.Namespace ?? ""; return ns.StartsWith("UnityEngine") || ns == "Photon" || ns == "TouchControlsKit"; }
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {

@@ -126,6 +126,7 @@ namespace UnityEngine
             }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
+            Engine.SerializedDefaults(c);
             components.Add(c);
             Engine.ComponentAdded(c);
             return c;

@@ -157,12 +157,17 @@ namespace UnityEngine
                     Tuple<Collider2D, Collider2D> key = Tuple.Create(a, b);
                     now.Add(key);
                     relative[key] = (ra != null ? ra.velocity : Vector2.zero) - (rbb != null ? rbb.velocity : Vector2.zero);
-                    if (a.isTrigger || b.isTrigger) continue;
-                    bool da = ra != null && !ra.isKinematic, db = rbb != null && !rbb.isKinematic;
-                    if (da && db) { PushOut(ra, a, b, 0.5f); PushOut(rbb, b, a, 0.5f); }
-                    else if (da) PushOut(ra, a, b, 1);
-                    else if (db) PushOut(rbb, b, a, 1);
                 }
+            foreach (Tuple<Collider2D, Collider2D> p in now)
+            {
+                Collider2D a = p.Item1, b = p.Item2;
+                if (a.isTrigger || b.isTrigger) continue;
+                Rigidbody2D ra = a.attachedRigidbody, rbb = b.attachedRigidbody;
+                bool da = ra != null && !ra.isKinematic, db = rbb != null && !rbb.isKinematic;
+                if (da && db) { PushOut(ra, a, b, 0.5f); PushOut(rbb, b, a, 0.5f); }
+                else if (da) PushOut(ra, a, b, 1);
+                else if (db) PushOut(rbb, b, a, 1);
+            }
             foreach (Tuple<Collider2D, Collider2D> p in now)
             {
                 bool trigger = p.Item1.isTrigger || p.Item2.isTrigger;

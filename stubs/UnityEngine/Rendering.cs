@@ -112,6 +112,11 @@ namespace UnityEngine
         public void Play(string state, int layer, float normalizedTime)
         {
             currentState = state;
+            StartEffect(state);
+        }
+        /// <summary>A state reached by Play or by a trigger runs its clip's effect.</summary>
+        void StartEffect(string state)
+        {
             StopEffect();
             foreach (AnimatorStateEffect e in stateEffects)
                 if (e.target != null && state.StartsWith(e.statePrefix))
@@ -136,7 +141,7 @@ namespace UnityEngine
         public void SetFloat(string n, float v) { floats[n] = v; }
         public void SetBool(string n, bool v) { bools[n] = v; }
         public void SetInteger(string n, int v) { floats[n] = v; }
-        public void SetTrigger(string n) { triggers.Add(n); }
+        public void SetTrigger(string n) { triggers.Add(n); StartEffect(n); }
         public void ResetTrigger(string n) { triggers.Remove(n); }
         public float GetFloat(string n) { float v; return floats.TryGetValue(n, out v) ? v : 0; }
         public bool GetBool(string n) { bool v; return bools.TryGetValue(n, out v) && v; }

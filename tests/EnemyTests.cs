@@ -1,0 +1,124 @@
+using CalveLin;
+using EnemyExecutor;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class EnemyTests
+    {
+        static void Place(GameRun run, GameObject go, float x, float y = 0)
+        {
+            go.transform.position = new Vector3(x, y, 0);
+            go.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        }
+
+        [Fact]
+        public void ASwordStrikeHurtsAnEnemyByTheDamageRules()
+        {
+            using (GameRun run = GameRun.AtLevel(2))
+            {
+                EnemyHP enemy = run.Get<EnemyHP>("EnemyAIStupid");
+                enemy.GetComponent<EnemyAIStupid>().enabled = false;
+                enemy.PHISICAL_Defese = 2;
+                Sword sword = run.Player.GetComponentInChildren<Sword>(true);
+                Place(run, enemy.gameObject, 101.5f);
+                Place(run, run.Player, 100);
+                run.Wait(0.1f);
+                float before = enemy.HEALTH;
+                run.Do("press Slash");
+                float expected = DamageKalculator.getTotalDamage(sword.TYPE_DAMAGE, enemy.WEAKNESS, sword.TYPE_EFFECT, sword.damage, sword.damagePOWER,
+                    sword.damage + sword.damagePOWER + 5, 2, 0, 0, 0, 0);
+                Assert.Equal(before - expected, enemy.HEALTH, 3);
+                Assert.Contains("Hurt", enemy.GetComponent<Animator>().triggers);
+                Assert.NotNull(run.Find("CanvasEnemy/EnemyHealth(Clone)/healthSlider"));
+            }
+        }
+
+        [Fact]
+        public void TheDamageRulesFloorDoubleAndShield()
+        {
+            Assert.Equal(15f, DamageKalculator.getTotalDamage(1, 0, 0, 10, 0, 15, 0, 0, 0, 0, 0));
+            Assert.Equal(28f, DamageKalculator.getTotalDamage(1, 0, 0, 30, 0, 35, 2, 0, 0, 0, 0));
+            Assert.Equal(10f + 2 * 15f, DamageKalculator.getTotalDamage(1, 1, 1, 10, 20, 35, 0, 5, 0, 0, 0));
+            Assert.Equal(27f, DamageKalculator.getTotalDamage(1, 2, 1, 10, 4, 19, 0, 9, 0, 0, 0));
+            Assert.Equal(55f + 20f, DamageKalculator.getTotalDamage(3, 1, 1, 10, 4, 40, 0, 9, 0, 0, 0));
+
+            using (GameRun run = GameRun.AtLevel(2))
+            {
+                EnemyHP enemy = run.Get<EnemyHP>("EnemyKnight");
+                enemy.isSHIELD = true;
+                float before = enemy.HEALTH;
+                enemy.Hurt(30, 0, 0, 1, 0, Mathf.Sign(enemy.transform.localScale.x));
+                Assert.Equal(before, enemy.HEALTH);
+                enemy.Hurt(30, 0, 0, 1, 0, -Mathf.Sign(enemy.transform.localScale.x));
+                Assert.Equal(before - 30, enemy.HEALTH);
+                EnemyHP safe = run.Get<EnemyHP>("EnemyAIFly");
+                safe.isSafeHit = true;
+                safe.Hurt(500, 0, 0, 1, 0, 1);
+                Assert.Equal(10f, safe.HEALTH);
+                safe.Hurt(500, 0, 0, 1, 0, 1);
+                run.Wait(0.1f);
+                Assert.Null(run.Find("EnemyAIFly"));
+            }
+        }
+
+        [Fact]
+        public void AKilledEnemyIsCountedForTheLevelAndTheSave()
+        {
+            using (GameRun run = GameRun.AtLevel(2))
+            {
+                EnemyHP enemy = run.Get<EnemyHP>("EnemyAIStupid");
+                enemy.Hurt(500, 0, 0, 1, 0, 1);
+                run.Wait(0.1f);
+                Assert.Null(run.Find("EnemyAIStupid"));
+                Assert.NotNull(run.Find("enemyDeath(Clone)"));
+                Assert.NotNull(run.Find("coins(Clone)"));
+                Assert.Equal(1, ExecutorSingleton.Instance.mStaticLevelValue.levelEnemyKilled);
+                Assert.Equal(1, DataGameNinjaKnight.Instance.N_ENEMIES);
+                Assert.Equal(5, run.Find("CanvasEnemy").transform.childCount - 1);
+            }
+        }
+
+        [Fact]
+        public void AThrownStarHurtsAnEnemy()
+        {
+            using (GameRun run = GameRun.AtLevel(2))
+            {
+                EnemyHP enemy = run.Get<EnemyHP>("EnemyAIStupid");
+                enemy.GetComponent<EnemyAIStupid>().enabled = false;
+                Place(run, enemy.gameObject, 104);
+                Place(run, run.Player, 100);
+                run.Wait(0.1f);
+                float before = enemy.HEALTH;
+                run.Do("press Shoot");
+                run.Wait(0.5f);
+                Assert.True(enemy.HEALTH < before);
+                Assert.Null(run.Find("StarBullet(Clone)"));
+            }
+        }
+
+        [Fact]
+        public void AFighterChasesAndStrikesAndAShooterHitsThePlayer()
+        {
+            using (GameRun run = GameRun.AtLevel(2))
+            {
+                PlayerHealth health = run.Player.GetComponent<PlayerHealth>();
+                GameObject fighter = run.Find("EnemyAI");
+                Place(run, run.Player, 108);
+                float start = fighter.transform.position.x;
+                for (int i = 0; i < 80 && health.ActualHealth == health.MaxHealth; i++) run.Wait(0.1f);
+                Assert.True(System.Math.Abs(fighter.transform.position.x - run.Player.transform.position.x) < 4);
+                Assert.Contains("Attack", fighter.GetComponent<Animator>().triggers);
+                Assert.True(health.ActualHealth < health.MaxHealth);
+
+                float before = health.ActualHealth;
+                Object.Destroy(fighter);
+                Object.Destroy(run.Find("EnemyAIFly"));
+                Place(run, run.Player, 140);
+                run.Wait(4);
+                Assert.True(health.ActualHealth < before);
+            }
+        }
+    }
+}
