@@ -38,8 +38,10 @@ namespace GameHost
             ground.layer = Layer(GroundLayer);
             ground.transform.position = new Vector3(145, -1.5f, 0);
             ground.AddComponent<BoxCollider2D>().size = new Vector2(310, 1);
-            Goals(load);
+            Goals(load, level % 10 != 0);
             Enemies();
+            if (level % 10 == 0) Boss(level / 10, hud.transform);
+            if (level == 11) Ui.Obj("Cemetery", null).AddComponent<Achievement>().welcomeDead = true;
         }
 
         static BoxCollider2D Box(string name, Transform parent, float x, float y, float w, float h, bool trigger, string tag = "Untagged")
@@ -54,7 +56,7 @@ namespace GameHost
         }
 
         /// <summary>Cages, a vase, a star, the swamp, a trampoline, a moving platform, a secret wall and the portal.</summary>
-        static void Goals(LoadOnClick load)
+        static void Goals(LoadOnClick load, bool portal)
         {
             for (int i = 0; i < 3; i++)
             {
@@ -102,7 +104,7 @@ namespace GameHost
             CanvasEnemy canvasEnemy = canvas.AddComponent<CanvasEnemy>();
             canvasEnemy.panelNEXTLEVEL = Ui.Obj("panelNEXTLEVEL", canvas.transform, false);
             Ui.Button(canvasEnemy.panelNEXTLEVEL.transform, load.openPopUpLevel);
-            Box("Portal", null, 90, 0, 2, 3, true).gameObject.AddComponent<PortalNextLevel>();
+            if (portal) Box("Portal", null, 90, 0, 2, 3, true).gameObject.AddComponent<PortalNextLevel>();
         }
 
         /// <summary>LoadOnClick with its quit prompt and the end-of-level panel.</summary>

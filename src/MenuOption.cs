@@ -116,6 +116,11 @@ public class MenuOption : MonoBehaviour
         {
             ExecutorSingleton.Instance.setMenuOpton(this);
         }
+        // The player is made after this script starts, when the level is entered without one.
+        if (player == null && ExecutorSingleton.Instance.TARGET != null)
+        {
+            player = ExecutorSingleton.Instance.TARGET.GetComponent<ControllerPlayer2D>();
+        }
     }
 
     //кинстылялль для телефона, пауза при сворачивании на андроиде

@@ -80,7 +80,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            Assert.Empty(Engine.Errors);
+            Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
             if (ownData && Directory.Exists(Data)) Directory.Delete(Data, true);
         }
     }

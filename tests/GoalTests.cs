@@ -122,7 +122,11 @@ namespace Game.Tests
             }
             using (GameRun run = GameRun.AtLevel(30))
             {
-                Place(run, 89);
+                Place(run, 246);
+                run.Tap("onSkipAnimation");
+                run.Get<EnemyHP>("Boss").Hurt(1000, 0, 0, 1, 0, 1);
+                run.Wait(0.1f);
+                Place(run, run.Find("Portal").transform.position.x);
                 run.Tap("panelNEXTLEVEL/openPopUpLevel");
                 run.Wait(0.5f);
                 run.Tap("PanelEndLevel/goToNextLevel");

@@ -1,0 +1,93 @@
+using CalveLin;
+using GooglePlayGames;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class BossTests
+    {
+        static GameRun AtBoss(int level)
+        {
+            GameRun run = GameRun.AtLevel(level);
+            run.Player.transform.position = new Vector3(246, 0, 0);
+            run.Wait(0.1f);
+            return run;
+        }
+
+        [Fact]
+        public void TheIntroPlaysThenHandsControlBackAndSkipEndsItAtOnce()
+        {
+            using (GameRun run = AtBoss(10))
+            {
+                ControllerPlayer2D player = run.Player.GetComponent<ControllerPlayer2D>();
+                Assert.NotNull(run.Find("onSkipAnimation"));
+                Assert.Null(run.Find("TCKCANVAS"));
+                Assert.False(player.enabled);
+                Assert.Equal("StartAnimIDLE", run.Get<Animator>("Boss").currentState);
+                Assert.False(run.Get<AIBossPattern>("Boss").enabled);
+                run.Wait(5);
+                Assert.True(run.Get<AIBossPattern>("Boss").enabled);
+                Assert.NotNull(run.Find("BossMusic"));
+                Assert.NotNull(run.Find("BossHealth"));
+                Assert.Null(run.Find("onSkipAnimation"));
+                Assert.NotNull(run.Find("TCKCANVAS"));
+                Assert.True(player.enabled);
+                Assert.Contains("ACHIEVEMENT_ID_PREPARE_TO_DIE", PlayGamesPlatform.Instance.Unlocked);
+            }
+            using (GameRun run = AtBoss(20))
+            {
+                run.Tap("onSkipAnimation");
+                Assert.True(run.Get<AIBossPattern_2>("Boss").enabled);
+                Assert.NotNull(run.Find("BossMusic"));
+                Assert.Null(run.Find("BossSword"));
+                Assert.NotNull(run.Find("TCKCANVAS"));
+                Assert.True(run.Player.GetComponent<ControllerPlayer2D>().enabled);
+            }
+        }
+
+        [Fact]
+        public void TheBossRunsItsPatternsAndHurtsThePlayer()
+        {
+            using (GameRun run = AtBoss(30))
+            {
+                run.Tap("onSkipAnimation");
+                PlayerHealth health = run.Player.GetComponent<PlayerHealth>();
+                Animator anim = run.Get<Animator>("Boss");
+                System.Collections.Generic.HashSet<string> states = new System.Collections.Generic.HashSet<string>();
+                for (int i = 0; i < 100 && run.Player != null; i++) { run.Wait(0.1f); states.Add(anim.currentState); }
+                Assert.True(states.Count > 2, string.Join(",", states));
+                Assert.True(run.Player == null || health.ActualHealth < health.MaxHealth);
+            }
+        }
+
+        [Fact]
+        public void AKilledBossReportsItsAchievementAndOpensThePortal()
+        {
+            using (GameRun run = AtBoss(10))
+            {
+                run.Tap("onSkipAnimation");
+                EnemyHP boss = run.Get<EnemyHP>("Boss");
+                boss.Hurt(1000, 0, 0, 1, 0, 1);
+                run.Wait(0.1f);
+                Assert.Null(run.Find("Boss"));
+                Assert.Null(run.Find("BossMusic"));
+                Assert.Contains("ACHIEVEMENT_ID_METAL_KNIGHT", PlayGamesPlatform.Instance.Unlocked);
+                GameObject portal = run.Find("Portal");
+                Assert.NotNull(portal);
+                run.Player.transform.position = portal.transform.position;
+                run.Wait(0.1f);
+                run.Tap("panelNEXTLEVEL/openPopUpLevel");
+                Assert.Equal(10, run.SavedData.Level);
+            }
+            using (GameRun run = AtBoss(30))
+            {
+                run.Tap("onSkipAnimation");
+                run.Get<EnemyHP>("Boss").Hurt(1000, 0, 0, 1, 0, 1);
+                run.Wait(0.1f);
+                Assert.NotNull(run.Find("Princess"));
+                Assert.Contains("ACHIEVEMENT_ID_SNOW_PRINCESS", PlayGamesPlatform.Instance.Unlocked);
+            }
+        }
+    }
+}
