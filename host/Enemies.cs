@@ -8,7 +8,7 @@ namespace GameHost
 {
     public static partial class Scenes
     {
-        static GameObject healthBarPrefab;
+        static GameObject healthBarPrefab, deathPrefab, coinsPrefab;
 
         /// <summary>An enemy: body, Animator, AudioSource, EnemyHP, a ground check ahead of its feet, its AI and its health bar.</summary>
         static T Enemy<T>(string name, Transform parent, float x, float y = 0) where T : AIEnemy
@@ -26,8 +26,8 @@ namespace GameHost
             ai.anim = anim;
             EnemyHP hp = e.AddComponent<EnemyHP>();
             hp.ENEMY_SCRIPT_CONTROLLER = ai;
-            hp.prefabToDie = Effect("enemyDeath");
-            hp.RandomCoins = Effect("coins", 1);
+            hp.prefabToDie = deathPrefab;
+            hp.RandomCoins = coinsPrefab;
             hp.ouchClips = Ui.Clips("ouch", 2);
             hp.isDamageCount = true;
             GameObject check = Ui.Obj("EnemyGroundCheck", e.transform);
@@ -92,6 +92,8 @@ namespace GameHost
         {
             healthBarPrefab = null;
             bulletPrefab = null;
+            deathPrefab = DeathPrefab();
+            coinsPrefab = CoinsPrefab();
             Transform all = Ui.Add<AllEnemyControllerObject>("AllEnemyControllerObject", null).transform;
             ContactDamage(Enemy<EnemyAIStupid>("EnemyAIStupid", all, 100).transform);
             EnemyAIStupid stupid = all.Find("EnemyAIStupid").GetComponent<EnemyAIStupid>();

@@ -39,6 +39,7 @@ namespace GameHost
             ground.transform.position = new Vector3(145, -1.5f, 0);
             ground.AddComponent<BoxCollider2D>().size = new Vector2(310, 1);
             Goals(load, level % 10 != 0);
+            Dressing(hud.transform);
             Enemies();
             if (level % 10 == 0) Boss(level / 10, hud.transform);
             if (level == 11) Ui.Obj("Cemetery", null).AddComponent<Achievement>().welcomeDead = true;

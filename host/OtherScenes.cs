@@ -3,8 +3,6 @@ namespace GameHost
 {
     public static partial class Scenes
     {
-        static void CreditsScene() { LoadingScreen(); }
         static void DuelArena() { LoadingScreen(); }
-        static void RealTimeMatch() { }
     }
 }

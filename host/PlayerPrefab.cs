@@ -63,7 +63,7 @@ namespace GameHost
             player.starBullet = StarBulletPrefab();
             player.DiePlayerTomb = TombPrefab();
 
-            Ui.Obj("TargetForCAMERA", t).transform.localPosition = new Vector3(0, 1, 0);
+            Ui.Obj("TargetForCAMERA", t).AddComponent<TargetForCamera>().transform.localPosition = new Vector3(0, 1, 0);
             player._GroundCheck = Ui.Obj("GroundCheck", t).transform;
             player._GroundCheck.localPosition = new Vector3(0, -1.05f, 0);
             player.launchPoint = Ui.Obj("LaunchPoint", t).transform;

@@ -29,7 +29,7 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public Material material;
+        public Material material = new Material();
         public bool raycastTarget = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
