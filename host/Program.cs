@@ -131,7 +131,9 @@ namespace GameHost
             Slider slider = go.GetComponent<Slider>();
             if (slider != null) parts.Add(Num(slider.value) + "/" + Num(slider.maxValue));
             if (go.GetComponent<Rigidbody2D>() != null || go.tag == "Player" || go.tag == "Enemy")
-                parts.Add("at " + Num(go.transform.position.x) + "," + Num(go.transform.position.y));
+                parts.Add("at " + Num(go.transform.position.x) + "," + Num(go.transform.position.y) + (go.transform.localScale.x < 0 ? " facing left" : ""));
+            CanvasGroup group = go.GetComponent<CanvasGroup>();
+            if (group != null) parts.Add("(alpha " + Num(group.alpha) + ")");
             Animator anim = go.GetComponent<Animator>();
             if (anim != null && anim.currentState != "") parts.Add("(" + anim.currentState + ")");
             return parts.Count == 0 ? "" : " " + string.Join(" ", parts);

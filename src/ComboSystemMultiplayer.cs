@@ -85,6 +85,7 @@ public class ComboSystemMultiplayer : MonoBehaviour {
     /// <summary>
     /// Presses are ignored while dodging or climbing.
     /// </summary>
+    [PunRPC]
     public void onAttackPRESS()
     {
         if (!player.isDodge && !player.climb)

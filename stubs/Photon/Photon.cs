@@ -144,26 +144,30 @@ public static class PhotonNetwork
         foreach (GameObject go in Engine.AllObjects())
         {
             PhotonView v = go.GetComponent<PhotonView>();
-            if (v != null && v.owner == gone) UnityEngine.Object.Destroy(go);
+            if (v != null && v.owner == gone && !go.destroyed) UnityEngine.Object.DestroyImmediate(go);
         }
         Broadcast("OnPhotonPlayerDisconnected", gone);
     }
 
-    /// <summary>What the peer's copies receive: each of its views' observed scripts write, and read back as received.</summary>
+    /// <summary>
+    /// What the peer's copies receive. The stand-in peer plays with what the local player has: each
+    /// observed script of a peer's view reads what the same script of the local player's copy writes.
+    /// </summary>
     public static void SendPeerState()
     {
-        foreach (GameObject go in Engine.AllActive())
+        List<PhotonView> views = new List<PhotonView>();
+        foreach (GameObject go in Engine.AllActive()) views.AddRange(go.GetComponents<PhotonView>());
+        foreach (PhotonView v in views)
         {
-            PhotonView v = go.GetComponent<PhotonView>();
-            if (v == null || v.isMine) continue;
+            if (v.isMine) continue;
             foreach (Component c in v.ObservedComponents)
-                if (c is IPunObservable o)
-                {
-                    List<object> data = new List<object>();
-                    PhotonMessageInfo info = new PhotonMessageInfo { sender = v.owner, photonView = v };
-                    o.OnPhotonSerializeView(new PhotonStream(true, data), info);
-                    o.OnPhotonSerializeView(new PhotonStream(false, data), info);
-                }
+            {
+                PhotonView mine = views.Find(o => o.isMine && o.GetComponent(c.GetType()) != null);
+                if (!(c is IPunObservable reader) || mine == null) continue;
+                List<object> data = new List<object>();
+                ((IPunObservable)mine.GetComponent(c.GetType())).OnPhotonSerializeView(new PhotonStream(true, data), new PhotonMessageInfo { sender = local, photonView = mine });
+                if (data.Count > 0) reader.OnPhotonSerializeView(new PhotonStream(false, data), new PhotonMessageInfo { sender = v.owner, photonView = v });
+            }
         }
     }
 
@@ -174,19 +178,25 @@ public static class PhotonNetwork
                 if (mb is Photon.PunBehaviour) Engine.Call(mb, message, args);
     }
 
+    /// <summary>Runs the [PunRPC] methods of that name on the view's scripts.</summary>
     internal static void RunRpc(PhotonView view, string method, object[] args)
     {
         foreach (MonoBehaviour mb in view.GetComponents<MonoBehaviour>())
-        {
-            if (Engine.HasMethod(mb, method, args.Length)) Engine.Call(mb, method, args);
-            else if (Engine.HasMethod(mb, method, args.Length + 1))
+            for (Type t = mb.GetType(); t != null; t = t.BaseType)
             {
-                object[] withInfo = new object[args.Length + 1];
-                args.CopyTo(withInfo, 0);
-                withInfo[args.Length] = new PhotonMessageInfo { sender = local, photonView = view };
-                Engine.Call(mb, method, withInfo);
+                System.Reflection.MethodInfo m = Array.Find(t.GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly),
+                    x => x.Name == method && x.IsDefined(typeof(PunRPC), false));
+                if (m == null) continue;
+                object[] call = args;
+                if (m.GetParameters().Length == args.Length + 1)
+                {
+                    call = new object[args.Length + 1];
+                    args.CopyTo(call, 0);
+                    call[args.Length] = new PhotonMessageInfo { sender = local, photonView = view };
+                }
+                Engine.Call(mb, method, call);
+                break;
             }
-        }
     }
 
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
@@ -213,6 +223,32 @@ public static class PhotonNetwork
         Broadcast("OnDisconnectedFromPhoton");
     }
     public static bool SetMasterClient(PhotonPlayer p) { master = p; return true; }
+}
+
+/// <summary>
+/// The scene's connect step on the stand-in server: joins the room as master once the scene has
+/// started, lets the stand-in peer join and make its own player at its spawn point, and hands the
+/// peer's copies what the peer sends (its observed scripts' data) at the send rate while it joins.
+/// </summary>
+public class PhotonStandInRoom : MonoBehaviour
+{
+    public string peerNickName = "Peer";
+    public GameObject peerPrefab;
+    public Transform peerSpawn;
+    public float peerJoinsAfter = 1f;
+    public float sendRate = 0.1f;
+    public float sendsFor = 3f;
+
+    void Start()
+    {
+        PhotonNetwork.JoinStandInRoom("Player");
+        Invoke("PeerJoins", peerJoinsAfter);
+        InvokeRepeating("Send", peerJoinsAfter + sendRate, sendRate);
+        Invoke("StopSending", peerJoinsAfter + sendsFor);
+    }
+    void StopSending() { CancelInvoke("Send"); }
+    void PeerJoins() { PhotonNetwork.PeerJoins(peerNickName, peerPrefab.name, peerSpawn.position); }
+    void Send() { if (PhotonNetwork.connected) PhotonNetwork.SendPeerState(); }
 }
 
 namespace ExitGames.Client.Photon
