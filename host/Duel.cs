@@ -170,41 +170,18 @@ namespace GameHost
             legScript.mAudio = legs.AddComponent<AudioSource>();
             legScript.jumpFallClips = Ui.Clips("jumpFall", 1);
 
-            GameObject swordObject = Ui.Obj("Sword", t);
-            BoxCollider2D swordCollider = swordObject.AddComponent<BoxCollider2D>();
-            swordCollider.isTrigger = true;
-            swordCollider.offset = new Vector2(1, 0);
-            swordCollider.size = new Vector2(1.6f, 1.6f);
-            swordCollider.enabled = false;
-            Sword sword = swordObject.AddComponent<Sword>();
+            Sword sword = SwordOf(t, anim);
             sword.player_ = player;
             sword.normalImpactEffect = Engine.RegisterPrefab(Ui.Obj("swordImpactM", null));
             sword.normalImpactEffect.AddComponent<PhotonView>();
             sword.normalImpactEffect.AddComponent<LifeParticle>().TimeDIE_Effect = 0.5f;
             sword.impactEffects = new[] { sword.normalImpactEffect, sword.normalImpactEffect, sword.normalImpactEffect, sword.normalImpactEffect };
-            sword.impactObstacles = Ui.Clips("impactObstacle", 2);
-            foreach (string attack in new[] { "PlayerAttack", "MediumAttack", "HeavyAttack" })
-                anim.stateEffects.Add(new AnimatorStateEffect { statePrefix = attack, target = swordCollider, seconds = 0.1f });
 
             manager.isMultiplayer = true;
             manager._PLAYER = player;
             manager._playerHealth = health;
             manager.SWORD_PARAMETERS = sword;
-            Transform b = bodyParts.transform;
-            manager.HEAD = Part("HEAD", b);
-            manager.ARMOUR = Part("ARMOUR", b);
-            manager.HAND1 = Part("HAND1", b); manager.HAND2 = Part("HAND2", b); manager.HAND3 = Part("HAND3", b);
-            manager.LEG1 = Part("LEG1", b); manager.LEG2 = Part("LEG2", b); manager.LEG3 = Part("LEG3", b);
-            manager.SWORD = Part("SWORD", b);
-            manager.SWORD_CASE_SP = Part("SWORD_CASE", b);
-            manager.SWORD_CASE = manager.SWORD_CASE_SP.gameObject;
-            manager.BACK = Part("BACK", b).gameObject;
-            manager.EYES = Part("EYES", b).gameObject;
-            manager.BANDA1_SP = Part("BANDA1", b); manager.BANDA1 = manager.BANDA1_SP.gameObject;
-            manager.BANDA2_SP = Part("BANDA2", b); manager.BANDA2 = manager.BANDA2_SP.gameObject;
-            manager.ShoulderArmour = Part("ShoulderArmour", b).gameObject;
-            manager.ninja_Weapon = Part("ninja_Weapon", b).gameObject;
-            manager.Slashs = new[] { Part("Slash1", b) };
+            BodyParts(manager, bodyParts.transform);
 
             health.UIPlayer = Ui.Obj("UIPlayer", t);
             health.UIPlayer.AddComponent<CanvasGroup>();

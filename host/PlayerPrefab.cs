@@ -81,38 +81,15 @@ namespace GameHost
             detect.jumpFallClips = Ui.Clips("jumpFall", 1);
             legs.AddComponent<LegsCollission2D>().player = player;
 
-            GameObject swordObject = Ui.Obj("Sword", t);
-            BoxCollider2D swordCollider = swordObject.AddComponent<BoxCollider2D>();
-            swordCollider.isTrigger = true;
-            swordCollider.offset = new Vector2(1, 0);
-            swordCollider.size = new Vector2(1.6f, 1.6f);
-            swordCollider.enabled = false;
-            Sword sword = swordObject.AddComponent<Sword>();
+            Sword sword = SwordOf(t, anim);
             sword.player = player;
             sword.normalImpactEffect = Effect("normalImpactEffect");
             sword.impactEffects = new[] { Effect("fireImpact"), Effect("iceImpact"), Effect("windImpact"), Effect("darkImpact") };
-            sword.impactObstacles = Ui.Clips("impactObstacle", 2);
-            foreach (string attack in new[] { "PlayerAttack", "MediumAttack", "HeavyAttack" })
-                anim.stateEffects.Add(new AnimatorStateEffect { statePrefix = attack, target = swordCollider, seconds = 0.1f });
 
             manager.PLAYER = player;
             manager.playerHealth = health;
             manager.SWORD_PARAMETERS = sword;
-            manager.FIRE = Color.red; manager.ICE = Color.blue; manager.WIND = Color.green; manager.DARK = Color.black;
-            manager.HEAD = Part("HEAD", t);
-            manager.ARMOUR = Part("ARMOUR", t);
-            manager.HAND1 = Part("HAND1", t); manager.HAND2 = Part("HAND2", t); manager.HAND3 = Part("HAND3", t);
-            manager.LEG1 = Part("LEG1", t); manager.LEG2 = Part("LEG2", t); manager.LEG3 = Part("LEG3", t);
-            manager.SWORD = Part("SWORD", t);
-            manager.SWORD_CASE_SP = Part("SWORD_CASE", t);
-            manager.SWORD_CASE = manager.SWORD_CASE_SP.gameObject;
-            manager.BACK = Part("BACK", t).gameObject;
-            manager.EYES = Part("EYES", t).gameObject;
-            manager.BANDA1_SP = Part("BANDA1", t); manager.BANDA1 = manager.BANDA1_SP.gameObject;
-            manager.BANDA2_SP = Part("BANDA2", t); manager.BANDA2 = manager.BANDA2_SP.gameObject;
-            manager.ShoulderArmour = Part("ShoulderArmour", t).gameObject;
-            manager.ninja_Weapon = Part("ninja_Weapon", t).gameObject;
-            manager.Slashs = new[] { Part("Slash1", t), Part("Slash2", t) };
+            BodyParts(manager, t);
 
             GameObject canvas = Ui.Obj("TCKCANVAS", t);
             Transform c = canvas.transform;
@@ -130,6 +107,42 @@ namespace GameHost
             health.MaxValueTextEnergy = Ui.Text("MaxValueTextEnergy", c, "100");
             manager.headPlayer = Ui.Image("headPlayer", c);
             return Engine.RegisterPrefab(root);
+        }
+
+        /// <summary>The sword: a trigger that the attack states' clips switch on for a moment.</summary>
+        static Sword SwordOf(Transform player, Animator anim)
+        {
+            GameObject swordObject = Ui.Obj("Sword", player);
+            BoxCollider2D swordCollider = swordObject.AddComponent<BoxCollider2D>();
+            swordCollider.isTrigger = true;
+            swordCollider.offset = new Vector2(1, 0);
+            swordCollider.size = new Vector2(1.6f, 1.6f);
+            swordCollider.enabled = false;
+            foreach (string attack in new[] { "PlayerAttack", "MediumAttack", "HeavyAttack" })
+                anim.stateEffects.Add(new AnimatorStateEffect { statePrefix = attack, target = swordCollider, seconds = 0.1f });
+            Sword sword = swordObject.AddComponent<Sword>();
+            sword.impactObstacles = Ui.Clips("impactObstacle", 2);
+            return sword;
+        }
+
+        /// <summary>The body parts PlayerManager dresses.</summary>
+        static void BodyParts(PlayerManager manager, Transform t)
+        {
+            manager.FIRE = Color.red; manager.ICE = Color.blue; manager.WIND = Color.green; manager.DARK = Color.black;
+            manager.HEAD = Part("HEAD", t);
+            manager.ARMOUR = Part("ARMOUR", t);
+            manager.HAND1 = Part("HAND1", t); manager.HAND2 = Part("HAND2", t); manager.HAND3 = Part("HAND3", t);
+            manager.LEG1 = Part("LEG1", t); manager.LEG2 = Part("LEG2", t); manager.LEG3 = Part("LEG3", t);
+            manager.SWORD = Part("SWORD", t);
+            manager.SWORD_CASE_SP = Part("SWORD_CASE", t);
+            manager.SWORD_CASE = manager.SWORD_CASE_SP.gameObject;
+            manager.BACK = Part("BACK", t).gameObject;
+            manager.EYES = Part("EYES", t).gameObject;
+            manager.BANDA1_SP = Part("BANDA1", t); manager.BANDA1 = manager.BANDA1_SP.gameObject;
+            manager.BANDA2_SP = Part("BANDA2", t); manager.BANDA2 = manager.BANDA2_SP.gameObject;
+            manager.ShoulderArmour = Part("ShoulderArmour", t).gameObject;
+            manager.ninja_Weapon = Part("ninja_Weapon", t).gameObject;
+            manager.Slashs = new[] { Part("Slash1", t), Part("Slash2", t) };
         }
 
         static TCKButton TouchButton(string name, Transform parent, UnityEngine.Events.UnityAction handler)

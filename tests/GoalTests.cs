@@ -137,7 +137,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheSwampSlowsThePlayerAndRefillsItsJumps()
+        public void PlatformsTrampolinesSwampsAndSecretWalls()
         {
             using (GameRun run = GameRun.AtLevel(2))
             {
@@ -150,6 +150,26 @@ namespace Game.Tests
                 Assert.Equal(0, player.JumpCount);
                 Place(run, 35);
                 Assert.Equal(player.maxSpeed, player.myVelocity);
+
+                Place(run, 52, 0.2f);
+                run.Wait(0.3f);
+                Assert.True(player.rigidBody.velocity.y > 10);
+
+                Transform platform = run.Find("MovingPlatform/platform").transform;
+                Place(run, platform.position.x, platform.position.y + 1.3f);
+                float before = run.Player.transform.position.x;
+                run.Wait(1);
+                Assert.NotNull(player.activePlatform);
+                Assert.True(System.Math.Abs(run.Player.transform.position.x - before) > 0.5f);
+
+                SpriteRenderer piece = run.Get<SpriteRenderer>("WallSecret/obstacles/wallPiece1");
+                Place(run, 76);
+                run.Wait(0.5f);
+                Assert.True(piece.color.a < 0.5f);
+                Assert.Null(run.Find("WallSecret/secretTest"));
+                Place(run, 85);
+                run.Wait(0.5f);
+                Assert.True(piece.color.a > 0.5f);
             }
         }
     }
