@@ -69,10 +69,8 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>Off by default in the host, so that the game's own logging does not crowd the screen.</summary>
-        public static bool ShowLog = false;
-        public static void Log(object message) { if (ShowLog) Console.WriteLine(message); }
-        public static void LogWarning(object message) { if (ShowLog) Console.WriteLine("warning: " + message); }
+        public static void Log(object message) { Console.WriteLine(message); }
+        public static void LogWarning(object message) { Console.WriteLine("warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("error: " + message); }
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
