@@ -12,6 +12,7 @@ namespace GameHost
         static void DuelArena()
         {
             LoadingScreen();
+            EnemyPrefabs();
             GameObject cam = Ui.Obj("Main Camera", null);
             cam.tag = "MainCamera";
             cam.AddComponent<Camera>();

@@ -88,12 +88,17 @@ namespace GameHost
             return gun;
         }
 
-        static void Enemies()
+        /// <summary>The enemies' shared prefabs, made anew with each scene.</summary>
+        static void EnemyPrefabs()
         {
             healthBarPrefab = null;
             bulletPrefab = null;
             deathPrefab = DeathPrefab();
             coinsPrefab = CoinsPrefab();
+        }
+
+        static void Enemies()
+        {
             Transform all = Ui.Add<AllEnemyControllerObject>("AllEnemyControllerObject", null).transform;
             ContactDamage(Enemy<EnemyAIStupid>("EnemyAIStupid", all, 100).transform);
             EnemyAIStupid stupid = all.Find("EnemyAIStupid").GetComponent<EnemyAIStupid>();

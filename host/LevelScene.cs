@@ -11,6 +11,7 @@ namespace GameHost
         static void Level(int level)
         {
             LoadingScreen();
+            EnemyPrefabs();
             GameObject music = Ui.Obj("MusicTheme", null);
             music.AddComponent<MusicScript>().audioComponent = music.AddComponent<AudioSource>();
 
@@ -40,8 +41,8 @@ namespace GameHost
             ground.AddComponent<BoxCollider2D>().size = new Vector2(310, 1);
             Goals(load, level % 10 != 0);
             Dressing(hud.transform);
-            Enemies();
-            if (level % 10 == 0) Boss(level / 10, hud.transform);
+            if (level % 10 != 0) Enemies();
+            else Boss(level / 10, hud.transform);
             if (level == 11) Ui.Obj("Cemetery", null).AddComponent<Achievement>().welcomeDead = true;
         }
 

@@ -14,6 +14,8 @@ namespace TouchControlsKit
         public AxisValue axisX = new AxisValue();
         public AxisValue axisY = new AxisValue();
         public void ControlReset() { axisX.value = 0; axisY.value = 0; }
+        /// <summary>The pad reads the finger each frame: the axis the host's `pad` holds.</summary>
+        void Update() { axisX.value = TCKInput.GetAxis(identifier, "Horizontal"); }
     }
 
     public class TCKButton : MonoBehaviour
@@ -29,13 +31,8 @@ namespace TouchControlsKit
         static float horizontal;
         static readonly HashSet<string> pressed = new HashSet<string>();
 
-        /// <summary>The host's `pad X`: every active pad's horizontal axis is held at X.</summary>
-        public static void SetPad(float x)
-        {
-            horizontal = Mathf.Clamp(x, -1, 1);
-            foreach (GameObject go in Engine.AllActive())
-                foreach (TCKDPad p in go.GetComponents<TCKDPad>()) p.axisX.value = horizontal;
-        }
+        /// <summary>The host's `pad X`: the pads' horizontal axis is held at X.</summary>
+        public static void SetPad(float x) { horizontal = Mathf.Clamp(x, -1, 1); }
         /// <summary>The host's `press NAME`: the active buttons of that name fire their event and read as down for one frame.</summary>
         public static void Press(string name)
         {
