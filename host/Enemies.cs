@@ -152,7 +152,7 @@ namespace GameHost
             launcher.time = 1;
             launcher.timeRepeat = 2;
             GameObject ball = Ui.Obj("FireCannon", null);
-            ball.AddComponent<Rigidbody2D>().gravityScale = 0;
+            ball.AddComponent<Rigidbody2D>();
             ball.AddComponent<CircleCollider2D>().isTrigger = true;
             ball.AddComponent<FireCannon>().impactEffect = Effect("cannonImpact");
             launcher.enemyBullet = Engine.RegisterPrefab(ball);
