@@ -56,12 +56,14 @@ namespace GameHost
             {
                 case "show": return Show();
                 case "tap": return Tap(arg);
-                case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return "";
+                case "wait": Engine.Run(Number(arg)); return "";
                 case "key":
-                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+                    KeyCode key;
+                    if (!Enum.TryParse(arg, out key)) return "unknown key: " + arg + "\n";
+                    Input.PressKey(key);
                     Engine.Step();
                     return "";
-                case "pad": TCKInput.SetPad(float.Parse(arg, CultureInfo.InvariantCulture)); return "";
+                case "pad": TCKInput.SetPad(Number(arg)); return "";
                 case "press":
                     TCKInput.Press(arg);
                     Engine.Step();
@@ -70,6 +72,12 @@ namespace GameHost
                 case "quit": return null;
                 default: return "unknown command: " + w[0] + "\n";
             }
+        }
+
+        static float Number(string arg)
+        {
+            float v;
+            return float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0;
         }
 
         /// <summary>Clicks the active Button or Toggle on the object named (a path A/B, or NAME#k for the k-th).</summary>
