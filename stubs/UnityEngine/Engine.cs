@@ -128,7 +128,6 @@ namespace UnityEngine
             foreach (Component c in o.components.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed)
                 {
-                    bool first = !mb.awakeCalled;
                     Awaken(mb);
                     if (mb.enabled && o.activeInHierarchy && !mb.destroyed) Call(mb, "OnEnable");
                 }
@@ -166,13 +165,13 @@ namespace UnityEngine
             MethodInfo m = Find(mb.GetType(), name, args == null ? 0 : args.Length);
             if (m == null) m = args == null || args.Length == 0 ? null : Find(mb.GetType(), name, 0);
             if (m == null || mb.destroyed) return null;
-            try
-            {
-                object r = m.Invoke(mb, m.GetParameters().Length == 0 ? null : args);
-                if (r is IEnumerator e && (name == "Start" || name == "OnEnable" || name == "Awake" || name.StartsWith("On"))) { StartCoroutine(mb, e, name); return null; }
-                return r;
-            }
+            try { return m.Invoke(mb, m.GetParameters().Length == 0 ? null : args); }
             catch (TargetInvocationException ex) { Report(mb, name, ex.InnerException); return null; }
+        }
+        /// <summary>A message the engine sends: one written as a coroutine (IEnumerator Start, say) runs as one.</summary>
+        internal static void Message(MonoBehaviour mb, string name, params object[] args)
+        {
+            if (Call(mb, name, args) is IEnumerator e) StartCoroutine(mb, e, name);
         }
         internal static void Report(MonoBehaviour mb, string where, Exception ex)
         {
@@ -275,7 +274,7 @@ namespace UnityEngine
             foreach (Action a in due) a();
             List<MonoBehaviour> live = Behaviours();
             foreach (MonoBehaviour mb in live)
-                if (!mb.startCalled && Alive(mb)) { mb.startCalled = true; Call(mb, "Start"); }
+                if (!mb.startCalled && Alive(mb)) { mb.startCalled = true; Message(mb, "Start"); }
             if (Time.timeScale > 0)
             {
                 Time.inFixedTimeStep = true;

@@ -217,7 +217,7 @@ namespace UnityEngine
             if (rb != null && rb.gameObject != self.gameObject) targets.Add(rb.gameObject);
             foreach (GameObject g in targets)
                 foreach (Component c in g.components.ToArray())
-                    if (c is MonoBehaviour mb && mb.awakeCalled && !mb.destroyed) Engine.Call(mb, msg, arg);
+                    if (c is MonoBehaviour mb && mb.awakeCalled && !mb.destroyed) Engine.Message(mb, msg, arg);
         }
     }
 
