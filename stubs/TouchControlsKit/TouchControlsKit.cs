@@ -23,7 +23,6 @@ namespace TouchControlsKit
         public string identifier;
         /// <summary>What the button calls when it is pressed (the player's onJumpPRESS and the like).</summary>
         public UnityEvent downEvent = new UnityEvent();
-        internal bool downThisFrame;
     }
 
     public static class TCKInput
