@@ -159,7 +159,6 @@ namespace UnityEngine
             methods[key] = m;
             return m;
         }
-        public static bool HasMethod(MonoBehaviour mb, string name, int argc) { return Find(mb.GetType(), name, argc) != null; }
         public static object Call(MonoBehaviour mb, string name, params object[] args)
         {
             MethodInfo m = Find(mb.GetType(), name, args == null ? 0 : args.Length);
@@ -321,12 +320,6 @@ namespace UnityEngine
         {
             int frames = (int)Math.Round(seconds / FrameSeconds);
             for (int i = 0; i < frames && !QuitRequested; i++) Step();
-        }
-
-        /// <summary>Application.OnApplicationPause to every script.</summary>
-        public static void SendToAll(string message, params object[] args)
-        {
-            foreach (MonoBehaviour mb in Behaviours()) Call(mb, message, args);
         }
 
         // Instantiate: a copy of the whole hierarchy with its components' fields.
