@@ -18,7 +18,6 @@ namespace GameHost
             e.transform.position = new Vector3(x, y, 0);
             Rigidbody2D body = e.AddComponent<Rigidbody2D>();
             body.gravityScale = 3;
-            body.freezeRotation = true;
             e.AddComponent<BoxCollider2D>().size = new Vector2(1, 2);
             Animator anim = e.AddComponent<Animator>();
             e.AddComponent<AudioSource>();

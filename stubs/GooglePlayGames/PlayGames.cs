@@ -66,15 +66,12 @@ namespace GooglePlayGames
         public ISavedGameClient SavedGame { get { return new FileSavedGameClient(this); } }
         public IRealTimeMultiplayerClient RealTime { get { return realTime ?? (realTime = new EchoRealTimeClient()); } }
         EchoRealTimeClient realTime;
-        public bool IsAuthenticated() { return user.authenticated; }
         public void Authenticate(Action<bool> callback) { user.Authenticate(callback); }
         public void SignOut() { user.authenticated = false; StartSignedOut = true; }
 
         public GooglePlayGames.BasicApi.Achievement GetAchievement(string id)
         {
-            double steps;
-            Achievements.TryGetValue(id, out steps);
-            return new GooglePlayGames.BasicApi.Achievement { Id = id, CurrentSteps = (int)steps, IsUnlocked = Unlocked.Contains(id) };
+            return new GooglePlayGames.BasicApi.Achievement { IsUnlocked = Unlocked.Contains(id) };
         }
         public void ReportProgress(string id, double progress, Action<bool> callback)
         {
@@ -125,7 +122,7 @@ namespace GooglePlayGames
             {
                 string m = Path.Combine(Folder, name + ".meta");
                 double secs = File.Exists(m) ? double.Parse(File.ReadAllText(m), System.Globalization.CultureInfo.InvariantCulture) : 0;
-                return new Metadata { Filename = name, IsOpen = true, TotalTimePlayed = TimeSpan.FromSeconds(secs) };
+                return new Metadata { Filename = name, TotalTimePlayed = TimeSpan.FromSeconds(secs) };
             }
             public void ShowSelectSavedGameUI(string title, uint maxDisplayed, bool allowCreate, bool allowDelete, Action<SelectUIStatus, ISavedGameMetadata> callback)
             {
@@ -157,7 +154,6 @@ namespace GooglePlayGames
         class Metadata : ISavedGameMetadata
         {
             public string Filename { get; set; }
-            public bool IsOpen { get; set; }
             public TimeSpan TotalTimePlayed { get; set; }
         }
 
@@ -165,8 +161,8 @@ namespace GooglePlayGames
         class EchoRealTimeClient : IRealTimeMultiplayerClient
         {
             RealTimeMultiplayerListener listener;
-            readonly Participant self = new Participant("p_1", "Player");
-            readonly Participant peer = new Participant("p_2", "Peer");
+            readonly Participant self = new Participant("p_1");
+            readonly Participant peer = new Participant("p_2");
             readonly Queue<Tuple<bool, byte[]>> inbox = new Queue<Tuple<bool, byte[]>>();
             bool delivering;
             public void CreateQuickGame(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener l)
@@ -198,8 +194,6 @@ namespace GooglePlayGames.BasicApi
     public enum ConflictResolutionStrategy { UseLongestPlaytime, UseOriginal, UseUnmerged }
     public class Achievement
     {
-        public string Id;
-        public int CurrentSteps;
         public bool IsUnlocked;
     }
 }
@@ -211,18 +205,16 @@ namespace GooglePlayGames.BasicApi.SavedGame
     public interface ISavedGameMetadata
     {
         string Filename { get; }
-        bool IsOpen { get; }
         TimeSpan TotalTimePlayed { get; }
     }
     public struct SavedGameMetadataUpdate
     {
         internal TimeSpan PlayedTime;
-        internal string Description;
         public class Builder
         {
             SavedGameMetadataUpdate u;
             public Builder WithUpdatedPlayedTime(TimeSpan t) { u.PlayedTime = t; return this; }
-            public Builder WithUpdatedDescription(string d) { u.Description = d; return this; }
+            public Builder WithUpdatedDescription(string d) { return this; }
             public Builder WithUpdatedPngCoverImage(byte[] png) { return this; }
             public SavedGameMetadataUpdate Build() { return u; }
         }
@@ -240,9 +232,8 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 {
     public class Participant
     {
-        public Participant(string id, string name) { ParticipantId = id; DisplayName = name; }
+        public Participant(string id) { ParticipantId = id; }
         public string ParticipantId { get; private set; }
-        public string DisplayName { get; private set; }
     }
     public interface RealTimeMultiplayerListener
     {

@@ -39,20 +39,16 @@ public class PhotonPlayer
     public int ID { get; private set; }
     public string NickName { get; set; }
     public bool IsLocal { get; private set; }
-    public bool IsMasterClient { get { return PhotonNetwork.masterClient == this; } }
     public PhotonPlayer(bool isLocal, int id, string name) { IsLocal = isLocal; ID = id; NickName = name; }
     public int GetScore() { return score; }
     public void SetScore(int s) { score = s; }
-    public void AddScore(int s) { score += s; }
     public override string ToString() { return NickName; }
 }
 
 public class Room
 {
-    public string Name = "duel";
     public bool IsOpen = true;
     public bool IsVisible = true;
-    public int PlayerCount { get { return PhotonNetwork.playerList.Length; } }
 }
 
 public class PhotonStream
@@ -64,14 +60,12 @@ public class PhotonStream
     public PhotonStream(bool write, List<object> data) { isWriting = write; this.data = data; }
     public void SendNext(object o) { data.Add(o); }
     public object ReceiveNext() { return data[read++]; }
-    public int Count { get { return data.Count; } }
 }
 
 public struct PhotonMessageInfo
 {
     public PhotonPlayer sender;
     public PhotonView photonView;
-    public double timestamp;
 }
 
 public class PhotonView : Photon.MonoBehaviour
@@ -99,7 +93,6 @@ public static class PhotonNetwork
     static PhotonPlayer peer;
     static PhotonPlayer master;
     public static bool connected { get; private set; }
-    public static bool offlineMode;
     public static Room room { get; private set; }
     public static PhotonPlayer player { get { return local; } }
     public static PhotonPlayer masterClient { get { return master; } }

@@ -212,7 +212,6 @@ namespace UnityEngine
             if (w is WaitForSeconds s) return Time.time >= s.until - 1e-5f;
             if (w is Coroutine c) return c.done;
             if (w is AsyncOperation a) return a.isDone;
-            if (w is CustomYieldInstruction y) return !y.keepWaiting;
             return true;
         }
         internal static void StopCoroutines(MonoBehaviour mb, Predicate<Coroutine> which)
@@ -224,7 +223,6 @@ namespace UnityEngine
         // Invoke.
         internal static void AddInvoke(MonoBehaviour mb, string m, float t, float rate) { invokes.Add(new Invocation { target = mb, method = m, at = Time.time + t, rate = rate }); }
         internal static void CancelInvoke(MonoBehaviour mb, string m) { invokes.RemoveAll(i => i.target == mb && (m == null || i.method == m)); }
-        internal static bool IsInvoking(MonoBehaviour mb, string m) { return invokes.Exists(i => i.target == mb && i.method == m); }
 
         // Destroy.
         internal static void QueueDestroy(Object o, float t) { destroyQueue.Add(new KeyValuePair<Object, float>(o, Time.time + t)); }

@@ -6,9 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    [Flags] public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
 
     public class Rigidbody2D : Component
     {
@@ -16,36 +13,23 @@ namespace UnityEngine
         public float angularVelocity;
         public float gravityScale = 1;
         public float mass = 1;
-        public float drag;
         public bool isKinematic;
-        public bool simulated = true;
-        public bool freezeRotation;
-        public RigidbodyConstraints2D constraints;
-        public RigidbodyType2D bodyType { get { return isKinematic ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } set { isKinematic = value != RigidbodyType2D.Dynamic; } }
-        public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
-        public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
-        public void AddForce(Vector2 force, ForceMode2D mode)
+        /// <summary>A force applied over one physics step.</summary>
+        public void AddForce(Vector2 force)
         {
-            if (isKinematic) return;
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+            if (!isKinematic) velocity += force / mass * Time.fixedDeltaTime;
         }
-        public void MovePosition(Vector2 p) { position = p; }
-        public void Sleep() { }
-        public void WakeUp() { }
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
         public Vector2 offset;
-        public PhysicsMaterial2D sharedMaterial;
         public Rigidbody2D attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody2D>(); } }
         internal virtual Vector2 Half { get { return Vector2.zero; } }
         internal Vector2 Center { get { return transform.TransformPoint(offset); } }
         internal virtual float Radius { get { return -1; } }
         public Bounds bounds { get { return new Bounds(Center, new Vector3(Half.x * 2, Half.y * 2, 0)); } }
-        public bool OverlapPoint(Vector2 p) { return Physics2D.Overlaps(this, p, 0); }
-        public bool IsTouching(Collider2D other) { return Physics2D.Overlap(this, other); }
     }
 
     public class BoxCollider2D : Collider2D
@@ -64,23 +48,10 @@ namespace UnityEngine
         internal override Vector2 Half { get { return new Vector2(Radius, Radius); } }
     }
 
-    public class PhysicsMaterial2D : Object { public float bounciness, friction; }
-
-    public struct ContactPoint2D
-    {
-        public Vector2 point, normal;
-        public Collider2D collider, otherCollider;
-    }
-
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Vector2 relativeVelocity { get; internal set; }
-        public ContactPoint2D[] contacts { get; internal set; }
     }
 
     public static class Physics2D
@@ -94,11 +65,6 @@ namespace UnityEngine
             foreach (Collider2D c in Colliders())
                 if ((layerMask & (1 << c.gameObject.layer)) != 0 && Overlaps(c, point, radius)) return c;
             return null;
-        }
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) { return OverlapCircleAll(point, radius, -1); }
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
-        {
-            return Colliders().FindAll(c => (layerMask & (1 << c.gameObject.layer)) != 0 && Overlaps(c, point, radius)).ToArray();
         }
 
         static List<Collider2D> Colliders()
@@ -137,17 +103,14 @@ namespace UnityEngine
         {
             List<Rigidbody2D> bodies = new List<Rigidbody2D>();
             foreach (GameObject go in Engine.AllActive())
-                foreach (Component c in go.components) if (c is Rigidbody2D rb && rb.simulated) bodies.Add(rb);
+                foreach (Component c in go.components) if (c is Rigidbody2D rb) bodies.Add(rb);
             foreach (Rigidbody2D rb in bodies)
             {
                 if (!rb.isKinematic) rb.velocity += gravity * rb.gravityScale * dt;
-                if ((rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) rb.velocity.x = 0;
-                if ((rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) rb.velocity.y = 0;
                 rb.transform.position += (Vector3)(rb.velocity * dt);
             }
             List<Collider2D> cols = Colliders();
             HashSet<Tuple<Collider2D, Collider2D>> now = new HashSet<Tuple<Collider2D, Collider2D>>();
-            Dictionary<Tuple<Collider2D, Collider2D>, Vector2> relative = new Dictionary<Tuple<Collider2D, Collider2D>, Vector2>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                 {
@@ -156,7 +119,6 @@ namespace UnityEngine
                     if ((ra == null && rbb == null) || (ra != null && ra == rbb) || !Overlap(a, b)) continue;
                     Tuple<Collider2D, Collider2D> key = Tuple.Create(a, b);
                     now.Add(key);
-                    relative[key] = (ra != null ? ra.velocity : Vector2.zero) - (rbb != null ? rbb.velocity : Vector2.zero);
                 }
             foreach (Tuple<Collider2D, Collider2D> p in now)
             {
@@ -172,15 +134,15 @@ namespace UnityEngine
             {
                 bool trigger = p.Item1.isTrigger || p.Item2.isTrigger;
                 string phase = touching.Contains(p) ? "Stay" : "Enter";
-                Send(p.Item1, p.Item2, trigger, phase, relative[p]);
-                Send(p.Item2, p.Item1, trigger, phase, -relative[p]);
+                Send(p.Item1, p.Item2, trigger, phase);
+                Send(p.Item2, p.Item1, trigger, phase);
             }
             foreach (Tuple<Collider2D, Collider2D> p in touching)
                 if (!now.Contains(p) && !p.Item1.destroyed && !p.Item2.destroyed)
                 {
                     bool trigger = p.Item1.isTrigger || p.Item2.isTrigger;
-                    Send(p.Item1, p.Item2, trigger, "Exit", Vector2.zero);
-                    Send(p.Item2, p.Item1, trigger, "Exit", Vector2.zero);
+                    Send(p.Item1, p.Item2, trigger, "Exit");
+                    Send(p.Item2, p.Item1, trigger, "Exit");
                 }
             touching = now;
         }
@@ -202,15 +164,9 @@ namespace UnityEngine
                 if (rb.velocity.y * sy < 0) rb.velocity.y = 0;
             }
         }
-        static void Send(Collider2D self, Collider2D other, bool trigger, string phase, Vector2 rel)
+        static void Send(Collider2D self, Collider2D other, bool trigger, string phase)
         {
-            object arg = other;
-            if (!trigger)
-                arg = new Collision2D
-                {
-                    collider = other, otherCollider = self, relativeVelocity = rel,
-                    contacts = new[] { new ContactPoint2D { point = (self.Center + other.Center) / 2, normal = (self.Center - other.Center).normalized, collider = other, otherCollider = self } }
-                };
+            object arg = trigger ? (object)other : new Collision2D { collider = other };
             string msg = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";
             List<GameObject> targets = new List<GameObject> { self.gameObject };
             Rigidbody2D rb = self.attachedRigidbody;
@@ -226,7 +182,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public bool useGravity = true;
         public void AddForce(Vector3 f) { velocity += f; }
         public void AddExplosionForce(float force, Vector3 position, float radius, float upwards)
         {

@@ -7,18 +7,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Texture : Object { public int width = 1, height = 1; }
+    public class Texture : Object { }
     public class Texture2D : Texture
     {
-        public Texture2D(int w, int h) { width = w; height = h; }
+        public Texture2D(int w, int h) { }
         public byte[] EncodeToPNG() { return new byte[0]; }
     }
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public Bounds bounds;
-        public Rect rect;
-        public static Sprite Create(Texture2D t, Rect r, Vector2 pivot) { return new Sprite { texture = t, rect = r }; }
     }
     public enum SpriteAlignment { Center, TopLeft, TopCenter, TopRight, LeftCenter, RightCenter, BottomLeft, BottomCenter, BottomRight, Custom }
 
@@ -26,41 +22,28 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Vector2 mainTextureOffset;
-        public Vector2 mainTextureScale = Vector2.one;
-        public Texture mainTexture;
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public void SetFloat(string n, float v) { floats[n] = v; }
-        public float GetFloat(string n) { float v; return floats.TryGetValue(n, out v) ? v : 0; }
-        public void SetTextureOffset(string n, Vector2 o) { mainTextureOffset = o; }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public Material material = new Material();
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public int sortingOrder;
         public int sortingLayerID;
-        public string sortingLayerName = "Default";
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-        public bool isVisible { get { return enabled; } }
     }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
     public class MeshRenderer : Renderer { }
-    public class LineRenderer : Renderer { }
 
-    public enum CameraClearFlags { Skybox, SolidColor, Depth, Nothing }
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
-        public Color backgroundColor;
-        public float depth;
         /// <summary>The active, enabled camera tagged MainCamera.</summary>
         public static Camera main
         {
@@ -72,8 +55,6 @@ namespace UnityEngine
             }
         }
         public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-        public Vector3 WorldToViewportPoint(Vector3 p) { return p; }
     }
 
     /// <summary>What a clip does while its state plays: turns a component on for some seconds.</summary>
@@ -85,19 +66,8 @@ namespace UnityEngine
         public float seconds = 0.3f;
     }
 
-    public class RuntimeAnimatorController : Object { }
-
-    public struct AnimatorStateInfo
-    {
-        internal string state;
-        public float normalizedTime;
-        public bool IsName(string n) { return state == n; }
-    }
-
     public class Animator : MonoBehaviour
     {
-        public float speed = 1;
-        public RuntimeAnimatorController runtimeAnimatorController;
         /// <summary>The state last played and the parameters last set, as recorded.</summary>
         public string currentState = "";
         public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
@@ -140,49 +110,31 @@ namespace UnityEngine
         void OnDisable() { StopEffect(); }
         public void SetFloat(string n, float v) { floats[n] = v; }
         public void SetBool(string n, bool v) { bools[n] = v; }
-        public void SetInteger(string n, int v) { floats[n] = v; }
         public void SetTrigger(string n) { triggers.Add(n); StartEffect(n); }
-        public void ResetTrigger(string n) { triggers.Remove(n); }
-        public float GetFloat(string n) { float v; return floats.TryGetValue(n, out v) ? v : 0; }
-        public bool GetBool(string n) { bool v; return bools.TryGetValue(n, out v) && v; }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { state = currentState }; }
     }
 
-    public class AudioClip : Object
-    {
-        public float length = 1;
-    }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool mute;
         public float volume = 1;
-        public float pitch = 1;
-        public bool loop;
-        public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         /// <summary>Every clip played, as recorded.</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
         public void Play() { isPlaying = true; if (clip != null) played.Add(clip); }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip c) { if (c != null) played.Add(c); }
-        public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
     }
-    public class AudioListener : Behaviour { public static float volume = 1; }
 
     public class ParticleSystem : Component
     {
-        public struct EmitParams { public Vector3 position; }
-        public bool isPlaying { get; private set; }
+        public struct EmitParams { }
+        /// <summary>The particles emitted, as recorded.</summary>
         public int emitted;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Emit(int count) { emitted += count; }
         public void Emit(EmitParams p, int count) { emitted += count; }
     }
-    public struct ParticleCollisionEvent { public Vector3 intersection; }
+    public struct ParticleCollisionEvent { }
 
     public static class GUI
     {
@@ -190,7 +142,6 @@ namespace UnityEngine
         public static Color contentColor = Color.white;
         public static Matrix4x4 matrix;
         public static void DrawTexture(Rect r, Texture t) { }
-        public static void Label(Rect r, string text) { }
     }
     public static class GUIUtility
     {

@@ -14,17 +14,14 @@ namespace UnityEngine
         static float scale = 1;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float unscaledDeltaTime { get { return Engine.FrameSeconds; } }
         public static float fixedDeltaTime = Engine.FrameSeconds;
-        public static int frameCount { get; private set; }
         public static float timeScale { get { return scale; } set { scale = Math.Max(0, value); } }
         internal static bool inFixedTimeStep;
-        internal static void Reset() { scale = 1; time = unscaledTime = deltaTime = 0; frameCount = 0; fixedDeltaTime = Engine.FrameSeconds; }
+        internal static void Reset() { scale = 1; time = unscaledTime = deltaTime = 0; fixedDeltaTime = Engine.FrameSeconds; }
         internal static void BeginFrame() { deltaTime = Engine.FrameSeconds * scale; }
-        internal static void EndFrame() { time += deltaTime; unscaledTime += Engine.FrameSeconds; frameCount++; }
+        internal static void EndFrame() { time += deltaTime; unscaledTime += Engine.FrameSeconds; }
     }
 
     public enum KeyCode { None, Escape, Space, Return, Backspace, LeftArrow, RightArrow, UpArrow, DownArrow, A, D, S, W, P, Menu }
@@ -37,16 +34,7 @@ namespace UnityEngine
         internal static void Reset() { down.Clear(); }
         internal static void EndFrame() { down.Clear(); }
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
-        public static bool GetKey(KeyCode k) { return down.Contains(k); }
-        public static bool GetKeyUp(KeyCode k) { return false; }
-        public static float GetAxis(string axis) { return 0; }
-        public static bool GetButtonDown(string b) { return false; }
-        public static bool GetMouseButtonDown(int b) { return false; }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static int touchCount { get { return 0; } }
     }
-
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, WindowsEditor }
 
     public static class Application
     {
@@ -57,35 +45,21 @@ namespace UnityEngine
             get { return dataPath ?? (dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-data")); }
             set { dataPath = value; System.IO.Directory.CreateDirectory(value); }
         }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static bool isEditor { get { return false; } }
-        public static int targetFrameRate;
-        public static string version { get { return "1.0"; } }
         public static void OpenURL(string url) { Console.WriteLine("open URL: " + url); }
         public static void Quit() { Engine.QuitRequested = true; Console.WriteLine("quit"); }
-        public static bool runInBackground;
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("error: " + message); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
-        public static void DrawRay(Vector3 a, Vector3 b, Color c) { }
     }
 
     public static class Screen
     {
         public static int width = 1280;
         public static int height = 720;
-        public static int sleepTimeout;
     }
-
-    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class Resources
     {
@@ -94,10 +68,8 @@ namespace UnityEngine
             Object o = Engine.LoadPrefab(path);
             return o as T ?? (o is GameObject go && typeof(Component).IsAssignableFrom(typeof(T)) ? go.GetComponent<T>() : null);
         }
-        public static Object Load(string path) { return Engine.LoadPrefab(path); }
         /// <summary>The art is not here: nothing is found.</summary>
         public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
-        public static Object[] LoadAll(string path) { return new Object[0]; }
     }
 
     /// <summary>Public and [SerializeField] fields of numbers, bool, string, arrays, List&lt;T&gt; and [Serializable] classes.</summary>
@@ -117,7 +89,6 @@ namespace UnityEngine
             Fill(o, n as JsonObject);
             return o;
         }
-        public static void FromJsonOverwrite(string json, object o) { Fill(o, JsonNode.Parse(json) as JsonObject); }
 
         static IEnumerable<FieldInfo> Fields(Type t)
         {
@@ -198,33 +169,6 @@ namespace UnityEngine
         internal float seconds, until;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float until;
-        public WaitForSecondsRealtime(float s) { until = Time.unscaledTime + s; }
-        public override bool keepWaiting { get { return Time.unscaledTime < until - 1e-5f; } }
-    }
-    public class WaitUntil : CustomYieldInstruction
-    {
-        Func<bool> p;
-        public WaitUntil(Func<bool> p) { this.p = p; }
-        public override bool keepWaiting { get { return !p(); } }
-    }
-    public class WaitWhile : CustomYieldInstruction
-    {
-        Func<bool> p;
-        public WaitWhile(Func<bool> p) { this.p = p; }
-        public override bool keepWaiting { get { return p(); } }
-    }
 }
 
 namespace UnityEngine.Events
@@ -235,9 +179,6 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         protected readonly List<Delegate> listeners = new List<Delegate>();
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetPersistentEventCount() { return listeners.Count; }
-        public string GetPersistentMethodName(int i) { return listeners[i].Method.Name; }
         /// <summary>Instantiate's copy: listeners on objects inside the copied hierarchy point into the copy.</summary>
         internal UnityEventBase CopyFor(Dictionary<Object, Object> map)
         {
@@ -253,13 +194,11 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction a) { listeners.Remove(a); }
         public void Invoke() { foreach (Delegate d in listeners.ToArray()) ((UnityAction)d)(); }
     }
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction<T0> a) { listeners.Remove(a); }
         public void Invoke(T0 v) { foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0>)d)(v); }
     }
 }

@@ -9,19 +9,15 @@ namespace UnityEngine
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
         public bool allowSceneActivation { get { return allow; } set { allow = value; } }
-        public int priority;
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
-
     public struct Scene
     {
         public int buildIndex { get; internal set; }
         public string name { get { return Engine.SceneName(buildIndex); } }
-        public bool IsValid() { return buildIndex >= 0; }
     }
 
     public static class SceneManager
@@ -30,8 +26,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return new Scene { buildIndex = Engine.activeScene }; }
         public static void LoadScene(int index) { Engine.pendingScene = index; }
         public static void LoadScene(string name) { LoadScene(Index(name)); }
-        public static void LoadScene(int index, LoadSceneMode mode) { LoadScene(index); }
-        public static void LoadScene(string name, LoadSceneMode mode) { LoadScene(name); }
         public static AsyncOperation LoadSceneAsync(int index)
         {
             AsyncOperation op = new AsyncOperation { scene = index };

@@ -6,21 +6,11 @@ using UnityEngine.Events;
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public class Font : Object { }
 
-    public class Canvas : Behaviour
-    {
-        public RenderMode renderMode;
-        public Camera worldCamera;
-        public int sortingOrder;
-    }
+    public class Canvas : Behaviour { }
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 }
 
@@ -30,41 +20,24 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public Material material = new Material();
-        public bool raycastTarget = true;
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
-    public class MaskableGraphic : Graphic { }
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
         public TextAnchor alignment;
-        public int fontSize = 14;
-        public FontStyle fontStyle;
-        public Font font;
     }
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
-        public Sprite overrideSprite;
-        public float fillAmount = 1;
-        public Type type;
-        public bool preserveAspect;
     }
-    public class RawImage : MaskableGraphic { public Texture texture; }
 
-    public class Selectable : Behaviour
-    {
-        public bool interactable = true;
-        public Graphic targetGraphic;
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
-    }
+    public class Selectable : Behaviour { }
     public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
         /// <summary>The host's `tap`: what a click does.</summary>
-        public void Press() { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
+        public void Press() { if (isActiveAndEnabled) onClick.Invoke(); }
     }
     public class Toggle : Selectable
     {
@@ -72,7 +45,6 @@ namespace UnityEngine.UI
         public ToggleEvent onValueChanged = new ToggleEvent();
         [SerializeField] bool m_IsOn;
         [SerializeField] ToggleGroup m_Group;
-        public Graphic graphic;
         public ToggleGroup group
         {
             get { return m_Group; }
@@ -92,7 +64,7 @@ namespace UnityEngine.UI
         }
         internal void SwitchOff() { m_IsOn = false; onValueChanged.Invoke(false); }
         /// <summary>The host's `tap`: a click switches it on, or off outside a group.</summary>
-        public void Press() { if (interactable && isActiveAndEnabled) isOn = m_Group != null && !m_Group.allowSwitchOff ? true : !isOn; }
+        public void Press() { if (isActiveAndEnabled) isOn = m_Group != null && !m_Group.allowSwitchOff ? true : !isOn; }
     }
     public class ToggleGroup : Behaviour
     {
@@ -110,7 +82,6 @@ namespace UnityEngine.UI
             foreach (Toggle t in Members()) if (t != on && t.isOn) t.SwitchOff();
         }
         public bool AnyTogglesOn() { return Members().Exists(t => t.isOn); }
-        public void SetAllTogglesOff() { foreach (Toggle t in Members()) t.isOn = false; }
     }
     public class Slider : Selectable
     {
@@ -119,20 +90,17 @@ namespace UnityEngine.UI
         [SerializeField] float m_Value;
         public float minValue;
         public float maxValue = 1;
-        public bool wholeNumbers;
         public float value
         {
             get { return m_Value; }
             set
             {
                 float v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers) v = Mathf.Round(v);
                 if (v == m_Value) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
             }
         }
-        public float normalizedValue { get { return maxValue == minValue ? 0 : (m_Value - minValue) / (maxValue - minValue); } }
     }
     public class Scrollbar : Selectable
     {
@@ -145,16 +113,13 @@ namespace UnityEngine.UI
     public class ScrollRect : Behaviour
     {
         public RectTransform content;
-        public float verticalNormalizedPosition, horizontalNormalizedPosition;
     }
-    public class LayoutGroup : Behaviour { }
-    public class GridLayoutGroup : LayoutGroup { }
 }
 
 namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour { }
-    public class EventSystem : UIBehaviour { public static EventSystem current; }
+    public class EventSystem : UIBehaviour { }
     public class BaseInputModule : UIBehaviour { }
     public class StandaloneInputModule : BaseInputModule { }
 }
