@@ -1,6 +1,7 @@
 using System.Linq;
 using CalveLin;
 using ExitGames.UtilityScripts;
+using GameHost;
 using UnityEngine;
 using Xunit;
 
@@ -52,6 +53,12 @@ namespace Game.Tests
                 run.Wait(0.5f);
                 Assert.True(Mine().transform.position.x > -7);
                 run.Do("pad 0");
+
+                Assert.Equal("", Program.Tap("onLoadingMAIN"));
+                Assert.Contains("NullReferenceException", Assert.Single(Engine.Errors));
+                Engine.Errors.Clear();
+                run.Wait(3);
+                Assert.Equal(0, run.Scene);
             }
         }
 

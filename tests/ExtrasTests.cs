@@ -69,6 +69,7 @@ namespace Game.Tests
                 run.Wait(1);
                 Assert.True(far.material.mainTextureOffset.x > 0);
                 Assert.True(run.Get<MeshRenderer>("Sky").material.mainTextureOffset.x != 0);
+                Assert.NotEqual(0f, run.Find("RotateObject").transform.rotation.eulerAngles.z);
             }
         }
     }

@@ -100,7 +100,8 @@ namespace Game.Tests
                 run.Tap("onShowLeaderboard");
                 Assert.Equal("Not Logged", run.Text("descriptionText"));
             }
-            using (GameRun run = GameRun.AtMenu())
+            string data = GameRun.NewDataFolder();
+            using (GameRun run = GameRun.AtMenu(data))
             {
                 run.Tap("tapSTART");
                 run.Tap("OpenMARKET");
@@ -111,6 +112,9 @@ namespace Game.Tests
                 Assert.Contains("LEADERBOARD_ID_GLOBAL Player 0", Printed(() => run.Tap("onShowLeaderboard")));
                 Assert.Null(run.Find("descriptionText"));
             }
+            using (GameRun run = AtSettings(data))
+                Assert.Contains("ACHIEVEMENT_ID_COINS_COLLECTOR 1", Printed(() => run.Tap("onShowAchievement")));
+            Directory.Delete(data, true);
         }
 
         [Fact]

@@ -1,11 +1,12 @@
 // Stand-in for the Google Play Games plug-in (a sign-in and cloud service): one local user who is
-// signed in unless the host starts signed out; achievements and leaderboard scores are recorded and
-// the "UIs" print them; saved games are files in a folder under the data folder; the real-time
+// signed in unless the host starts signed out; achievements and leaderboard scores are recorded in a
+// file under the data folder and the "UIs" print them; saved games are files in a folder under the data folder; the real-time
 // match has one peer that sends back, under its own id, each message it gets.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.Multiplayer;
 using GooglePlayGames.BasicApi.SavedGame;
@@ -52,10 +53,25 @@ namespace GooglePlayGames
         public static bool StartSignedOut;
         public static bool DebugLogEnabled;
         readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
-        /// <summary>What the game reported: achievement steps (100 = unlocked) and leaderboard scores.</summary>
+        /// <summary>What the game reported: achievement steps (100 = unlocked) and leaderboard scores, kept in a file under the data folder.</summary>
         public readonly Dictionary<string, double> Achievements = new Dictionary<string, double>();
         public readonly HashSet<string> Unlocked = new HashSet<string>();
         public readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
+        static string RecordsFile { get { return Path.Combine(Application.persistentDataPath, "playgames-records.json"); } }
+
+        PlayGamesPlatform()
+        {
+            if (!File.Exists(RecordsFile)) return;
+            JsonElement records = JsonDocument.Parse(File.ReadAllText(RecordsFile)).RootElement;
+            Achievements = records.GetProperty("Achievements").Deserialize<Dictionary<string, double>>();
+            Unlocked = records.GetProperty("Unlocked").Deserialize<HashSet<string>>();
+            Scores = records.GetProperty("Scores").Deserialize<Dictionary<string, long>>();
+        }
+        void Record(Action<bool> callback)
+        {
+            File.WriteAllText(RecordsFile, JsonSerializer.Serialize(new { Achievements, Unlocked, Scores }));
+            callback?.Invoke(true);
+        }
 
         public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform()); } }
         public static void InitializeInstance(PlayGamesClientConfiguration config) { }
@@ -78,25 +94,25 @@ namespace GooglePlayGames
             if (!user.authenticated) { callback?.Invoke(false); return; }
             Achievements[id] = Math.Max(progress, Achievements.ContainsKey(id) ? Achievements[id] : 0);
             if (progress >= 100) Unlocked.Add(id);
-            callback?.Invoke(true);
+            Record(callback);
         }
         public void IncrementAchievement(string id, int steps, Action<bool> callback)
         {
             if (!user.authenticated) { callback?.Invoke(false); return; }
             Achievements[id] = (Achievements.ContainsKey(id) ? Achievements[id] : 0) + steps;
-            callback?.Invoke(true);
+            Record(callback);
         }
         public void SetStepsAtLeast(string id, int steps, Action<bool> callback)
         {
             if (!user.authenticated) { callback?.Invoke(false); return; }
             Achievements[id] = Math.Max(steps, Achievements.ContainsKey(id) ? Achievements[id] : 0);
-            callback?.Invoke(true);
+            Record(callback);
         }
         public void ReportScore(long score, string board, Action<bool> callback)
         {
             if (!user.authenticated) { callback?.Invoke(false); return; }
             Scores[board] = score;
-            callback?.Invoke(true);
+            Record(callback);
         }
         public void ShowAchievementsUI()
         {

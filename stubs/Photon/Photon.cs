@@ -1,7 +1,7 @@
 // Stand-in for Photon PUN, the online game service, in one process: a room holding the local
 // player (the master client) and one stand-in peer. RPCs run on this process's copies of the target
-// view; PhotonNetwork.Instantiate makes the prefab that Resources.Load finds. The peer's own player
-// object stands where it was made and does nothing by itself.
+// view; PhotonNetwork.Instantiate makes the prefab that Resources.Load finds, and leaving the room
+// removes what it made. The peer's own player object stands where it was made and does nothing by itself.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -134,12 +134,18 @@ public static class PhotonNetwork
         PhotonPlayer gone = peer;
         if (gone == null) return;
         peer = null;
+        RemoveObjects(gone);
+        Broadcast("OnPhotonPlayerDisconnected", gone);
+    }
+
+    /// <summary>Removes the objects that PhotonNetwork.Instantiate made for that player, or for anyone (null).</summary>
+    static void RemoveObjects(PhotonPlayer of)
+    {
         foreach (GameObject go in Engine.AllObjects())
         {
             PhotonView v = go.GetComponent<PhotonView>();
-            if (v != null && v.owner == gone && !go.destroyed) UnityEngine.Object.DestroyImmediate(go);
+            if (v != null && v.owner != null && (of == null || v.owner == of) && !go.destroyed) UnityEngine.Object.DestroyImmediate(go);
         }
-        Broadcast("OnPhotonPlayerDisconnected", gone);
     }
 
     /// <summary>
@@ -214,6 +220,7 @@ public static class PhotonNetwork
         master = null;
         Broadcast("OnLeftRoom");
         Broadcast("OnDisconnectedFromPhoton");
+        RemoveObjects(null);
     }
     public static bool SetMasterClient(PhotonPlayer p) { master = p; return true; }
 }

@@ -167,12 +167,18 @@ namespace UnityEngine
             try { return m.Invoke(mb, m.GetParameters().Length == 0 ? null : args); }
             catch (TargetInvocationException ex) { Report(mb, name, ex.InnerException); return null; }
         }
+        /// <summary>A UI click: an exception in its handler is logged and the run goes on, as the engine's event system does.</summary>
+        internal static void Click(Component ui, Action click)
+        {
+            try { click(); }
+            catch (Exception ex) { Report(ui, ui.name, ex); }
+        }
         /// <summary>A message the engine sends: one written as a coroutine (IEnumerator Start, say) runs as one.</summary>
         internal static void Message(MonoBehaviour mb, string name, params object[] args)
         {
             if (Call(mb, name, args) is IEnumerator e) StartCoroutine(mb, e, name);
         }
-        internal static void Report(MonoBehaviour mb, string where, Exception ex)
+        internal static void Report(Component mb, string where, Exception ex)
         {
             string msg = ex.GetType().Name + ": " + ex.Message + " (" + mb.GetType().Name + "." + where + ")";
             Errors.Add(msg + "\n" + ex.StackTrace);

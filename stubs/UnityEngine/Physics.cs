@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine's 2D physics, in its plainest form: bodies keep their velocity and
-// fall with gravity, a body is pushed back out of a solid collider, and overlapping colliders send
-// the trigger and collision messages. The 3D physics is plainer still: no simulation.
+// Stand-in for the Unity engine's 2D physics, in its plainest form: bodies keep their velocity, turn
+// by their angular velocity and fall with gravity, a body is pushed back out of a solid collider,
+// and overlapping colliders send the trigger and collision messages. The 3D physics is plainer still: no simulation.
 using System;
 using System.Collections.Generic;
 
@@ -108,6 +108,7 @@ namespace UnityEngine
             {
                 if (!rb.isKinematic) rb.velocity += gravity * rb.gravityScale * dt;
                 rb.transform.position += (Vector3)(rb.velocity * dt);
+                if (rb.angularVelocity != 0) rb.transform.rotation = Quaternion.Euler(rb.transform.rotation.eulerAngles + new Vector3(0, 0, rb.angularVelocity * dt));
             }
             List<Collider2D> cols = Colliders();
             HashSet<Tuple<Collider2D, Collider2D>> now = new HashSet<Tuple<Collider2D, Collider2D>>();

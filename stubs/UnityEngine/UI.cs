@@ -37,7 +37,7 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
         /// <summary>The host's `tap`: what a click does.</summary>
-        public void Press() { if (isActiveAndEnabled) onClick.Invoke(); }
+        public void Press() { if (isActiveAndEnabled) Engine.Click(this, onClick.Invoke); }
     }
     public class Toggle : Selectable
     {
@@ -64,7 +64,7 @@ namespace UnityEngine.UI
         }
         internal void SwitchOff() { m_IsOn = false; onValueChanged.Invoke(false); }
         /// <summary>The host's `tap`: a click switches it on, or off outside a group.</summary>
-        public void Press() { if (isActiveAndEnabled) isOn = m_Group != null && !m_Group.allowSwitchOff ? true : !isOn; }
+        public void Press() { if (isActiveAndEnabled) Engine.Click(this, () => isOn = m_Group != null && !m_Group.allowSwitchOff ? true : !isOn); }
     }
     public class ToggleGroup : Behaviour
     {
