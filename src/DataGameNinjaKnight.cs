@@ -89,6 +89,7 @@ public class DataGameNinjaKnight {
 
 			_instance = new DataGameNinjaKnight ();
 			CalveLin.DataGameController.createFirstFileJSON (_instance,mDataReaderInterface);
+			ControllPrisoners.Instance.init ();
 
 			_instance.updateStringDataNoSCORE();
 		}

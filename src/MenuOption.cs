@@ -74,8 +74,8 @@ public class MenuOption : MonoBehaviour
 
     void Start()
     {
-        // TARGET may still be null here; PauseOption looks it up again, but onAnimation and
-        // onSTOPAnimation use the cached player and need it set.
+        // TARGET may still be null here; PauseOption looks it up again, and FixedUpdate sets the
+        // cached player that onAnimation and onSTOPAnimation use once it is made.
         PLAYER = ExecutorSingleton.Instance.TARGET; //устроен так, чтоб брать значение игрока 
         if (PLAYER != null)
         {

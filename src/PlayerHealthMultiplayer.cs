@@ -24,10 +24,17 @@ public class PlayerHealthMultiplayer : Photon.MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Coming back after a death (reactiveObject enables this again) gives full health.
+	/// Coming back after a death (reactiveObject enables this again) gives full health and shows
+	/// the bar that onDEAD hid.
 	/// </summary>
 	void OnEnable () {
 		ActualHealth = MaxHealth;
+		if (healthPanel != null) {
+			healthPanel.SetActive (true);
+		}
+		if (healthBarSlider != null) {
+			healthBarSlider.gameObject.SetActive (true);
+		}
 		UpdateHealthBar ();
 	}
 

@@ -79,6 +79,8 @@ namespace Game.Tests
                 run.Wait(5);
                 Assert.True(Peer().transform.GetChild(0).gameObject.activeSelf);
                 Assert.Equal(health.MaxHealth, health.ActualHealth);
+                Assert.True(health.healthBarSlider.gameObject.activeInHierarchy);
+                Assert.Equal(health.MaxHealth, health.healthBarSlider.value);
             }
         }
 

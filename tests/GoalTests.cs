@@ -119,6 +119,14 @@ namespace Game.Tests
                 Assert.NotNull(run.Find("panelNEXTLEVEL"));
                 Place(run, 80);
                 Assert.Null(run.Find("panelNEXTLEVEL"));
+                run.Do("key Escape");
+                run.Wait(0.3f);
+                run.Tap("PanelMenuOption/Quit");
+                run.Wait(3);
+                Assert.Equal(0, run.Scene);
+                Assert.Empty(GameObject.FindGameObjectsWithTag("Player"));
+                run.Do("key Escape");
+                Assert.NotNull(run.Find("PANEL_QUIT"));
             }
             using (GameRun run = GameRun.AtLevel(30))
             {

@@ -74,7 +74,8 @@ namespace Game.Tests
             {
                 DataGameNinjaKnight.Instance.Score = 5000;
                 DataGameNinjaKnight.Instance.Level = 5;
-                DataGameNinjaKnight.Instance.updateStringData();
+                DataGameNinjaKnight.Instance.PRISONERS = 2;
+                run.Get<LoadOnClick>("LoadOnClick").saveAllData();
                 run.Tap("onDeleteFile");
                 run.Tap("dismissPopUp");
                 Assert.True(File.Exists(run.SavePath));
@@ -86,6 +87,7 @@ namespace Game.Tests
                 Assert.NotNull(run.Find("ControllMain"));
                 Assert.Equal(0f, run.SavedData.Score);
                 Assert.Equal(0, run.SavedData.Level);
+                Assert.Equal(0, run.SavedData.PRISONERS);
                 Assert.Equal(0f, DataGameNinjaKnight.Instance.Score);
             }
         }

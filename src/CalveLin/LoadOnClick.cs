@@ -227,6 +227,9 @@ namespace CalveLin
             if (PLAYER == null)
             {
                 PLAYER = ExecutorSingleton.Instance.TARGET;
+            }
+            if (DontDestroy == null)
+            {
                 DontDestroy = PLAYER;
             }
             // Registers again if the singleton lost its reference, as after a scene change.
