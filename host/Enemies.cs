@@ -1,5 +1,6 @@
 // The enemies of the level scenes: each kind's prefab with what its scripts need, under an
-// AllEnemyControllerObject, a spawner holding some of them, a cannon and a timed launcher.
+// AllEnemyControllerObject (one of them with a shield), a spawner holding some of them, a cannon
+// and a timed launcher.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,6 +22,7 @@ namespace GameHost
             e.AddComponent<BoxCollider2D>().size = new Vector2(1, 2);
             Animator anim = e.AddComponent<Animator>();
             e.AddComponent<AudioSource>();
+            e.AddComponent<AudioController>();
             T ai = e.AddComponent<T>();
             ai.anim = anim;
             EnemyHP hp = e.AddComponent<EnemyHP>();
@@ -96,6 +98,18 @@ namespace GameHost
             coinsPrefab = CoinsPrefab();
         }
 
+        /// <summary>A walker with a sword and two attacks that runs at the player within 8.</summary>
+        static EnemyAIStronger Stronger(string name, Transform all, float x)
+        {
+            EnemyAIStronger stronger = Enemy<EnemyAIStronger>(name, all, x);
+            stronger.nEnemyAttacks = 2;
+            stronger.moveSPEED = stronger.maxSPEED = 4;
+            stronger.rangeToRun = 8;
+            stronger.rangeToAttack = 2;
+            Blade(stronger);
+            return stronger;
+        }
+
         static void Enemies()
         {
             Transform all = Ui.Add<AllEnemyControllerObject>("AllEnemyControllerObject", null).transform;
@@ -109,7 +123,7 @@ namespace GameHost
             Blade(fighter);
 
             EnemyAIFly fly = Enemy<EnemyAIFly>("EnemyAIFly", all, 130, 3);
-            fly.GetComponent<Rigidbody2D>().gravityScale = 0;
+            fly.GetComponent<Rigidbody2D>().isKinematic = true;
             fly.RANGE_TO_CATCH = 10;
             ContactDamage(fly.transform);
 
@@ -119,14 +133,20 @@ namespace GameHost
             shooter.groundCheck = shooter.transform.Find("EnemyGroundCheck");
             shooter.FoundGroundCheck = shooter.groundCheck;
 
-            EnemyAIStronger stronger = Enemy<EnemyAIStronger>("EnemyAIStronger", all, 160);
-            stronger.nEnemyAttacks = 2;
-            stronger.moveSPEED = stronger.maxSPEED = 4;
-            stronger.rangeToAttack = 2;
-            stronger.rangeToShoot = 8;
+            EnemyAIStronger stronger = Stronger("EnemyAIStronger", all, 160);
+            stronger.rangeToShoot = 16;
             stronger.isSHOOTER = true;
             Shooter(stronger.transform);
-            Blade(stronger);
+
+            ShieldEnemy shield = Stronger("ShieldEnemy", all, 170).gameObject.AddComponent<ShieldEnemy>();
+            shield.aiStronger = shield.GetComponent<EnemyAIStronger>();
+            shield.enemyHP = shield.GetComponent<EnemyHP>();
+            shield.enemyHP.isSHIELD = true;
+            BoxCollider2D front = Ui.Add<BoxCollider2D>("Shield", shield.transform);
+            front.tag = "EnemyShield";
+            front.isTrigger = true;
+            front.offset = new Vector2(-0.6f, 0);
+            front.size = new Vector2(0.3f, 1.8f);
 
             EnemyKnight knight = Enemy<EnemyKnight>("EnemyKnight", all, 180);
             knight.KNIGHT_ANIMATOR = knight.anim;
@@ -147,6 +167,7 @@ namespace GameHost
             cannon.transform.position = new Vector3(220, 0, 0);
             ShootAtTime launcher = cannon.AddComponent<ShootAtTime>();
             cannon.AddComponent<AudioSource>();
+            cannon.AddComponent<AudioController>();
             launcher.launchPoint = cannon.transform;
             launcher.time = 1;
             launcher.timeRepeat = 2;

@@ -77,7 +77,7 @@ namespace GameHost
 
             RandomObject props = Ui.Add<RandomObject>("RandomObject", null);
             props.transform.position = new Vector3(35, 0, 0);
-            props.objects = new[] { Part("barrel", props.transform).gameObject, Part("crate", props.transform).gameObject };
+            props.objects = new[] { Engine.RegisterPrefab(Part("barrel", null).gameObject), Engine.RegisterPrefab(Part("crate", null).gameObject) };
             Ui.Add<EffectOnAwakeScript>("Fireflies", null).prefabObj = Effect("firefly", 3);
             GameObject crate = Ui.Obj("Crate", null);
             crate.transform.position = new Vector3(38, 0, 0);

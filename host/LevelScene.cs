@@ -27,6 +27,7 @@ namespace GameHost
             levelValue.DontDestroyPrefab = PlayerPrefab();
 
             GameObject hud = Ui.Obj("HUD", null);
+            hud.AddComponent<AudioController>();
             ScoreManager score = hud.AddComponent<ScoreManager>();
             score.Score = Ui.Text("Score", hud.transform, "0");
             score.plusSCORE = Ui.Obj("plusSCORE", hud.transform, false);

@@ -37,6 +37,7 @@ namespace GameHost
             root.AddComponent<BoxCollider2D>().size = new Vector2(1, 2);
             Animator anim = root.AddComponent<Animator>();
             AudioSource audio = root.AddComponent<AudioSource>();
+            root.AddComponent<AudioController>();
             ControllerPlayer2D player = root.AddComponent<ControllerPlayer2D>();
             ComboSystem combo = root.AddComponent<ComboSystem>();
             PlayerManager manager = root.AddComponent<PlayerManager>();
@@ -48,6 +49,7 @@ namespace GameHost
             player.rigidBody = body;
             player.mAudio = audio;
             player.maxSpeed = 8;
+            player.speedInLiquid = 4;
             player.moveForce = 100;
             player.GROUND = 1 << Layer(GroundLayer);
             player.freePrison = Ui.Clip("freePrison");
@@ -141,6 +143,7 @@ namespace GameHost
             manager.BANDA1_SP = Part("BANDA1", t); manager.BANDA1 = manager.BANDA1_SP.gameObject;
             manager.BANDA2_SP = Part("BANDA2", t); manager.BANDA2 = manager.BANDA2_SP.gameObject;
             manager.ShoulderArmour = Part("ShoulderArmour", t).gameObject;
+            manager.ShoulderArmour.SetActive(false);
             manager.ninja_Weapon = Part("ninja_Weapon", t).gameObject;
             manager.Slashs = new[] { Part("Slash1", t), Part("Slash2", t) };
         }

@@ -10,7 +10,7 @@ namespace Game.Tests
         static GameRun AtBoss(int level)
         {
             GameRun run = GameRun.AtLevel(level);
-            run.Player.transform.position = new Vector3(246, 0, 0);
+            run.Player.transform.position = new Vector3(235, 0, 0);
             run.Wait(0.1f);
             return run;
         }
@@ -26,7 +26,11 @@ namespace Game.Tests
                 Assert.False(player.enabled);
                 Assert.Equal("StartAnimIDLE", run.Get<Animator>("Boss").currentState);
                 Assert.False(run.Get<AIBossPattern>("Boss").enabled);
-                run.Wait(5);
+                run.Wait(3);
+                Assert.Equal("BringSword", run.Get<Animator>("Boss").currentState);
+                Assert.Equal(241.7f, run.Find("Boss").transform.position.x, 1);
+                Assert.Equal(235f, run.Player.transform.position.x, 1);
+                run.Wait(2);
                 Assert.True(run.Get<AIBossPattern>("Boss").enabled);
                 Assert.NotNull(run.Find("BossMusic"));
                 Assert.NotNull(run.Find("BossHealth"));
@@ -62,14 +66,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AKilledBossReportsItsAchievementAndOpensThePortal()
+        public void AFoughtBossStaysInItsArenaAndItsDeathReportsItsAchievementAndOpensThePortal()
         {
             using (GameRun run = AtBoss(10))
             {
                 run.Tap("onSkipAnimation");
-                EnemyHP boss = run.Get<EnemyHP>("Boss");
-                boss.Hurt(1000, 0, 0, 1, 0, 1);
-                run.Wait(0.1f);
+                Transform boss = run.Find("Boss").transform;
+                for (int i = 0; i < 1200 && run.Find("Boss") != null; i++)
+                {
+                    Assert.InRange(boss.position.x, 228.5f, 265.5f);
+                    float d = boss.position.x - run.Player.transform.position.x;
+                    run.Do("pad " + Mathf.Sign(d));
+                    if (Mathf.Abs(d) < 1.8f) run.Do("press Slash");
+                    run.Wait(0.1f);
+                }
+                run.Do("pad 0");
                 Assert.Null(run.Find("Boss"));
                 Assert.Null(run.Find("BossMusic"));
                 Assert.Contains("ACHIEVEMENT_ID_METAL_KNIGHT", PlayGamesPlatform.Instance.Unlocked);

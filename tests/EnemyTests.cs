@@ -13,18 +13,25 @@ namespace Game.Tests
             go.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         }
 
+        /// <summary>The enemy held still at enemyX, with the player at playerX.</summary>
+        static EnemyHP HoldStill(GameRun run, string name, float enemyX, float playerX)
+        {
+            EnemyHP enemy = run.Get<EnemyHP>(name);
+            enemy.GetComponent<AIEnemy>().enabled = false;
+            Place(run, enemy.gameObject, enemyX);
+            Place(run, run.Player, playerX);
+            run.Wait(0.1f);
+            return enemy;
+        }
+
         [Fact]
         public void ASwordStrikeHurtsAnEnemyByTheDamageRules()
         {
             using (GameRun run = GameRun.AtLevel(2))
             {
-                EnemyHP enemy = run.Get<EnemyHP>("EnemyAIStupid");
-                enemy.GetComponent<EnemyAIStupid>().enabled = false;
+                EnemyHP enemy = HoldStill(run, "EnemyAIStupid", 101.5f, 100);
                 enemy.PHISICAL_Defese = 2;
                 Sword sword = run.Player.GetComponentInChildren<Sword>(true);
-                Place(run, enemy.gameObject, 101.5f);
-                Place(run, run.Player, 100);
-                run.Wait(0.1f);
                 float before = enemy.HEALTH;
                 run.Do("press Slash");
                 float expected = DamageKalculator.getTotalDamage(sword.TYPE_DAMAGE, enemy.WEAKNESS, sword.TYPE_EFFECT, sword.damage, sword.damagePOWER,
@@ -46,14 +53,24 @@ namespace Game.Tests
 
             using (GameRun run = GameRun.AtLevel(2))
             {
-                EnemyHP enemy = run.Get<EnemyHP>("EnemyKnight");
-                enemy.isSHIELD = true;
-                float before = enemy.HEALTH;
-                enemy.Hurt(30, 0, 0, 1, 0, Mathf.Sign(enemy.transform.localScale.x));
-                Assert.Equal(before, enemy.HEALTH);
-                enemy.Hurt(30, 0, 0, 1, 0, -Mathf.Sign(enemy.transform.localScale.x));
-                Assert.Equal(before - 30, enemy.HEALTH);
+                EnemyHP shield = HoldStill(run, "ShieldEnemy", 171.5f, 170);
+                shield.transform.localScale = Vector3.one;
+                float before = shield.HEALTH;
+                run.Do("press Slash");
+                run.Wait(0.3f);
+                Assert.Equal(before, shield.HEALTH);
+                Assert.Contains(run.Player.GetComponent<AudioSource>().played, c => c.name == "impactObstacle1");
+                Place(run, run.Player, 173);
+                run.Do("pad -1");
+                run.Wait(0.04f);
+                run.Do("pad 0");
+                run.Do("press Slash");
+                Assert.True(shield.HEALTH < before);
+
                 EnemyHP safe = run.Get<EnemyHP>("EnemyAIFly");
+                safe.Hurt(1, 0, 3000, 1, 0, 1);
+                run.Wait(1);
+                Assert.InRange(safe.transform.position.y, 0, 4);
                 safe.isSafeHit = true;
                 safe.Hurt(500, 0, 0, 1, 0, 1);
                 Assert.Equal(10f, safe.HEALTH);
@@ -76,7 +93,7 @@ namespace Game.Tests
                 Assert.NotNull(run.Find("coins(Clone)"));
                 Assert.Equal(1, ExecutorSingleton.Instance.mStaticLevelValue.levelEnemyKilled);
                 Assert.Equal(1, DataGameNinjaKnight.Instance.N_ENEMIES);
-                Assert.Equal(5, run.Find("CanvasEnemy").transform.childCount - 1);
+                Assert.Equal(6, run.Find("CanvasEnemy").transform.childCount - 1);
             }
         }
 
@@ -85,11 +102,7 @@ namespace Game.Tests
         {
             using (GameRun run = GameRun.AtLevel(2))
             {
-                EnemyHP enemy = run.Get<EnemyHP>("EnemyAIStupid");
-                enemy.GetComponent<EnemyAIStupid>().enabled = false;
-                Place(run, enemy.gameObject, 104);
-                Place(run, run.Player, 100);
-                run.Wait(0.1f);
+                EnemyHP enemy = HoldStill(run, "EnemyAIStupid", 104, 100);
                 float before = enemy.HEALTH;
                 run.Do("press Shoot");
                 run.Wait(0.5f);
@@ -118,6 +131,14 @@ namespace Game.Tests
                 Place(run, run.Player, 140);
                 run.Wait(4);
                 Assert.True(health.ActualHealth < before);
+
+                before = health.ActualHealth;
+                foreach (string other in new[] { "EnemyAIShooter", "ShieldEnemy", "EnemyKnight", "ShootAtTime" }) Object.Destroy(run.Find(other));
+                GameObject stronger = run.Find("EnemyAIStronger");
+                Place(run, run.Player, stronger.transform.position.x - 1.5f);
+                for (int i = 0; i < 80 && health.ActualHealth == before; i++) run.Wait(0.1f);
+                Assert.Contains(stronger.GetComponent<Animator>().triggers, t => t.StartsWith("Attack"));
+                Assert.Equal(before - (10 - health.totalArmoursDefense), health.ActualHealth, 3);
             }
         }
     }

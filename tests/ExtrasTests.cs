@@ -70,6 +70,8 @@ namespace Game.Tests
                 Assert.True(far.material.mainTextureOffset.x > 0);
                 Assert.True(run.Get<MeshRenderer>("Sky").material.mainTextureOffset.x != 0);
                 Assert.NotEqual(0f, run.Find("RotateObject").transform.rotation.eulerAngles.z);
+                Assert.Equal(0, run.Find("RandomObject").transform.childCount);
+                Assert.True(run.Find("barrel(Clone)") != null ^ run.Find("crate(Clone)") != null);
             }
         }
     }

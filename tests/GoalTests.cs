@@ -152,6 +152,7 @@ namespace Game.Tests
                 ControllerPlayer2D player = run.Player.GetComponent<ControllerPlayer2D>();
                 Place(run, 42);
                 Assert.Equal(player.speedInLiquid, player.myVelocity);
+                Assert.True(player.myVelocity < player.maxSpeed);
                 Assert.NotNull(run.Find("splash(Clone)"));
                 player.JumpCount = 2;
                 run.Wait(0.1f);

@@ -13,7 +13,7 @@ namespace Game.Tests
             string data = GameRun.NewDataFolder();
             using (GameRun menu = GameRun.AtMenu(data))
             {
-                ItemSet heavy = DataGameNinjaKnight.Instance.MARKET.FindLast(i => i.Type == 2 && i.Mass > 1 && i.HP > 0);
+                ItemSet heavy = DataGameNinjaKnight.Instance.MARKET.FindLast(i => i.Type == 2 && i.Mass > 1.5f && i.Mass < 2.6f && i.HP > 0);
                 DataGameNinjaKnight.Instance.ITEMS[1] = heavy;
                 DataGameNinjaKnight.Instance.updateStringData();
             }
@@ -29,6 +29,7 @@ namespace Game.Tests
                 PlayerHealth health = run.Player.GetComponent<PlayerHealth>();
                 Assert.Equal(100 + hp, health.MaxHealth, 3);
                 Assert.Equal(defense, health.totalArmoursDefense, 3);
+                Assert.False(run.Player.transform.Find("ShoulderArmour").gameObject.activeSelf);
                 Assert.Equal(health.MaxHealth, health.healthBarSlider.value, 3);
                 Assert.Equal(3, player.AMMO_STARS);
                 Assert.NotNull(run.Find("TCKCANVAS/Star3"));

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using CalveLin;
 using UnityEngine;
 using Xunit;
@@ -51,6 +52,8 @@ namespace Game.Tests
                 Assert.Equal("Music ON", run.Text("onMusicEnabed/onMusicEnabedLabel"));
                 Assert.False(run.Get<AudioSource>("MusicTheme").mute);
             }
+            using (GameRun run = GameRun.AtLevel(2, data))
+                Assert.All(Engine.AllActive().SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.GetComponent<MusicScript>() == null), a => Assert.True(a.mute, a.name));
             Directory.Delete(data, true);
         }
 
