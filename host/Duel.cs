@@ -87,9 +87,7 @@ namespace GameHost
             match.PrefabsToInstantiate = new[] { DuelPlayerPrefab() };
             Ui.Add<PlayerRoomIndexing>("PlayerRoomIndexing", null);
 
-            MenuOption menu = Ui.Add<MenuOption>("MenuOption", u);
-            menu.isMultiplayerSession = true;
-            menu.gameObject.AddComponent<AudioSource>();
+            PauseMenu(u, QuitPrompt(u)).isMultiplayerSession = true;
 
             for (int i = 0; i < 2; i++)
             {

@@ -19,6 +19,7 @@ namespace GameHost
             follow.maxXAndY = new Vector2(50, 50);
             follow.minXAndY = new Vector2(-50, -50);
             Ui.Add<LoadOnClick>("LoadOnClick", null).mAudio = Ui.Obj("click", null).AddComponent<AudioSource>();
+            Ui.Add<StaticLevelValue>("StaticLevelValue", null);
             CreditsController credits = Ui.Add<CreditsController>("CreditsController", null);
             credits.HEAD = Ui.Sprite("creditsHEAD");
             Ui.Text("Credits", null, "Thanks for playing");

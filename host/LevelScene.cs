@@ -110,14 +110,34 @@ namespace GameHost
             if (portal) Box("Portal", null, 90, 0, 2, 3, true).gameObject.AddComponent<PortalNextLevel>();
         }
 
-        /// <summary>LoadOnClick with its quit prompt and the end-of-level panel.</summary>
-        static LoadOnClick LevelFlow(Transform hud)
+        /// <summary>LoadOnClick with the quit prompt that the back key opens.</summary>
+        static LoadOnClick QuitPrompt(Transform parent)
         {
-            LoadOnClick load = Ui.Add<LoadOnClick>("LoadOnClick", hud);
+            LoadOnClick load = Ui.Add<LoadOnClick>("LoadOnClick", parent);
             load.mAudio = load.gameObject.AddComponent<AudioSource>();
             load.PANEL_QUIT = Ui.Obj("PANEL_QUIT", load.transform, false);
             Ui.Button(load.PANEL_QUIT.transform, load.closePanelQUIT);
             Ui.Button(load.PANEL_QUIT.transform, load.onQUITApplication);
+            return load;
+        }
+
+        /// <summary>MenuOption with the pause button and the pause panel's resume and quit.</summary>
+        static MenuOption PauseMenu(Transform hud, LoadOnClick load)
+        {
+            MenuOption menu = Ui.Add<MenuOption>("MenuOption", hud);
+            menu.gameObject.AddComponent<AudioSource>();
+            menu.ResumeButton = Ui.Button(menu.transform, menu.PauseOption).gameObject;
+            menu.PanelMenuOption = Ui.Obj("PanelMenuOption", menu.transform, false);
+            menu.PanelMenuOption.AddComponent<Animator>();
+            Ui.Button(menu.PanelMenuOption.transform, menu.ResumeOption);
+            Ui.Button(menu.PanelMenuOption.transform, load.Quit);
+            return menu;
+        }
+
+        /// <summary>LoadOnClick with its quit prompt and the end-of-level panel.</summary>
+        static LoadOnClick LevelFlow(Transform hud)
+        {
+            LoadOnClick load = QuitPrompt(hud);
             load.PanelEndLevel = Ui.Obj("PanelEndLevel", load.transform, false);
             load.PanelEndLevel.AddComponent<Animator>();
             Transform end = load.PanelEndLevel.transform;
@@ -134,18 +154,12 @@ namespace GameHost
             return load;
         }
 
-        /// <summary>MenuOption: the pause panel, the pause button, the death panel, the prisoner icons and the skip button.</summary>
+        /// <summary>MenuOption: the pause panel with the level's title and restart, the death panel, the prisoner icons and the skip button.</summary>
         static void LevelMenu(Transform hud, LoadOnClick load)
         {
-            MenuOption menu = Ui.Add<MenuOption>("MenuOption", hud);
-            menu.gameObject.AddComponent<AudioSource>();
-            menu.ResumeButton = Ui.Button(menu.transform, menu.PauseOption).gameObject;
-            menu.PanelMenuOption = Ui.Obj("PanelMenuOption", menu.transform, false);
-            menu.PanelMenuOption.AddComponent<Animator>();
+            MenuOption menu = PauseMenu(hud, load);
             menu.textLEVEL = Ui.Text("textLEVEL", menu.PanelMenuOption.transform);
-            Ui.Button(menu.PanelMenuOption.transform, menu.ResumeOption);
             Ui.Button(menu.PanelMenuOption.transform, load.ReLoadScene);
-            Ui.Button(menu.PanelMenuOption.transform, load.Quit);
             menu.PanelDIE = Ui.Obj("PanelDIE", menu.transform, false);
             menu.PanelDIE.AddComponent<Animator>();
             Ui.Button(menu.PanelDIE.transform, load.ReLoadScene);

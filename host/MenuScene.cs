@@ -108,13 +108,8 @@ namespace GameHost
             menu.PanelSettings = Ui.Obj("PanelSettings", c, false);
             Settings(menu);
 
-            GameObject loadObject = Ui.Obj("LoadOnClick", root);
-            LoadOnClick load = loadObject.AddComponent<LoadOnClick>();
-            load.mAudio = loadObject.AddComponent<AudioSource>();
-            load.PANEL_QUIT = Ui.Obj("PANEL_QUIT", loadObject.transform, false);
+            LoadOnClick load = QuitPrompt(root);
             Ui.Text("quitQuestion", load.PANEL_QUIT.transform, "Quit the game?");
-            Ui.Button(load.PANEL_QUIT.transform, load.closePanelQUIT);
-            Ui.Button(load.PANEL_QUIT.transform, load.onQUITApplication);
             Ui.Button(select, load.loadDUELROOM);
         }
 
@@ -133,13 +128,11 @@ namespace GameHost
             settings.InactiveMusic = Ui.Sprite("InactiveMusic");
             settings.InactiveSound = Ui.Sprite("InactiveSound");
             settings._BackgroundMusic = Ui.Image("BackgroundMusic", p, settings._BackgroundActiveMusic);
-            settings.musicToggle = Ui.Toggle(p, settings.onMusicEnabed, null, "");
+            settings.musicToggle = Ui.Toggle(p, settings.onMusicEnabed, null, "Music ON", true);
             settings.musicToggleTEXT = settings.musicToggle.GetComponentInChildren<Text>(true);
-            settings.musicToggleTEXT.text = "Music ON";
             settings._BackgroundSound = Ui.Image("BackgroundSound", p, settings._BackgroundActiveSound);
-            settings.soundsToggle = Ui.Toggle(p, settings.onSoundsEnabed, null, "");
+            settings.soundsToggle = Ui.Toggle(p, settings.onSoundsEnabed, null, "Sound FX ON", true);
             settings.soundToggleTEXT = settings.soundsToggle.GetComponentInChildren<Text>(true);
-            settings.soundToggleTEXT.text = "Sound FX ON";
             foreach (UnityEngine.Events.UnityAction a in new UnityEngine.Events.UnityAction[] {
                 settings.openInfo, settings.onRateThisApp, settings.goToFacebookPage, settings.onDeleteFile,
                 settings.onShowAchievement, settings.onShowLeaderboard, settings.onShowLeaderboardMultiplayer,
@@ -245,10 +238,14 @@ namespace GameHost
             return panel;
         }
 
+        public const float IntroSeconds = 12;
+
         static void Intro()
         {
             IntroSceneScript intro = Ui.Add<IntroSceneScript>("IntroSceneScript", null);
             Ui.Button(intro.transform, intro.onSkipAndGo);
+            // The intro's animation calls onSkipAndGo as it ends.
+            intro.Invoke("onSkipAndGo", IntroSeconds);
             LoadingScreen();
         }
     }

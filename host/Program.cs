@@ -25,6 +25,8 @@ namespace GameHost
                 else if (args[i] == "--signed-out") PlayGamesPlatform.StartSignedOut = true;
                 else { Console.Error.WriteLine("usage: host [--data DIR] [--scene INDEX|NAME] [--signed-out]"); return 2; }
             }
+            int index = SceneIndex(scene);
+            if (index < 0 || index >= Scenes.Names.Length) { Console.Error.WriteLine("no scene " + scene); return 2; }
             Start(data, scene);
             string line;
             while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
@@ -41,9 +43,13 @@ namespace GameHost
         {
             Application.persistentDataPath = dataFolder;
             Scenes.Register();
+            Engine.LoadSceneNow(SceneIndex(scene));
+        }
+
+        static int SceneIndex(string scene)
+        {
             int index;
-            if (!int.TryParse(scene, out index)) index = UnityEngine.SceneManagement.SceneManager.sceneCountInBuildSettings > 0 ? Scenes.IndexOf(scene) : -1;
-            Engine.LoadSceneNow(index);
+            return int.TryParse(scene, out index) ? index : Scenes.IndexOf(scene);
         }
 
         /// <summary>Runs one command; returns what it prints, or null for quit.</summary>

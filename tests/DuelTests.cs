@@ -54,9 +54,12 @@ namespace Game.Tests
                 Assert.True(Mine().transform.position.x > -7);
                 run.Do("pad 0");
 
-                Assert.Equal("", Program.Tap("onLoadingMAIN"));
-                Assert.Contains("NullReferenceException", Assert.Single(Engine.Errors));
-                Engine.Errors.Clear();
+                string clock = run.Text("TIMER_MATCH");
+                run.Tap("PauseOption");
+                run.Wait(5);
+                Assert.NotNull(run.Find("PanelMenuOption"));
+                Assert.NotEqual(clock, run.Text("TIMER_MATCH"));
+                run.Tap("PanelMenuOption/Quit");
                 run.Wait(3);
                 Assert.Equal(0, run.Scene);
             }
@@ -81,6 +84,12 @@ namespace Game.Tests
                 Assert.Equal(health.MaxHealth, health.ActualHealth);
                 Assert.True(health.healthBarSlider.gameObject.activeInHierarchy);
                 Assert.Equal(health.MaxHealth, health.healthBarSlider.value);
+
+                Assert.Equal("", Program.Tap("onLoadingMAIN"));
+                Assert.Contains("NullReferenceException", Assert.Single(Engine.Errors));
+                Engine.Errors.Clear();
+                run.Wait(3);
+                Assert.Equal(0, run.Scene);
             }
         }
 

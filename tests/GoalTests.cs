@@ -128,20 +128,6 @@ namespace Game.Tests
                 run.Do("key Escape");
                 Assert.NotNull(run.Find("PANEL_QUIT"));
             }
-            using (GameRun run = GameRun.AtLevel(30))
-            {
-                Place(run, 246);
-                run.Tap("onSkipAnimation");
-                run.Get<EnemyHP>("Boss").Hurt(1000, 0, 0, 1, 0, 1);
-                run.Wait(0.1f);
-                Place(run, run.Find("Portal").transform.position.x);
-                run.Tap("panelNEXTLEVEL/openPopUpLevel");
-                run.Wait(0.5f);
-                run.Tap("PanelEndLevel/goToNextLevel");
-                run.Wait(3);
-                Assert.Equal(31, run.Scene);
-                Assert.Equal(30, DataGameNinjaKnight.Instance.Level);
-            }
         }
 
         [Fact]

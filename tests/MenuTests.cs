@@ -69,17 +69,19 @@ namespace Game.Tests
                 Assert.Equal(2, run.Scene);
                 Assert.Null(run.Find("loadingUI"));
             }
-            using (GameRun run = GameRun.AtMenu())
-            {
-                run.Tap("tapSTART");
-                run.Tap("openLevelsWORLD1");
-                run.Tap("loadScene#1");
-                run.Wait(2);
-                Assert.Equal("INTRO_SCENE", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-                run.Tap("onSkipAndGo");
-                run.Wait(2);
-                Assert.Equal(1, run.Scene);
-            }
+            foreach (bool skip in new[] { true, false })
+                using (GameRun run = GameRun.AtMenu())
+                {
+                    run.Tap("tapSTART");
+                    run.Tap("openLevelsWORLD1");
+                    run.Tap("loadScene#1");
+                    run.Wait(2);
+                    Assert.Equal("INTRO_SCENE", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                    if (skip) run.Tap("onSkipAndGo");
+                    else run.Wait(GameHost.Scenes.IntroSeconds);
+                    run.Wait(2);
+                    Assert.Equal(1, run.Scene);
+                }
         }
 
         [Fact]

@@ -45,6 +45,8 @@ namespace Game.Tests
             }
             using (GameRun run = AtSettings(data))
             {
+                Assert.Equal("Music OFF", run.Text("onMusicEnabed/onMusicEnabedLabel"));
+                Assert.Equal("Sound FX OFF", run.Text("onSoundsEnabed/onSoundsEnabedLabel"));
                 Assert.False(SettingsController.Instance.isMusicEnabled());
                 Assert.False(run.Get<UnityEngine.UI.Toggle>("onSoundsEnabed").isOn);
                 Assert.True(run.Get<AudioSource>("MusicTheme").mute);
