@@ -6,8 +6,6 @@ public class ItemCheckIsEquipped {
 	static ItemCheckIsEquipped _instance;
 
 	public ItemMarket mOrigin;
-	public int type;
-	public string nameItem;
 
 	public static ItemCheckIsEquipped Instance () {
 		if (_instance == null) {
@@ -18,8 +16,6 @@ public class ItemCheckIsEquipped {
 
 	public void setEquipped (ItemMarket itemMarket, int type, string name) {
 		mOrigin = itemMarket;
-		this.type = type;
-		nameItem = name;
 	}
 
 	/// <summary>

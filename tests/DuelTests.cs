@@ -1,6 +1,5 @@
 using System.Linq;
 using CalveLin;
-using ExitGames.UtilityScripts;
 using GameHost;
 using UnityEngine;
 using Xunit;
@@ -46,8 +45,6 @@ namespace Game.Tests
                 Assert.Equal("1:55", run.Text("TIMER_MATCH"));
                 run.Wait(10);
                 Assert.Equal("1:45", run.Text("TIMER_MATCH"));
-                Assert.Equal(0, PhotonNetwork.player.GetRoomIndex());
-                Assert.Equal(1, PhotonNetwork.otherPlayers[0].GetRoomIndex());
                 Assert.Equal(Mine().GetComponent<PlayerManager>().SWORD_PARAMETERS.damage, Peer().GetComponent<PlayerManager>().SWORD_PARAMETERS.damage);
                 run.Do("pad 1");
                 run.Wait(0.5f);

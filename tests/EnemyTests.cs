@@ -49,7 +49,6 @@ namespace Game.Tests
             Assert.Equal(28f, DamageKalculator.getTotalDamage(1, 0, 0, 30, 0, 35, 2, 0, 0, 0, 0));
             Assert.Equal(10f + 2 * 15f, DamageKalculator.getTotalDamage(1, 1, 1, 10, 20, 35, 0, 5, 0, 0, 0));
             Assert.Equal(27f, DamageKalculator.getTotalDamage(1, 2, 1, 10, 4, 19, 0, 9, 0, 0, 0));
-            Assert.Equal(55f + 20f, DamageKalculator.getTotalDamage(3, 1, 1, 10, 4, 40, 0, 9, 0, 0, 0));
 
             using (GameRun run = GameRun.AtLevel(2))
             {

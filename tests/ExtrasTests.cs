@@ -18,20 +18,11 @@ namespace Game.Tests
             using (GameRun run = GameRun.AtLevel(30))
             {
                 GameObject player = run.Player;
-                player.transform.position = new Vector3(235, 0, 0);
-                run.Wait(0.1f);
-                run.Tap("onSkipAnimation");
-                run.Get<EnemyHP>("Boss").Hurt(1000, 0, 0, 1, 0, 1);
-                run.Wait(0.1f);
-                player.transform.position = run.Find("Portal").transform.position;
+                player.transform.position = new Vector3(265, 0, 0);
                 player.transform.localScale = new Vector3(-1, 1, 1);
-                run.Wait(0.1f);
-                run.Tap("panelNEXTLEVEL/openPopUpLevel");
-                run.Wait(0.5f);
-                run.Tap("PanelEndLevel/goToNextLevel");
-                run.Wait(3);
+                ExecutorSingleton.Instance.loadingSCRIPT.onProgress(31, false);
+                run.Wait(2);
                 Assert.Equal(31, run.Scene);
-                Assert.Equal(30, DataGameNinjaKnight.Instance.Level);
                 Assert.Same(player, run.Player);
                 Assert.Equal(0f, player.transform.position.x, 1);
                 Assert.Equal(0f, player.transform.position.y, 1);

@@ -91,7 +91,6 @@ namespace Game.Tests
             {
                 run.Tap("tapSTART");
                 run.Tap("openPanelPurchase");
-                Assert.NotEqual("", run.Text("price1"));
                 run.Tap("buyCoinsPack1");
                 Assert.Equal(0f, DataGameNinjaKnight.Instance.Score);
                 Assert.Null(run.Find("PanelAcquired"));

@@ -37,11 +37,10 @@ namespace GooglePlayGames
 
     public class PlayGamesClientConfiguration
     {
-        public bool savedGames;
         public class Builder
         {
             readonly PlayGamesClientConfiguration c = new PlayGamesClientConfiguration();
-            public Builder EnableSavedGames() { c.savedGames = true; return this; }
+            public Builder EnableSavedGames() { return this; }
             public PlayGamesClientConfiguration Build() { return c; }
         }
     }
@@ -206,8 +205,8 @@ namespace GooglePlayGames
 
 namespace GooglePlayGames.BasicApi
 {
-    public enum DataSource { ReadCacheOrNetwork, ReadNetworkOnly }
-    public enum ConflictResolutionStrategy { UseLongestPlaytime, UseOriginal, UseUnmerged }
+    public enum DataSource { ReadCacheOrNetwork }
+    public enum ConflictResolutionStrategy { UseLongestPlaytime }
     public class Achievement
     {
         public bool IsUnlocked;
@@ -216,8 +215,8 @@ namespace GooglePlayGames.BasicApi
 
 namespace GooglePlayGames.BasicApi.SavedGame
 {
-    public enum SavedGameRequestStatus { Success = 1, TimeoutError = -1, InternalError = -2, AuthenticationError = -3, BadInputError = -4 }
-    public enum SelectUIStatus { SavedGameSelected = 1, UserClosedUI = 2, InternalError = -1, TimeoutError = -2, AuthenticationError = -3, BadInputError = -4 }
+    public enum SavedGameRequestStatus { Success = 1, AuthenticationError = -3 }
+    public enum SelectUIStatus { SavedGameSelected = 1, UserClosedUI = 2, AuthenticationError = -3 }
     public interface ISavedGameMetadata
     {
         string Filename { get; }

@@ -15,12 +15,6 @@ namespace UnityEngine.SocialPlatforms
         void Authenticate(Action<bool> callback);
         void Authenticate(Action<bool, string> callback);
     }
-    public interface IAchievement
-    {
-        string id { get; }
-        double percentCompleted { get; }
-        bool completed { get; }
-    }
     public interface ISocialPlatform
     {
         ILocalUser localUser { get; }

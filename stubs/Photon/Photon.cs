@@ -26,7 +26,7 @@ namespace Photon
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, MasterClient, AllBuffered }
 
 public interface IPunObservable
 {
@@ -56,7 +56,6 @@ public class PhotonStream
     readonly List<object> data;
     int read;
     public bool isWriting { get; private set; }
-    public bool isReading { get { return !isWriting; } }
     public PhotonStream(bool write, List<object> data) { isWriting = write; this.data = data; }
     public void SendNext(object o) { data.Add(o); }
     public object ReceiveNext() { return data[read++]; }
@@ -81,7 +80,6 @@ public class PhotonView : Photon.MonoBehaviour
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered) return;
         if (target == PhotonTargets.MasterClient && !PhotonNetwork.isMasterClient) return;
         PhotonNetwork.RunRpc(this, methodName, parameters ?? new object[0]);
     }

@@ -12,8 +12,7 @@ namespace TouchControlsKit
     {
         public string identifier = "DPad";
         public AxisValue axisX = new AxisValue();
-        public AxisValue axisY = new AxisValue();
-        public void ControlReset() { axisX.value = 0; axisY.value = 0; }
+        public void ControlReset() { axisX.value = 0; }
         /// <summary>The pad reads the finger each frame: the axis the host's `pad` holds.</summary>
         void Update() { axisX.value = TCKInput.GetAxis(identifier, "Horizontal"); }
     }

@@ -1,22 +1,21 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing), the billing service: it answers unpaid. The
-// store knows the products it was given and their prices, but every purchase fails, unless a test's
-// own call to StandInStore.CompletePurchase makes one succeed.
+// store knows the products it was given, with no listing and so no prices, and every purchase
+// fails, unless a test's own call to StandInStore.CompletePurchase makes one succeed.
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum ProductType { Consumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
+    public enum InitializationFailureReason { }
 
     public class ProductDefinition { public string id; public ProductType type; }
-    public class ProductMetadata { public string localizedPriceString; }
+    public class ProductMetadata { public string localizedPriceString = ""; }
     public class Product
     {
         public ProductDefinition definition;
         public ProductMetadata metadata;
-        public bool availableToPurchase = true;
     }
     public class PurchaseEventArgs { public Product purchasedProduct; }
 
@@ -50,7 +49,7 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>The billing stand-in: unpaid. Prices are the store's listing; a purchase fails.</summary>
+    /// <summary>The billing stand-in: unpaid. It has no listing, so no prices; a purchase fails.</summary>
     public class StandInStore : IStoreController
     {
         internal static StandInStore store;
@@ -60,7 +59,7 @@ namespace UnityEngine.Purchasing
         {
             this.listener = listener;
             foreach (ProductDefinition d in defs)
-                products[d.id] = new Product { definition = d, metadata = new ProductMetadata { localizedPriceString = "$" + (0.99m + 2 * products.Count).ToString(System.Globalization.CultureInfo.InvariantCulture) } };
+                products[d.id] = new Product { definition = d, metadata = new ProductMetadata() };
         }
         public Product WithID(string id) { Product p; return products.TryGetValue(id, out p) ? p : null; }
         public void InitiatePurchase(string productId)

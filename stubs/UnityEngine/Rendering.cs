@@ -16,7 +16,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
     }
-    public enum SpriteAlignment { Center, TopLeft, TopCenter, TopRight, LeftCenter, RightCenter, BottomLeft, BottomCenter, BottomRight, Custom }
+    public enum SpriteAlignment { Custom }
 
     public class Material : Object
     {

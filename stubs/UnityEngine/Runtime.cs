@@ -13,18 +13,17 @@ namespace UnityEngine
     {
         static float scale = 1;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float fixedDeltaTime = Engine.FrameSeconds;
         public static float timeScale { get { return scale; } set { scale = Math.Max(0, value); } }
         internal static bool inFixedTimeStep;
-        internal static void Reset() { scale = 1; time = unscaledTime = deltaTime = 0; fixedDeltaTime = Engine.FrameSeconds; }
+        internal static void Reset() { scale = 1; time = deltaTime = 0; fixedDeltaTime = Engine.FrameSeconds; }
         internal static void BeginFrame() { deltaTime = Engine.FrameSeconds * scale; }
-        internal static void EndFrame() { time += deltaTime; unscaledTime += Engine.FrameSeconds; }
+        internal static void EndFrame() { time += deltaTime; }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Backspace, LeftArrow, RightArrow, UpArrow, DownArrow, A, D, S, W, P, Menu }
+    public enum KeyCode { Escape }
 
     public static class Input
     {

@@ -5,7 +5,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { MiddleCenter, MiddleRight }
 
     public class Canvas : Behaviour { }
     public class CanvasGroup : Behaviour
