@@ -33,11 +33,11 @@ namespace GameHost
             return b;
         }
         /// <summary>A toggle named after the handler its onValueChanged calls, with a label, built on or off.</summary>
-        public static Toggle Toggle(Transform parent, UnityAction handler, ToggleGroup group, string label, bool on = false)
+        public static Toggle Toggle(Transform parent, UnityAction handler, ToggleGroup group, string label, bool isOn = false)
         {
             Toggle t = Add<Toggle>(handler.Method.Name, parent);
             Text(handler.Method.Name + "Label", t.transform, label);
-            t.isOn = on;
+            t.isOn = isOn;
             t.group = group;
             t.onValueChanged.AddListener(on => handler());
             return t;

@@ -1,7 +1,8 @@
 // Stand-in for the Google Play Games plug-in (a sign-in and cloud service): one local user who is
 // signed in unless the host starts signed out; achievements and leaderboard scores are recorded in a
-// file under the data folder and the "UIs" print them; saved games are files in a folder under the data folder; the real-time
-// match has one peer that sends back, under its own id, each message it gets.
+// file under the data folder and the "UIs" print them; saved games are files in a folder under the
+// data folder; the real-time match has one peer that sends back, under its own id, each message it
+// gets.
 using System;
 using System.Collections.Generic;
 using System.IO;

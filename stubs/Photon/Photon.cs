@@ -1,7 +1,8 @@
 // Stand-in for Photon PUN, the online game service, in one process: a room holding the local
 // player (the master client) and one stand-in peer. RPCs run on this process's copies of the target
 // view; PhotonNetwork.Instantiate makes the prefab that Resources.Load finds, and leaving the room
-// removes what it made. The peer's own player object stands where it was made and does nothing by itself.
+// removes what it made. The peer's own player object stands where it was made and does nothing by
+// itself.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's 2D physics, in its plainest form: bodies keep their velocity, turn
 // by their angular velocity and fall with gravity, a body is pushed back out of a solid collider,
-// and overlapping colliders send the trigger and collision messages. The 3D physics is plainer still: no simulation.
+// and overlapping colliders send the trigger and collision messages. The 3D physics is plainer
+// still: no simulation.
 using System;
 using System.Collections.Generic;
 
