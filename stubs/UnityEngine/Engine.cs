@@ -178,9 +178,9 @@ namespace UnityEngine
         {
             if (Call(mb, name, args) is IEnumerator e) StartCoroutine(mb, e, name);
         }
-        internal static void Report(Component mb, string where, Exception ex)
+        internal static void Report(Component owner, string where, Exception ex)
         {
-            string msg = ex.GetType().Name + ": " + ex.Message + " (" + mb.GetType().Name + "." + where + ")";
+            string msg = ex.GetType().Name + ": " + ex.Message + " (" + owner.GetType().Name + "." + where + ")";
             Errors.Add(msg + "\n" + ex.StackTrace);
             Debug.LogError(msg);
         }
