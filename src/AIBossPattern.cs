@@ -237,6 +237,7 @@ public class AIBossPattern : AIEnemy
 		if (PATTERNS != null)
 		{
 			StopCoroutine(PATTERNS);
+			endOfPatter = true;
 		}
 		// Clearing STOP_ALL here while a dash coroutine is still running lets normal logic resume
 		// before the dash finishes.
@@ -251,6 +252,7 @@ public class AIBossPattern : AIEnemy
 		if (ExecutorSingleton.Instance.TARGET != null)
 		{
 			target = ExecutorSingleton.Instance.TARGET.transform;
+			isInIDLE = false;
 		}
 	}
 

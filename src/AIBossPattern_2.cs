@@ -122,6 +122,7 @@ public class AIBossPattern_2 : AIEnemy
 		if (PATTERNS != null)
 		{
 			StopCoroutine(PATTERNS);
+			endOfPatter = true;
 		}
 		STOP_ALL = false;
 		isAttackState = false;
@@ -134,6 +135,7 @@ public class AIBossPattern_2 : AIEnemy
 		if (ExecutorSingleton.Instance.TARGET != null)
 		{
 			target = ExecutorSingleton.Instance.TARGET.transform;
+			isInIDLE = false;
 		}
 	}
 

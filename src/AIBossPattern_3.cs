@@ -124,12 +124,13 @@ public class AIBossPattern_3 : AIEnemy {
 	}
 
 	/// <summary>
-	/// Stops the current pattern and drops to idle. endOfPatter is not reset here, so a pattern
-	/// stopped mid-way blocks randomAttack until something else sets it true.
+	/// Stops the current pattern and drops to idle. endOfPatter is reset with it, so randomAttack
+	/// can start a new pattern once a target is found again.
 	/// </summary>
 	private void stopBoss(){
 		if (PATTERNS != null) {
 			StopCoroutine(PATTERNS);
+			endOfPatter = true;
 		}
 		STOP_ALL = false;
 		isAttackState = false;
@@ -141,6 +142,7 @@ public class AIBossPattern_3 : AIEnemy {
 		mRigidBody.velocity = new Vector2 (0f,mRigidBody.velocity.y);
 		if (ExecutorSingleton.Instance.TARGET != null){
 			target = ExecutorSingleton.Instance.TARGET.transform;
+			isInIDLE = false;
 		}
 	}
 	/** jump to up at ground */

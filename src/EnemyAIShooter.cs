@@ -83,6 +83,7 @@ public class EnemyAIShooter : AIEnemy
     {
         isFirstFire = true;
         canShoot = true;
+        isAttack = false;
     }
 
     void FixedUpdate()
@@ -151,7 +152,7 @@ public class EnemyAIShooter : AIEnemy
 
     public void s1()
     {
-        if (range <= RANGE_TO_SHOOT && gameObject.activeSelf)
+        if (range <= RANGE_TO_SHOOT && gameObject.activeSelf && target != null)
         {
             anim.SetTrigger(Shoot);
             mShootAtPlayerInRange.Fire();
@@ -182,6 +183,7 @@ public class EnemyAIShooter : AIEnemy
     {
         isAttack = true;
         anim.SetFloat(Speed, 0);
+        rigidBody.velocity = new Vector2(0, rigidBody.velocity.y);
         yield return new WaitForSeconds(timeToFire);
         anim.SetTrigger(Shoot);
         mShootAtPlayerInRange.Fire();
@@ -194,6 +196,7 @@ public class EnemyAIShooter : AIEnemy
     {
         isAttack = true;
         anim.SetFloat(Speed, 0);
+        rigidBody.velocity = new Vector2(0, rigidBody.velocity.y);
         yield return new WaitForSeconds(timeToFIRSTFire);
         anim.SetTrigger(Shoot);
         mShootAtPlayerInRange.Fire();

@@ -93,10 +93,13 @@ public class EnemyAIStronger : AIEnemy {
 		if (canShoot) {
 			canShoot = false;
 			theScale = transform.localScale;
+			// The target may never have come within rangeToRun, so distance is measured here.
+			distance = transform.position.x - target.position.x;
 			// Sets scale x to exactly plus or minus one, dropping any larger magnitude until
 			// reverseFace restores it.
 			theScale.x = Mathf.Sign (distance);
 			transform.localScale = theScale;
+			actualSEE = theScale.x;
 			if (isFirstFire) {
 				handleShooter = handleFireFIRST ();
 				StartCoroutine (handleShooter);
@@ -169,7 +172,7 @@ public class EnemyAIStronger : AIEnemy {
 		enemyScale = transform.localScale;
 		enemyScale.x *= -1;
 		transform.localScale = enemyScale;
-		actualSEE = transform.localScale.x;
+		actualSEE = Mathf.Sign (transform.localScale.x);
 	}
 
 	void FixedUpdate () {
@@ -253,9 +256,9 @@ public class EnemyAIStronger : AIEnemy {
 		yield return new WaitForSeconds (TIME_TO_REVERSE_FACE);
 		// Uses the distance at the moment the delay ends, so the enemy faces wherever the target
 		// is then.
-		theScale.x = Mathf.Sign (distance) * myXscale;
+		theScale.x = Mathf.Sign (distance) * Mathf.Abs (myXscale);
 		transform.localScale = theScale;
-		actualSEE = transform.localScale.x;
+		actualSEE = Mathf.Sign (transform.localScale.x);
 		changeFACE = false;
 	}
 

@@ -134,7 +134,8 @@ public class EnemyHP : MonoBehaviour {
 			}
 		} else {
 			if (!isDamageCountNO_HURT) {
-				if (oldCourutine != null) {
+				// A running stun (isHit) is left to finish, so it still re-enables the controller.
+				if (oldCourutine != null && !isHit) {
 					StopCoroutine (oldCourutine);
 					oldCourutine = hurtWaitNOSTOPPED ();
 					StartCoroutine (oldCourutine);
@@ -183,6 +184,9 @@ public class EnemyHP : MonoBehaviour {
 	}
 
 	public void HurtDamage (float playerX, float damage, float hurtForce, int typeDamage, int TYPE_EFFECT) {
+		if (DEATH) {
+			return;
+		}
 		onHurtState ();
 		// Health is reduced before the stun check so the knockback below still sees the isHit set
 		// by onHurtState.

@@ -34,9 +34,9 @@ public class EnemySpawner : MonoBehaviour
 
         if(enemyInstantiate.Length == 0){
 
-            // Default of 4 slots. Spawn fills one slot per non-null prefab, so gameObjectEnemy
-            // must hold no more non-null entries than there are slots.
-            enemyInstantiate = new GameObject[4];
+            // Default of 4 slots, or one per prefab when there are more. Spawn fills one slot per
+            // non-null prefab.
+            enemyInstantiate = new GameObject[Mathf.Max(4, gameObjectEnemy.Length)];
         }
     }
 
@@ -116,7 +116,7 @@ public class EnemySpawner : MonoBehaviour
                                 // The health bar is switched off as well. An enemy without the UI
                                 // script is ignored here.
                                 enemyInstantiate[m].GetComponent<EnemyScreenSpaceUIScript>()
-                                    .healthPrefab.gameObject.SetActive(false);
+                                    .healthSlider.gameObject.SetActive(false);
                             }
                             catch (Exception)
                             {

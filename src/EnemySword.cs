@@ -55,8 +55,8 @@ public class EnemySword : MonoBehaviour
 
     private void onImpactClips()
     {
-        // Needs at least one clip and aiEnemy assigned.
-        if(impactClips != null){
+        // Needs aiEnemy assigned; with no clip nothing plays.
+        if(impactClips != null && impactClips.Length > 0){
             aiEnemy.mAudio.PlayOneShot(impactClips[0]);
         }
     }

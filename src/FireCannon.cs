@@ -101,10 +101,10 @@ public class FireCannon : MonoBehaviour
 
 				try
 				{
-				Instantiate(impactEffect,transform.position,transform.rotation);
-				// Exceptions from spawning or damage are swallowed, so the ball is still
-				// destroyed.
+				// Exceptions from damage or spawning are swallowed, so the ball is still
+				// destroyed; the damage comes first, so a missing effect doesn't skip it.
 				CalveLin.ExecutorSingleton.Instance.playerHP.Hurt(fireDamage, HURT_FORCE, isPowerForce, actualDirection);
+				Instantiate(impactEffect,transform.position,transform.rotation);
 				}
 				catch (System.Exception)
 				{

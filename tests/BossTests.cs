@@ -66,6 +66,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABossThatLosesItsTargetMidPatternCanStartAnother()
+        {
+            foreach (int level in new[] { 10, 20, 30 })
+                using (GameRun run = AtBoss(level))
+                {
+                    run.Tap("onSkipAnimation");
+                    dynamic boss = run.Find("Boss").GetComponent<AIEnemy>();
+                    for (int i = 0; i < 500 && boss.endOfPatter; i++) run.Wait(0.02f);
+                    Assert.False(boss.endOfPatter);
+                    run.Player.transform.position += new Vector3(0, 20, 0);
+                    run.Wait(0.02f);
+                    boss.target = null;
+                    run.Wait(0.02f);
+                    Assert.True(boss.endOfPatter, "level " + level);
+                    Assert.NotNull(boss.target);
+                }
+        }
+
+        [Fact]
         public void AFoughtBossStaysInItsArenaAndItsDeathReportsItsAchievementAndOpensThePortal()
         {
             using (GameRun run = AtBoss(10))

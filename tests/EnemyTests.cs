@@ -86,6 +86,7 @@ namespace Game.Tests
             {
                 EnemyHP enemy = run.Get<EnemyHP>("EnemyAIStupid");
                 enemy.Hurt(500, 0, 0, 1, 0, 1);
+                enemy.Hurt(500, 0, 0, 1, 0, 1);
                 run.Wait(0.1f);
                 Assert.Null(run.Find("EnemyAIStupid"));
                 Assert.NotNull(run.Find("enemyDeath(Clone)"));
@@ -93,6 +94,67 @@ namespace Game.Tests
                 Assert.Equal(1, ExecutorSingleton.Instance.mStaticLevelValue.levelEnemyKilled);
                 Assert.Equal(1, DataGameNinjaKnight.Instance.N_ENEMIES);
                 Assert.Equal(6, run.Find("CanvasEnemy").transform.childCount - 1);
+            }
+        }
+
+        [Fact]
+        public void AStaggeredEnemyMovesAgainAfterItsStun()
+        {
+            using (GameRun run = GameRun.AtLevel(2))
+            {
+                EnemyHP enemy = run.Get<EnemyHP>("EnemyAIStupid");
+                enemy.HEALTH = 1000;
+                for (int i = 0; i < enemy.nMaxDamagedCount + 3; i++) enemy.Hurt(1, 0, 0, 1, 0, 1);
+                Assert.False(enemy.ENEMY_SCRIPT_CONTROLLER.enabled);
+                run.Wait(0.5f);
+                Assert.True(enemy.ENEMY_SCRIPT_CONTROLLER.enabled);
+            }
+        }
+
+        [Fact]
+        public void AMovingShooterStopsToFireAndASpawnerHidesOnlyItsOwnEnemies()
+        {
+            using (GameRun run = GameRun.AtLevel(2))
+            {
+                EnemyAIShooter shooter = run.Get<EnemyAIShooter>("EnemyAIShooter");
+                shooter.isMoving = true;
+                shooter.Flip();
+                shooter.Flip();
+                Place(run, run.Player, shooter.transform.position.x - 8, shooter.transform.position.y);
+                run.Wait(0.06f);
+                float x = shooter.transform.position.x;
+                run.Wait(0.2f);
+                Assert.Equal(x, shooter.transform.position.x, 2);
+
+                Place(run, run.Player, 195);
+                run.Wait(0.2f);
+                GameObject prefab = run.Get<EnemyScreenSpaceUIScript>("SpawnedEnemy(Clone)").healthPrefab;
+                Place(run, run.Player, 100);
+                run.Wait(0.1f);
+                Assert.Null(run.Find("SpawnedEnemy(Clone)"));
+                Assert.True(prefab.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void TheStrongerEnemyFacesItsTargetToShootAndToStrike()
+        {
+            using (GameRun run = GameRun.AtLevel(2))
+            {
+                GameObject shield = run.Find("ShieldEnemy");
+                shield.transform.localScale = new Vector3(1.5f, 1.5f, 1);
+                GameObject big = Object.Instantiate(shield);
+                Object.Destroy(shield);
+                EnemyAIStronger shooter = run.Get<EnemyAIStronger>("EnemyAIStronger");
+                Place(run, run.Player, shooter.transform.position.x + 12, shooter.transform.position.y);
+                run.Wait(0.04f);
+                Assert.Equal(-1f, shooter.transform.localScale.x);
+                Assert.Equal(-1f, shooter.actualSEE);
+
+                Object.Destroy(shooter.gameObject);
+                Place(run, run.Player, big.transform.position.x - 1.5f);
+                for (int i = 0; i < 40 && !big.GetComponent<Animator>().triggers.Exists(t => t.StartsWith("Attack")); i++) run.Wait(0.1f);
+                Assert.Contains(big.GetComponent<Animator>().triggers, t => t.StartsWith("Attack"));
             }
         }
 
