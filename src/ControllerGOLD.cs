@@ -23,7 +23,7 @@ public class ControllerGOLD : MonoBehaviour
         updateScore();
     }
 
-    void onEnable()
+    void OnEnable()
     {
         updateScore();
     }
@@ -38,15 +38,15 @@ public class ControllerGOLD : MonoBehaviour
         string prettyValue;
         float _value = DataGameNinjaKnight.Instance.Score;
 
-        // Zero is set directly because the "0,0" format would print "00".
+        // Zero is set directly.
         if(_value == 0)
         {
             this.GoldTEXTSCORE.text = "0";
         }
         else
         {
-            // Adds thousands separators, so 12345 shows as "12,345".
-            prettyValue = string.Format("{0:0,0}", _value);
+            // Adds thousands separators, so 12345 shows as "12,345" and 5 as "5".
+            prettyValue = string.Format("{0:#,0}", _value);
             this.GoldTEXTSCORE.text = prettyValue.ToString();
         }
     }

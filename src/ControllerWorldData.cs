@@ -99,8 +99,7 @@ public class ControllerWorldData : MonoBehaviour
 					txt.enabled = true;
 					txt.text = (element + 1).ToString();
 				}
-				// Each call adds another listener, so rebuilding the same buttons stacks click
-				// handlers.
+				// AddListener replaces the button's listener, so a rebuild leaves one click handler.
 				AddListener (buttons[element], j);
 
 				if (j != maxLevel)
@@ -141,6 +140,7 @@ public class ControllerWorldData : MonoBehaviour
     {
         // Level index j loads scene j+1; for example, level 0 opens scene 1.
         value++;
+        b.onClick.RemoveAllListeners();
         b.onClick.AddListener(() => loadScene(value));
     }
 

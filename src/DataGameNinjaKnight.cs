@@ -83,7 +83,7 @@ public class DataGameNinjaKnight {
 				_instance = loadData (data);
 			} else {
 				_instance = loadData (data);
-				CalveLin.DataGameController.readData (this,mDataReaderInterface);
+				CalveLin.DataGameController.readData (_instance,mDataReaderInterface);
 			}
 		} else {
 

@@ -42,7 +42,7 @@ public class GameManagerData
 
         // initialize our "playtime" counters
         mPlayingTime = new System.TimeSpan(0);
-        // Start of this session; TotalPlayingTime measures from here.
+        // Start of this session (and later of the last cloud save); TotalPlayingTime measures from here.
         mLoadedTime = DateTime.Now;
         onLogin();
     }
@@ -85,26 +85,34 @@ public class GameManagerData
 
         // The IsUnlocked check skips reporting an achievement that is already unlocked; 100.0
         // progress unlocks a standard achievement.
-        if (!(Social.Active as PlayGamesPlatform).GetAchievement("ACHIEVEMENT_ID_PRISON_KEYS").IsUnlocked)
+        try
         {
-            Social.ReportProgress("ACHIEVEMENT_ID_PRISON_KEYS", 100.0, (bool success) =>
+            if (!(Social.Active as PlayGamesPlatform).GetAchievement("ACHIEVEMENT_ID_PRISON_KEYS").IsUnlocked)
             {
-        });
+                Social.ReportProgress("ACHIEVEMENT_ID_PRISON_KEYS", 100.0, (bool success) =>
+                {
+            });
 
+            }
         }
+        catch (Exception) { }
 
     }
 
     public void unlockAchievementALLprisonersrescued()
     {
 
-        if (!(Social.Active as PlayGamesPlatform).GetAchievement("ACHIEVEMENT_ID_SALVATOR").IsUnlocked)
-        { 
-            Social.ReportProgress("ACHIEVEMENT_ID_SALVATOR", 100.0, (bool success) =>
-            {
-        });
+        try
+        {
+            if (!(Social.Active as PlayGamesPlatform).GetAchievement("ACHIEVEMENT_ID_SALVATOR").IsUnlocked)
+            { 
+                Social.ReportProgress("ACHIEVEMENT_ID_SALVATOR", 100.0, (bool success) =>
+                {
+            });
 
+            }
         }
+        catch (Exception) { }
     }
 
     public void unlockAchievementBestNinja()
@@ -657,6 +665,8 @@ public class GameManagerData
                 // this session plus 2 hours stored gives 2 h 15 min. This is what lets
                 // UseLongestPlaytime prefer the newer save.
                 playedTime = this.TotalPlayingTime + game.TotalTimePlayed;
+                // The session is counted from here on, so the next save adds only the time since.
+                mLoadedTime = DateTime.Now;
 
 				SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder()
 					.WithUpdatedPlayedTime(playedTime)
@@ -772,8 +782,8 @@ public class GameManagerData
     }
 
     /// <summary>
-    /// Stored time plus time since construction. For example, 0 stored and built 15 minutes ago
-    /// gives 15 minutes.
+    /// Stored time plus time since construction or the last cloud save. For example, 0 stored and
+    /// built 15 minutes ago gives 15 minutes.
     /// </summary>
     public System.TimeSpan TotalPlayingTime
     {

@@ -157,38 +157,38 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 		// compares against "0", so it never counts as equipped unless its name is "0".
 		switch(Object.Type) {
 		case 1:
-			nameOfmyTypeEquipped = PlayerPerson.Instance.getHelm().Name;
+			nameOfmyTypeEquipped = PlayerPerson.Instance.getHelm()?.Name;
 			break;
 			
 		case 2:
 			
-			nameOfmyTypeEquipped = PlayerPerson.Instance.getArmour().Name;
+			nameOfmyTypeEquipped = PlayerPerson.Instance.getArmour()?.Name;
 			break;
 			
 		case 3:
-			nameOfmyTypeEquipped = PlayerPerson.Instance.getHands().Name;
+			nameOfmyTypeEquipped = PlayerPerson.Instance.getHands()?.Name;
 			break;
 			
 		case 5:
 			
-			nameOfmyTypeEquipped = PlayerPerson.Instance.getShoes().Name;
+			nameOfmyTypeEquipped = PlayerPerson.Instance.getShoes()?.Name;
 			break;
 			
 		case 7:
 			
-			nameOfmyTypeEquipped = PlayerPerson.Instance.getWeapon().Name;
+			nameOfmyTypeEquipped = PlayerPerson.Instance.getWeapon()?.Name;
 			break;
 
 		case 8:
 			
-			nameOfmyTypeEquipped = PlayerPerson.Instance.getTomb().Name;
+			nameOfmyTypeEquipped = PlayerPerson.Instance.getTomb()?.Name;
 			break;
 		default:
 			nameOfmyTypeEquipped = "0";
 			break;
 		}
 
-		if(nameOfmyTypeEquipped.Equals(mArmourSet.Name)) {
+		if(mArmourSet.Name.Equals(nameOfmyTypeEquipped)) {
 			itemEquippedOK.SetActive(true);
 			ItemCheckIsEquipped.Instance().mOrigin = this;
 			// isOn is only set when the toggle was still unresolved, which happens when this runs

@@ -50,9 +50,9 @@ public class ItemSet
 
 
 	public override string ToString(){
-		return string.Format ("ID_Item = " + ID_Item +" Name = "+Name +" Description = " + Description
+		return "ID_Item = " + ID_Item +" Name = "+Name +" Description = " + Description
 		                      +" Price = " + Price + " Damage = " + Damage + " damagePW = " + damagePW + " POWER = " + POWER
-		                      + " Hurt = " + Hurt + " STATE = " + STATE);
+		                      + " Hurt = " + Hurt + " STATE = " + STATE;
 	}
 
 

@@ -4,8 +4,7 @@ using UnityEngine.SceneManagement;
 public class LoadAdditive : MonoBehaviour {
 	
 	public void LoadAddOnClick(int level){
-		// LoadScene with no mode replaces the open scenes rather than adding to them.
-		SceneManager.LoadScene(level);
+		SceneManager.LoadScene(level, LoadSceneMode.Additive);
 
 	}//END ON CLICK LOAD ADD
 	

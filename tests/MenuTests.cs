@@ -23,7 +23,9 @@ namespace Game.Tests
                 Assert.NotNull(run.Find("FrontLogo"));
 
                 DataGameNinjaKnight.Instance.Level = 10;
+                DataGameNinjaKnight.Instance.Score = 5;
                 run.Tap("tapSTART");
+                Assert.Equal("5", run.Text("GoldTEXTSCORE"));
                 Assert.Equal("World2", run.Get<Image>("BlockWorld2").sprite.name);
                 Assert.True(run.Get<Text>("TextWorld2").enabled);
                 Assert.Equal("World3locked", run.Get<Image>("BlockWorld3").sprite.name);
@@ -82,6 +84,19 @@ namespace Game.Tests
                     run.Wait(2);
                     Assert.Equal(1, run.Scene);
                 }
+        }
+
+        [Fact]
+        public void AnAdditiveLoadKeepsTheOpenScene()
+        {
+            using (GameRun run = GameRun.AtMenu())
+            {
+                new GameObject("LoadAdditive").AddComponent<LoadAdditive>().LoadAddOnClick(31);
+                run.Wait(0.1f);
+                Assert.Equal(0, run.Scene);
+                Assert.NotNull(run.Find("ControllMain"));
+                Assert.NotNull(run.Find("CreditsController"));
+            }
         }
 
         [Fact]

@@ -28,6 +28,13 @@ namespace Game.Tests
                 Assert.Equal("+15 ICE damage", run.Text(Item(2, "LABEL2")));
                 Assert.Contains(Engine.AllActive(), g => g.name == "worldTEXT_ITEM" && g.GetComponent<UnityEngine.UI.Text>().text == "Complete World 1");
 
+                PlayerPerson.Instance.addTomb(null);
+                run.Tap("getGraves");
+                ExecutorSingleton.Instance.marketGRID.updateMarket();
+                run.Wait(0.02f);
+                Assert.Equal("Normal Tomb", run.Text(Item(1, "imageBackNameBIG/labelNAME2")));
+                Assert.Null(run.Find(Item(1, "itemEquippedOK")));
+
                 run.Tap("getArmours");
                 Assert.True(run.Get<UnityEngine.UI.Toggle>("getArmours").isOn);
                 Assert.False(run.Get<UnityEngine.UI.Toggle>("getWeapons").isOn);

@@ -42,6 +42,7 @@ namespace Game.Tests
             JSONNode old = JSONNode.Parse(File.ReadAllText(path));
             JSONArray worlds = WorldLevelsController.getFirstDataLevels();
             worlds[0]["2"] = "true";
+            worlds[9]["Boss1"] = "true";
             old["WORLDS"] = worlds;
             File.WriteAllText(path, old.ToString());
             using (GameRun run = GameRun.AtMenu(data))
@@ -50,6 +51,8 @@ namespace Game.Tests
                 Assert.Equal(30, saved.WORLDS.Count);
                 Assert.True(saved.WORLDS[0].prison2);
                 Assert.False(saved.WORLDS[0].prison1);
+                Assert.True(saved.WORLDS[9].Boss);
+                Assert.Equal("false", WorldLevelsController.updateDataLevelsFromOldSession()[29]["Boss3"].Value);
                 Assert.DoesNotContain("\"1\":", File.ReadAllText(path));
                 Assert.NotNull(run.Find("ControllMain"));
                 Directory.Delete(data, true);

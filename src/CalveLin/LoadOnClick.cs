@@ -60,8 +60,11 @@ namespace CalveLin
         void Awake()
         {
 
-            // Mute follows the sound setting; an AudioSource only picked up in Start is not
-            // covered by this check.
+            // Mute follows the sound setting, also for an AudioSource on this object.
+            if (mAudio == null)
+            {
+                mAudio = this.GetComponent<AudioSource>();
+            }
             if (mAudio != null)
             {
                 if (!SettingsController.Instance.isSoundsEnabled())
@@ -201,12 +204,12 @@ namespace CalveLin
         }
 
         /// <summary>
-        /// Input is polled in FixedUpdate, which does not run while timeScale is 0, so Escape is
-        /// not read while the quit panel or results panel has the game frozen.
+        /// Input is polled in Update, so no frame's key press is missed, but not while timeScale is
+        /// 0, so Escape is not read while the quit panel or results panel has the game frozen.
         /// </summary>
-        void FixedUpdate()
+        void Update()
         {
-            if (Input.GetKeyDown(KeyCode.Escape))
+            if (Time.timeScale > 0 && Input.GetKeyDown(KeyCode.Escape))
             {
                 // With a player present Escape toggles pause, unless flagClickBack blocks it;
                 // without one, as on the menu, it opens the quit prompt.

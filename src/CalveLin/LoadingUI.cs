@@ -59,8 +59,9 @@ namespace CalveLin
             }else{
                 ExecutorSingleton.Instance.loadOnClick.detroyPlayer();
                 // asycProgress is not set here, so the progress loop below uses an earlier
-                // operation or is skipped if none exists.
+                // operation or is skipped if none exists; the loading screen is hidden here.
                 SceneManager.LoadSceneAsync(0);
+                loadingUI.SetActive(false);
                 yield return null;
             }
             

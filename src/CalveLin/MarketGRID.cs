@@ -96,12 +96,12 @@ namespace CalveLin
             string str = "";
             switch (myTYPE)
             {
-                case 1: { str = PlayerPerson.Instance.getHelm().Name; break; }//HELM
-                case 2: { str = PlayerPerson.Instance.getArmour().Name; break; }//ARMOR
-                case 3: { str = PlayerPerson.Instance.getHands().Name; break; }//HANDS
-                case 5: { str = PlayerPerson.Instance.getShoes().Name; break; }//SHOES
-                case 7: { str = PlayerPerson.Instance.getWeapon().Name; break; }//WEAPON
-                case 8: { str = PlayerPerson.Instance.getTomb().Name; break; }
+                case 1: { str = PlayerPerson.Instance.getHelm()?.Name; break; }//HELM
+                case 2: { str = PlayerPerson.Instance.getArmour()?.Name; break; }//ARMOR
+                case 3: { str = PlayerPerson.Instance.getHands()?.Name; break; }//HANDS
+                case 5: { str = PlayerPerson.Instance.getShoes()?.Name; break; }//SHOES
+                case 7: { str = PlayerPerson.Instance.getWeapon()?.Name; break; }//WEAPON
+                case 8: { str = PlayerPerson.Instance.getTomb()?.Name; break; }
                 // An unknown type gets a name that is meant to match no item, so nothing is marked
                 // equipped.
                 default: { str = "0"; break; }
@@ -117,7 +117,7 @@ namespace CalveLin
 					item.transform.localScale = Vector3.one;
 					// For the equipped item, its ITEMS entry is replaced with the market record
 					// and its toggle is switched on.
-					if (str.Equals (DataGameNinjaKnight.Instance.MARKET [i].Name)) {
+					if (DataGameNinjaKnight.Instance.MARKET [i].Name.Equals (str)) {
 						for (int j = 0; j < DataGameNinjaKnight.Instance.ITEMS.Count; j++) {
 							if (DataGameNinjaKnight.Instance.ITEMS [j].Name.Equals (DataGameNinjaKnight.Instance.MARKET [i].Name)) {
 								DataGameNinjaKnight.Instance.ITEMS [j] = DataGameNinjaKnight.Instance.MARKET [i];
@@ -222,12 +222,12 @@ namespace CalveLin
                 string str = "";
                 switch (myTYPE)
                 {
-                    case 1: { str = PlayerPerson.Instance.getHelm().Name; break; }//HELM
-                    case 2: { str = PlayerPerson.Instance.getArmour().Name; break; }//ARMOR
-                    case 3: { str = PlayerPerson.Instance.getHands().Name; break; }//HANDS
-                    case 5: { str = PlayerPerson.Instance.getShoes().Name; break; }//SHOES
-                    case 7: { str = PlayerPerson.Instance.getWeapon().Name; break; }//WEAPON
-                    case 8: { str = PlayerPerson.Instance.getTomb().Name; break; }
+                    case 1: { str = PlayerPerson.Instance.getHelm()?.Name; break; }//HELM
+                    case 2: { str = PlayerPerson.Instance.getArmour()?.Name; break; }//ARMOR
+                    case 3: { str = PlayerPerson.Instance.getHands()?.Name; break; }//HANDS
+                    case 5: { str = PlayerPerson.Instance.getShoes()?.Name; break; }//SHOES
+                    case 7: { str = PlayerPerson.Instance.getWeapon()?.Name; break; }//WEAPON
+                    case 8: { str = PlayerPerson.Instance.getTomb()?.Name; break; }
                     default: { str = "0"; break; }
                 }
 
@@ -238,7 +238,7 @@ namespace CalveLin
 						item.GetComponent<ItemMarket> ().onPopolateItem (DataGameNinjaKnight.Instance.MARKET [i]);
 						item.transform.SetParent (CONTENT.transform);
 						item.transform.localScale = Vector3.one;
-						if (str.Equals (DataGameNinjaKnight.Instance.MARKET [i].Name)) {
+						if (DataGameNinjaKnight.Instance.MARKET [i].Name.Equals (str)) {
 							for (int j = 0; j < DataGameNinjaKnight.Instance.ITEMS.Count; j++) {
 								if (DataGameNinjaKnight.Instance.ITEMS [j].Name.Equals (str)) {
 									DataGameNinjaKnight.Instance.ITEMS [j] = DataGameNinjaKnight.Instance.MARKET [i];

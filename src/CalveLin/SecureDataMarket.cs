@@ -118,7 +118,7 @@ namespace CalveLin
 			saveObject(0,"NinjaITEM_3","A001_ninja_character_2",5,0,0,0f,"Ninja Shoes",0,0,0,0,"1",0f,0f,MARKET);
 			// The starter katana pairs damage 10 and hurt 450 with mass 0 and isHeavy 0. Every
 			// purchasable katana has isHeavy 1.
-			saveObject(0,"NinjaITEM_4","A001_ninja_character_6",7,10,450,0f,"Standard Katana",0,0,0,0,"1",2f,0f,MARKET);
+			saveObject(0,"NinjaITEM_4","A001_ninja_character_6",7,10,450,0f,"Standard Katana",0,0,0,0,"1",0f,0f,MARKET);
 
 			// The free tomb is listed right after the starter set. The priced tombs Z002_0 to
 			// Z010_0 come at the very end.
@@ -236,12 +236,12 @@ namespace CalveLin
 
 			// Display names and ID_Item are independent. The ID_Item suffix, _0 to _3, and the
 			// type follow the same pattern as every other set.
-			saveObject(20,"DragonSamuraiITEM_0","C001_DragonSamurai_3",1,0,0,2.7f,"Dragon Samurai Legs",0,0,0,12000f,"0",4f,38f,MARKET);
+			saveObject(20,"DragonSamuraiITEM_0","C001_DragonSamurai_3",1,0,0,2.7f,"Dragon Samurai Helm",0,0,0,12000f,"0",4f,38f,MARKET);
 			saveObject(20,"DragonSamuraiITEM_1","C001_DragonSamurai_1",2,0,0,3.9f,"Dragon Samurai Armour",0,0,0,25000f,"0",9f,55f,MARKET);
 			saveObject(20,"DragonSamuraiITEM_2","C001_DragonSamurai_6",3,0,0,2.7f,"Dragon Samurai Hands",0,0,0,10000f,"0",3f,38f,MARKET);
 			saveObject(20,"DragonSamuraiITEM_3","C001_DragonSamurai_4",5,0,0,2.7f,"Dragon Samurai Legs",0,0,0,10000f,"0",3f,38f,MARKET);
 			
-			saveObject(20,"DemonSamuraiITEM_0","C002_DemonSamurai_3",1,0,0,2.7f,"Demon Samurai Legs",0,0,0,12000f,"0",4f,38f,MARKET);
+			saveObject(20,"DemonSamuraiITEM_0","C002_DemonSamurai_3",1,0,0,2.7f,"Demon Samurai Helm",0,0,0,12000f,"0",4f,38f,MARKET);
 			saveObject(20,"DemonSamuraiITEM_1","C002_DemonSamurai_1",2,0,0,3.9f,"Demon Samurai Armour",0,0,0,25000f,"0",9f,55f,MARKET);
 			saveObject(20,"DemonSamuraiITEM_2","C002_DemonSamurai_6",3,0,0,2.7f,"Demon Samurai Hands",0,0,0,10000f,"0",3f,38f,MARKET);
 			saveObject(20,"DemonSamuraiITEM_3","C002_DemonSamurai_4",5,0,0,2.7f,"Demon Samurai Legs",0,0,0,10000f,"0",3f,38f,MARKET);
@@ -259,7 +259,7 @@ namespace CalveLin
 			saveObject(20,"SpectralKnightITEM_0","H011_SpectralKnight_3",1,0,0,2.8f,"Spectral Helm Knight",0,0,0,25000,"0",5.2f,40f,MARKET);
 			saveObject(20,"SpectralKnightITEM_1","H011_SpectralKnight_1",2,0,0,4.1f,"Spectral Armour Knight",0,0,0,40000,"0",10f,60f,MARKET);
 			saveObject(20,"SpectralKnightITEM_2","H011_SpectralKnight_6",3,0,0,2.8f,"Spectral Knight Hands",0,0,0,15000,"0",5.2f,40f,MARKET);
-			saveObject(20,"SpectralKnightITEM_3","H011_SpectralKnight_4",5,0,0,2.8f,"Spectral Knight Hands",0,0,0,15000,"0",5.2f,40f,MARKET);
+			saveObject(20,"SpectralKnightITEM_3","H011_SpectralKnight_4",5,0,0,2.8f,"Spectral Knight Legs",0,0,0,15000,"0",5.2f,40f,MARKET);
 			
 			// The level 29 set is the highest gate in the list. Its armour, 55000, and its sword,
 			// 100000, are the top prices.

@@ -40,7 +40,7 @@ namespace CalveLin
                    
                     JSONClass jsonBoss = new JSONClass();
 
-                    jsonBoss.Add(jsonBoss + y.ToString(), strFalse);
+                    jsonBoss.Add(Boss + y.ToString(), strFalse);
 					
 					y++;
 					
@@ -80,7 +80,7 @@ namespace CalveLin
                 {
                     JSONClass jsonBoss = new JSONClass();
 
-                    jsonBoss.Add(jsonBoss + y.ToString(), strFalse);
+                    jsonBoss.Add(Boss + y.ToString(), strFalse);
 
                     y++;
 

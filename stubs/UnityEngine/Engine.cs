@@ -75,6 +75,9 @@ namespace UnityEngine
             Build(buildList[index].Value);
         }
 
+        /// <summary>Builds a scene of the build list beside the open ones, as LoadSceneMode.Additive does.</summary>
+        internal static void AddSceneNow(int index) { Build(buildList[index].Value); }
+
         internal static void AddRoot(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
         internal static void RemoveRoot(GameObject go) { roots.Remove(go); }
 

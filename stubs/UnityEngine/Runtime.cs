@@ -178,6 +178,7 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         protected readonly List<Delegate> listeners = new List<Delegate>();
+        public void RemoveAllListeners() { listeners.Clear(); }
         /// <summary>Instantiate's copy: listeners on objects inside the copied hierarchy point into the copy.</summary>
         internal UnityEventBase CopyFor(Dictionary<Object, Object> map)
         {

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.SceneManagement: the build list the host registers, loads at the end
-// of the frame, and LoadSceneAsync's progress held at 0.9 until activation is allowed.
+// of the frame, additive loads beside the open scenes, and LoadSceneAsync's progress held at 0.9
+// until activation is allowed.
 namespace UnityEngine
 {
     public class AsyncOperation : YieldInstruction
@@ -20,12 +21,20 @@ namespace UnityEngine.SceneManagement
         public string name { get { return Engine.SceneName(buildIndex); } }
     }
 
+    public enum LoadSceneMode { Single, Additive }
+
     public static class SceneManager
     {
         public static int sceneCountInBuildSettings { get { return Engine.SceneCount; } }
         public static Scene GetActiveScene() { return new Scene { buildIndex = Engine.activeScene }; }
         public static void LoadScene(int index) { Engine.pendingScene = index; }
         public static void LoadScene(string name) { LoadScene(Index(name)); }
+        /// <summary>An additive load keeps the open scenes and the active one; it is built at the start of the next frame.</summary>
+        public static void LoadScene(int index, LoadSceneMode mode)
+        {
+            if (mode == LoadSceneMode.Single) LoadScene(index);
+            else Engine.Later(() => Engine.AddSceneNow(index));
+        }
         public static AsyncOperation LoadSceneAsync(int index)
         {
             AsyncOperation op = new AsyncOperation { scene = index };
