@@ -4,12 +4,12 @@ public class CHealthText : MonoBehaviour
 {
 	public UnityEngine.UI.Scrollbar HealthBar;
 	public float Health = 150f;
-	private float maxHealth = 100f;
+	private float maxHealth = 150f;
 	
 	public void Damage(float value)
 	{
-		// maxHealth is 100 while Health starts at 150, so the bar size starts above 1 and reaches
-		// 0 at zero health.
+		// maxHealth is the starting Health, so the bar size starts at 1 and reaches 0 at zero
+		// health.
 		Health -= value;
 		float d = Health / maxHealth * 100;
 		HealthBar.size = d / 100;

@@ -37,15 +37,15 @@ public class FPSMonitor : MonoBehaviour
             // Below 10 shows red, below 30 yellow, otherwise green.
             if (fps < 10)
             {
-                TEXT.material.color = Color.red;
+                TEXT.color = Color.red;
             }
             else if (fps < 30)
             {
-                TEXT.material.color = Color.yellow;
+                TEXT.color = Color.yellow;
             }
             else
             {
-                TEXT.material.color = Color.green;
+                TEXT.color = Color.green;
             }
 
             timeleft = updateInterval;

@@ -25,8 +25,8 @@ public class MovingPlatform2 : MonoBehaviour
         if (!STOP)
         {
             // Exact equality below works because MoveTowards lands on the target exactly once it
-            // is within one step.
-            platform.transform.position = Vector3.MoveTowards(platform.transform.position, currentPoint.position, moveSpeed * Time.smoothDeltaTime);
+            // is within one step. In FixedUpdate deltaTime is the physics step.
+            platform.transform.position = Vector3.MoveTowards(platform.transform.position, currentPoint.position, moveSpeed * Time.deltaTime);
 
             if (platform.transform.position == currentPoint.position)
             {

@@ -21,7 +21,8 @@ public class PortalNextLevel : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		if (PanelObject != null)
+		// Without a canvas, FixedUpdate looks it up and then moves and hides the panel.
+		if (PanelObject != null && canvas != null)
 		{
 			// Passing false keeps the panel's local layout, so it is not shifted to preserve its
 			// old world position.

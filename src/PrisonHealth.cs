@@ -60,6 +60,10 @@ public class PrisonHealth : MonoBehaviour
 
 	void Awake()
 	{
+		if (mAudio == null)
+		{
+			mAudio = GetComponent<AudioSource>();
+		}
 		if (mAudio != null)
 		{
 			if (SettingsController.Instance.isSoundsEnabled())
@@ -151,7 +155,8 @@ public class PrisonHealth : MonoBehaviour
 
 		energy = energy - damage;
 
-        if (energy <= 0f)
+        // Only the first lethal hit frees the prisoner; flagAddFree is set below.
+        if (energy <= 0f && !flagAddFree)
 		{
 
 			ExecutorSingleton.Instance.mStaticLevelValue.onFreePrisoners(numberPrisoner);
@@ -164,8 +169,7 @@ public class PrisonHealth : MonoBehaviour
             }
 
 
-            // The guard keeps score and saved progress from being added twice if damage arrives
-            // again before the delayed destroy.
+            // The guard keeps score and saved progress from being added twice.
             if (flagAddFree == false)
             {
                 flagAddFree = true;

@@ -32,8 +32,8 @@ public class TextureParallax : MonoBehaviour {
                 for (int i = 0; i < mRenderer.Length; i++)
                 {
                     // With speed 0.0001 and i = 0, a camera move of -10 gives an x offset of 10 *
-                    // 0.00085 = 0.0085.
-                    offset.Set(parallaxX * -(speed + 0.00075f + i / 12), 0);
+                    // 0.00085 = 0.0085; each later layer adds 1/12 to the factor.
+                    offset.Set(parallaxX * -(speed + 0.00075f + i / 12f), 0);
 
                     mRenderer[i].material.mainTextureOffset = offset;
                 }

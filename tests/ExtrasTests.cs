@@ -71,6 +71,8 @@ namespace Game.Tests
                 run.Do("pad 1");
                 run.Wait(1);
                 Assert.True(far.material.mainTextureOffset.x > 0);
+                Assert.True(run.Get<MeshRenderer>("Background/near").material.mainTextureOffset.x > 2 * far.material.mainTextureOffset.x);
+                Assert.Equal(Color.green, run.Get<UnityEngine.UI.Text>("HUD/FPSMonitor").color);
                 Assert.True(run.Get<MeshRenderer>("Sky").material.mainTextureOffset.x != 0);
                 Assert.NotEqual(0f, run.Find("RotateObject").transform.rotation.eulerAngles.z);
                 Assert.Equal(0, run.Find("RandomObject").transform.childCount);

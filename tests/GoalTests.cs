@@ -111,6 +111,13 @@ namespace Game.Tests
                 run.Wait(3);
                 Assert.Equal(3, run.Scene);
                 Assert.Same(player, run.Player);
+                GameObject panel = new GameObject("panelOfASecondPortal");
+                PortalNextLevel second = Object.Instantiate(run.Find("Portal")).GetComponent<PortalNextLevel>();
+                second.canvas = null;
+                second.PanelObject = panel;
+                run.Wait(0.04f);
+                Assert.Same(ExecutorSingleton.Instance.CANVAS_ENEMY_HEALTH.transform, panel.transform.parent);
+                Assert.False(panel.activeSelf);
                 PlayerHealth health = player.GetComponent<PlayerHealth>();
                 Assert.Equal(health.MaxHealth, health.ActualHealth);
                 Place(run, 80);
@@ -127,6 +134,15 @@ namespace Game.Tests
                 Assert.Empty(GameObject.FindGameObjectsWithTag("Player"));
                 run.Do("key Escape");
                 Assert.NotNull(run.Find("PANEL_QUIT"));
+            }
+            using (GameRun run = GameRun.AtLevel(30))
+            {
+                GameObject player = run.Player;
+                ExecutorSingleton.Instance.loadingSCRIPT.onProgress(UnityEngine.SceneManagement.SceneManager.sceneCountInBuildSettings, false);
+                run.Wait(2);
+                Assert.Equal(0, run.Scene);
+                Assert.True(player == null);
+                Assert.Null(run.Find("loadingUI"));
             }
         }
 
