@@ -777,11 +777,11 @@ public class Controller2DMultiplayer : PunBehaviour
 
     public void updateStar()
     {
+        // Every copy refills, so the shoot RPC finds the stars on the other clients too.
+        AMMO_STARS = 3;
         if (m_PhotonView.isMine)//only the player that shoot
         {
-            // Refills to a fixed 3 and re-enables the first three icons, so Stars must hold at
-            // least 3 entries.
-            AMMO_STARS = 3;
+            // Re-enables the first three icons, so Stars must hold at least 3 entries.
             PhotonNetwork.Instantiate("starPickEffectM", transform.position, transform.rotation, 0);
             for (int i = 0; i < 3; i++)
             {

@@ -3,6 +3,7 @@ using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.Multiplayer;
 using System;
+using System.Globalization;
 using System.Text;
 
 /// <summary>
@@ -41,9 +42,9 @@ public class MultiplayerCharacterScript : MonoBehaviour, RealTimeMultiplayerList
                 // sendRate holds.
                 timer = 0.025f;
                 bool isReliable = true;      //если true нельзя потерять информацию (из-за сети)
-                // Numbers are built with the current culture, so a comma decimal separator also
-                // splits on the receiver side.
-                string msg = "Position:" + player.GetChild(0).position.x + ":" + player.GetChild(0).position.y + ":" + player.GetChild(0).position.z;
+                // Numbers are written in the invariant culture, so a comma decimal separator can't
+                // split them on the receiver side.
+                string msg = "Position:" + player.GetChild(0).position.x.ToString(CultureInfo.InvariantCulture) + ":" + player.GetChild(0).position.y.ToString(CultureInfo.InvariantCulture) + ":" + player.GetChild(0).position.z.ToString(CultureInfo.InvariantCulture);
 
                 byte[] bytes = Encoding.Default.GetBytes(msg);
                 PlayGamesPlatform.Instance.RealTime.SendMessageToAll(isReliable, bytes);
@@ -89,9 +90,8 @@ public class MultiplayerCharacterScript : MonoBehaviour, RealTimeMultiplayerList
 
     public void OnRoomSetupProgress(float percent)
     {
-        // The waiting room opens once setup reaches 20 percent and again on every later progress
-        // call.
-        if (percent >= 20f)
+        // The waiting room opens once, when setup reaches 20 percent.
+        if (percent >= 20f && !isRoomSetuped)
         {
             isRoomSetuped = true;
             UnityEngine.Debug.Log("Currently finding a match...");
@@ -160,9 +160,9 @@ public class MultiplayerCharacterScript : MonoBehaviour, RealTimeMultiplayerList
             }
             else if (parts[0].Contains("Position"))
             {
-                // GameObject.Find returns null when no object has that name, and then .transform
-                // throws before the null check below is reached.
-                Transform go = GameObject.Find(senderId).transform.GetChild(0).transform;
+                // GameObject.Find returns null when no object has that name; the message is then
+                // dropped by the null check below.
+                Transform go = GameObject.Find(senderId)?.transform.GetChild(0).transform;
 
                 if (go == null)
                 {
@@ -170,7 +170,7 @@ public class MultiplayerCharacterScript : MonoBehaviour, RealTimeMultiplayerList
                 }
 
                 // The position is parsed but never applied to the remote copy.
-                Vector2 position = new Vector2(Convert.ToSingle(parts[1]), Convert.ToSingle(parts[2]));
+                Vector2 position = new Vector2(Convert.ToSingle(parts[1], CultureInfo.InvariantCulture), Convert.ToSingle(parts[2], CultureInfo.InvariantCulture));
             }
         }
     }

@@ -71,6 +71,8 @@ public class OnJoinedInstantiate : Photon.PunBehaviour {
 	public Text END_TITLE_TEXT;
 	
 	public bool STOP_GAME = false;
+
+	private bool matchFinished = false;
 	
 	public SingleTextureAutoParallax[] mSingleTextureAutoParallax;
 	public SingleTextureParallax[] mSingleTextureParallax;
@@ -117,7 +119,7 @@ public class OnJoinedInstantiate : Photon.PunBehaviour {
 		
 			if(startingTime)
 			{
-				 timeLeft -= Time.deltaTime;
+				 timeLeft = Mathf.Max(timeLeft - Time.deltaTime, 0f);
 				 // Example: timeLeft 75.4 gives minutes 1, seconds 15, shown as "1:15".
 				 int minutes = Mathf.FloorToInt(timeLeft / 60F);
 				 int seconds = Mathf.FloorToInt(timeLeft - minutes * 60);
@@ -271,6 +273,12 @@ public class OnJoinedInstantiate : Photon.PunBehaviour {
 	public void OnFinishMATCH()
 	{
 		Debug.Log("****** OnFinishMATCH() ******");
+		// Each client's clock sends this call to all, so it runs once, on the first to arrive.
+		if(matchFinished)
+		{
+			return;
+		}
+		matchFinished = true;
 		
 		
 		// Both parallax arrays are indexed by the auto array's length, so the other array must be

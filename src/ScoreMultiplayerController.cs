@@ -66,7 +66,8 @@ public class ScoreMultiplayerController : Photon.MonoBehaviour
 		{
 			// For a remote player the counts are mirrored: its kills are the other player's score
 			// and its deaths the local score.
-			scoreKills = PhotonNetwork.otherPlayers[0].GetScore();
+			if (PhotonNetwork.otherPlayers.Length > 0)
+				scoreKills = PhotonNetwork.otherPlayers[0].GetScore();
 			scoreDieds = PhotonNetwork.player.GetScore();
 		}
 

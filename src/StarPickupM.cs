@@ -44,9 +44,10 @@ public class StarPickupM : MonoBehaviour {
 			_player=col.GetComponent<Controller2DMultiplayer>();
 			
 				if(_player.AMMO_STARS<3){
-					// The star is added locally first. Removal depends on the RPC, so a stay
-					// trigger that fires again before it arrives can add more stars.
+					// The star is added locally first and its trigger switched off here, so a stay
+					// trigger can't add more stars before the removal RPC arrives.
 					_player.updateStar();
+					colliderTrigger2D.enabled=false;
 				
 					Debug.Log("calling RPC");
 				if(gameObject!=null){	mPhoton.RPC("destroySTARML",PhotonTargets.MasterClient,idView);
@@ -69,6 +70,7 @@ public class StarPickupM : MonoBehaviour {
 			
 			if(_player.AMMO_STARS<3){
 				_player.updateStar();
+				colliderTrigger2D.enabled=false;
 				
 				Debug.Log("calling RPC");
 				if(gameObject!=null){

@@ -120,7 +120,8 @@ public class Sword : MonoBehaviour {
 			}
 		}
 		//hurt enemy player
-		if (col.tag == "Player") 
+		// Only the owner's copy of the sword deals the hit; every client's copy sees the trigger.
+		if (col.tag == "Player" && player_ != null && player_.m_PhotonView.isMine) 
 		{
 			Debug.Log("col.tag == Constants.Player");
 			// Only the owning client spawns the networked effect, so other clients don't add
@@ -134,8 +135,8 @@ public class Sword : MonoBehaviour {
 			}
 			// The sum is truncated to int: 10 + 2.5 sends 12.
 			int effectTransfer = (int)(damage + damagePOWER);
-			// AllBuffered also delivers the hit to players who join later.
-			col.GetComponent<PhotonView>().RPC("HurtMultiplayer",  PhotonTargets.AllBuffered, effectTransfer, HURT_FORCE, true, player_.transform.localScale.x, PhotonNetwork.player);
+			// Sent to the players in the room now; a later joiner doesn't replay old hits.
+			col.GetComponent<PhotonView>().RPC("HurtMultiplayer",  PhotonTargets.All, effectTransfer, HURT_FORCE, true, player_.transform.localScale.x, PhotonNetwork.player);
 		}
 	}
 }

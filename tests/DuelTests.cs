@@ -91,6 +91,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePeersCopyShootsAfterARefillAndLeavesItsSwordHitsToItsOwnClient()
+        {
+            using (GameRun run = AtDuel())
+            {
+                Controller2DMultiplayer peer = Peer();
+                for (int i = 0; i < 3; i++) peer.m_PhotonView.RPC("onShootBullet", PhotonTargets.All);
+                peer.updateStar();
+                peer.m_PhotonView.RPC("onShootBullet", PhotonTargets.All);
+                Assert.Equal(4, peer.GetComponent<Animator>().triggers.FindAll(t => t == "Fire").Count);
+
+                PlayerHealthMultiplayer health = Mine().GetComponent<PlayerHealthMultiplayer>();
+                Mine().transform.position = peer.transform.position + new Vector3(-1.2f, 0, 0);
+                peer.transform.localScale = new Vector3(-1, 1, 1);
+                run.Wait(0.1f);
+                peer.onAttackPRESS();
+                run.Wait(0.3f);
+                Assert.Equal(health.MaxHealth, health.ActualHealth);
+            }
+        }
+
+        [Fact]
         public void AWonMatchPaysItsCoins()
         {
             using (GameRun run = AtDuel())
@@ -98,6 +119,8 @@ namespace Game.Tests
                 float before = DataGameNinjaKnight.Instance.Score;
                 KillThePeer(run);
                 run.Wait(125);
+                // The peer's clock ends too and sends the same call.
+                Object.FindObjectOfType<OnJoinedInstantiate>().m_PhotonView.RPC("OnFinishMATCH", PhotonTargets.All);
                 Assert.Equal("VICTORY", run.Text("END_TITLE_TEXT"));
                 Assert.Equal(1f, run.Get<CanvasGroup>("PanelEND").alpha);
                 Assert.Equal("+ 275!", run.Text("BONUS_COINS_1"));
