@@ -9,8 +9,6 @@ using UnityEngine;
 /// </summary>
 public class AIBossPattern : AIEnemy
 {
-	private int counterFakeForCommit;
-
 	public float actualSEE;
 
 	public bool changeFACE;
@@ -101,10 +99,6 @@ public class AIBossPattern : AIEnemy
 
 	private void Start()
 	{
-		if (counterFakeForCommit == 0)
-		{
-			counterFakeForCommit++;
-		}
 		if (ExecutorSingleton.Instance.TARGET != null)
 		{
 			target = ExecutorSingleton.Instance.TARGET.transform;
@@ -122,17 +116,16 @@ public class AIBossPattern : AIEnemy
 		{
 			mMovingPattern.enabled = false;
 		}
-		SpriteRenderer[] array = slashes;
-		foreach (SpriteRenderer spriteRenderer in array)
+		foreach (SpriteRenderer slash in slashes)
 		{
-			spriteRenderer.color = COLOR_SLASH;
+			slash.color = COLOR_SLASH;
 		}
 	}
 
 	private void OnEnable()
 	{
 		mRigidBody.velocity = new Vector2(0f, 0f);
-		theScale = base.transform.localScale;
+		theScale = transform.localScale;
 	}
 
 	private void EnemyPlay()
@@ -143,7 +136,7 @@ public class AIBossPattern : AIEnemy
 		}
 		else
 		{
-			anim.Play("idle");
+			anim.Play(IDLE);
 			if (ExecutorSingleton.Instance.TARGET != null)
 			{
 				target = ExecutorSingleton.Instance.TARGET.transform;
@@ -157,22 +150,22 @@ public class AIBossPattern : AIEnemy
 	{
 		// The horizontal push points the same way as RunToPlayer, toward the target. With scale x
 		// = -1 the force is (900, superJumpForce).
-		mRigidBody.AddForce(new Vector2(900f * (0f - base.transform.localScale.x), superJumpForce));
+		mRigidBody.AddForce(new Vector2(900f * -transform.localScale.x, superJumpForce));
 	}
 
 	private void RunToPlayer()
 	{
 		if (!isNoReverseface)
 		{
-			mRigidBody.velocity = new Vector2((0f - base.transform.localScale.x) * moveSPEED, mRigidBody.velocity.y);
+			mRigidBody.velocity = new Vector2(-transform.localScale.x * moveSPEED, mRigidBody.velocity.y);
 		}
 	}
 
 	public override void Flip()
 	{
-		theScale = base.transform.localScale;
+		theScale = transform.localScale;
 		theScale.x *= -1f;
-		base.transform.localScale = theScale;
+		transform.localScale = theScale;
 	}
 
 	private void FixedUpdate()
@@ -181,14 +174,14 @@ public class AIBossPattern : AIEnemy
 		{
 			if (target != null)
 			{
-				range = Vector2.Distance(base.transform.position, target.position);
-				distance = base.transform.position.x - target.position.x;
-				theScale = base.transform.localScale;
+				range = Vector2.Distance(transform.position, target.position);
+				distance = transform.position.x - target.position.x;
+				theScale = transform.localScale;
 				actualDirection = Mathf.Sign(distance);
 				// The facing turn is delayed by reverseFace, and changeFACE stops a new turn from
 				// being queued while one is pending. isNoReverseface freezes facing during
 				// slashes.
-				if (actualDirection != actualSEE && actualDirection != actualSEE && !isNoReverseface && !changeFACE)
+				if (actualDirection != actualSEE && !isNoReverseface && !changeFACE)
 				{
 					changeFACE = true;
 					if (oldReverseFace != null)
@@ -213,8 +206,8 @@ public class AIBossPattern : AIEnemy
 			horizontal = mRigidBody.velocity.x;
 			horizontal = Mathf.Clamp(horizontal, -1f, 1f);
 			vSpeed = mRigidBody.velocity.y;
-			anim.SetFloat("Speed", Mathf.Abs(horizontal));
-			anim.SetFloat("vSpeed", vSpeed);
+			anim.SetFloat(Speed, Mathf.Abs(horizontal));
+			anim.SetFloat(strVSpeed, vSpeed);
 			EnemyPlay();
 		}
 		else if (isDashDamage)
@@ -222,7 +215,7 @@ public class AIBossPattern : AIEnemy
 			// The dash holds a constant horizontal speed each physics step while STOP_ALL skips
 			// the normal logic, so nothing else can override it until onDashATTACK clears the
 			// flags.
-			mRigidBody.velocity = new Vector2((0f - base.transform.localScale.x) * attackDASHSPEED, mRigidBody.velocity.y);
+			mRigidBody.velocity = new Vector2(-transform.localScale.x * attackDASHSPEED, mRigidBody.velocity.y);
 		}
 		// This runs even while STOP_ALL is set, so a lost target still cancels the current pattern
 		// and clears STOP_ALL.
@@ -245,7 +238,7 @@ public class AIBossPattern : AIEnemy
 		isAttackState = false;
 		if (!isInIDLE)
 		{
-			anim.Play("idle");
+			anim.Play(IDLE);
 			isInIDLE = true;
 		}
 		mRigidBody.velocity = new Vector2(0f, mRigidBody.velocity.y);
@@ -265,8 +258,8 @@ public class AIBossPattern : AIEnemy
 			// is to the left, so scale x becomes 1. Movement uses minus scale x, so x = 1 moves
 			// left, toward the target.
 			theScale.x = Mathf.Sign(distance);
-			base.transform.localScale = theScale;
-			actualSEE = base.transform.localScale.x;
+			transform.localScale = theScale;
+			actualSEE = transform.localScale.x;
 		}
 		changeFACE = false;
 	}
@@ -275,11 +268,11 @@ public class AIBossPattern : AIEnemy
 	{
 		STOP_ALL = true;
 		isDashDamage = true;
-		anim.Play("Dash");
+		anim.Play(Dash);
 		yield return new WaitForSeconds(timeToDash);
 		isDashDamage = false;
 		STOP_ALL = false;
-		anim.Play("idle");
+		anim.Play(IDLE);
 	}
 
 	public void randomAttack()
@@ -330,7 +323,7 @@ public class AIBossPattern : AIEnemy
 		yield return new WaitForSeconds(1.65f);
 		isNoReverseface = false;
 		isAttackState = false;
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.25f);
 		Jump();
 		yield return new WaitForSeconds(0.7f);
@@ -338,13 +331,13 @@ public class AIBossPattern : AIEnemy
 		isNoReverseface = true;
 		anim.Play(ATTACK4);
 		yield return new WaitForSeconds(1.75f);
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.3f);
 		isNoReverseface = false;
 		Jump();
 		yield return new WaitForSeconds(0.7f);
 		isAttackState = false;
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.7f);
 		isAttackState = true;
 		isNoReverseface = true;
@@ -352,7 +345,7 @@ public class AIBossPattern : AIEnemy
 		yield return new WaitForSeconds(1.65f);
 		isNoReverseface = false;
 		isAttackState = false;
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.25f);
 		Jump();
 		yield return new WaitForSeconds(0.7f);
@@ -375,7 +368,7 @@ public class AIBossPattern : AIEnemy
 		yield return new WaitForSeconds(0.9f);
 		attackOnFall = false;
 		yield return new WaitForSeconds(2f);
-		anim.Play("idle");
+		anim.Play(IDLE);
 		mAudio.PlayOneShot(voiceClips[0]);
 		yield return new WaitForSeconds(0.5f);
 		isAttackState = true;
@@ -384,7 +377,7 @@ public class AIBossPattern : AIEnemy
 		yield return new WaitForSeconds(1.65f);
 		isNoReverseface = false;
 		isAttackState = false;
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.25f);
 		Jump();
 		yield return new WaitForSeconds(0.7f);
@@ -394,7 +387,7 @@ public class AIBossPattern : AIEnemy
 		yield return new WaitForSeconds(1.75f);
 		isNoReverseface = false;
 		isAttackState = false;
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.3f);
 		Jump();
 		yield return new WaitForSeconds(0.7f);
@@ -413,11 +406,11 @@ public class AIBossPattern : AIEnemy
 		yield return new WaitForSeconds(0.9f);
 		attackOnFall = false;
 		yield return new WaitForSeconds(1.2f);
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.25f);
 		Jump();
 		yield return new WaitForSeconds(0.65f);
-		anim.Play("idle");
+		anim.Play(IDLE);
 		mAudio.PlayOneShot(voiceClips[0]);
 		yield return new WaitForSeconds(0.45f);
 		isAttackState = false;
@@ -435,7 +428,7 @@ public class AIBossPattern : AIEnemy
 		fireFire();
 		yield return new WaitForSeconds(0.8f);
 		isInFiring = false;
-		anim.Play("idle");
+		anim.Play(IDLE);
 		mAudio.PlayOneShot(voiceClips[0]);
 		yield return new WaitForSeconds(0.7f);
 		isAttackState = false;
@@ -446,16 +439,16 @@ public class AIBossPattern : AIEnemy
 	{
 		// Only an exact scale x of -1 takes this branch. Any other scale, including 1, dodges
 		// right.
-		if (base.transform.localScale.x == -1f)
+		if (transform.localScale.x == -1f)
 		{
-			anim.Play("BackDodge");
+			anim.Play(BackDodge);
 			// Dodge speed is 3.2 times the run speed, so with moveSPEED 20 it is 64 units/s.
 			mRigidBody.velocity = Vector2.left * moveSPEED * 3.2f;
 			resetDodge();
 		}
 		else
 		{
-			anim.Play("BackDodge");
+			anim.Play(BackDodge);
 			mRigidBody.velocity = Vector2.right * moveSPEED * 3.2f;
 			resetDodge();
 		}
@@ -493,7 +486,7 @@ public class AIBossPattern : AIEnemy
 
 	public void onFallAttack()
 	{
-		anim.Play("FallAttack");
+		anim.Play(FallAttack);
 		mAudio.PlayOneShot(voiceClips[2]);
 	}
 
@@ -512,11 +505,11 @@ public class AIBossPattern : AIEnemy
 		mRigidBody.isKinematic = false;
 	}
 
-	public override void onAction_1()
+	public override void onObstacleHit()
 	{
-		base.onAction_1();
-		// The boss does not turn when hit during the fire pattern, so the shot goes the way it was
-		// aimed.
+		base.onObstacleHit();
+		// The boss does not turn at an obstacle during the fire pattern, so the shot goes the way it
+		// was aimed.
 		if (!isInFiring)
 		{
 			Flip();

@@ -101,20 +101,19 @@ public class AIBossPattern_2 : AIEnemy
 		{
 			mMovingPattern.enabled = false;
 		}
-		SpriteRenderer[] array = slashes;
-		foreach (SpriteRenderer spriteRenderer in array)
+		foreach (SpriteRenderer slash in slashes)
 		{
-			spriteRenderer.color = COLOR_SLASH;
+			slash.color = COLOR_SLASH;
 		}
 		// Taking the current facing as the starting point means the first turn only happens when
 		// the target is on the other side.
-		actualSEE = base.transform.localScale.x;
+		actualSEE = transform.localScale.x;
 	}
 
 	private void OnEnable()
 	{
 		mRigidBody.velocity = new Vector2(0f, 0f);
-		theScale = base.transform.localScale;
+		theScale = transform.localScale;
 	}
 
 	private void stopBoss()
@@ -128,7 +127,7 @@ public class AIBossPattern_2 : AIEnemy
 		isAttackState = false;
 		if (!isInIDLE)
 		{
-			anim.Play("idle");
+			anim.Play(IDLE);
 			isInIDLE = true;
 		}
 		mRigidBody.velocity = new Vector2(0f, mRigidBody.velocity.y);
@@ -143,14 +142,14 @@ public class AIBossPattern_2 : AIEnemy
 
 	private void Jump()
 	{
-		mRigidBody.AddForce(new Vector2(900f * (0f - base.transform.localScale.x), superJumpForce));
+		mRigidBody.AddForce(new Vector2(900f * -transform.localScale.x, superJumpForce));
 	}
 
 	private void RunToPlayer()
 	{
 		if (!isNoReverseface)
 		{
-			mRigidBody.velocity = new Vector2((0f - base.transform.localScale.x) * moveSPEED, mRigidBody.velocity.y);
+			mRigidBody.velocity = new Vector2(-transform.localScale.x * moveSPEED, mRigidBody.velocity.y);
 		}
 	}
 
@@ -163,15 +162,15 @@ public class AIBossPattern_2 : AIEnemy
 				horizontal = mRigidBody.velocity.x;
 				horizontal = Mathf.Clamp(horizontal, -1f, 1f);
 				vSpeed = mRigidBody.velocity.y;
-				anim.SetFloat("Speed", Mathf.Abs(horizontal));
-				anim.SetFloat("vSpeed", vSpeed);
-				range = Vector2.Distance(base.transform.position, target.position);
-				distance = base.transform.position.x - target.position.x;
-				theScale = base.transform.localScale;
+				anim.SetFloat(Speed, Mathf.Abs(horizontal));
+				anim.SetFloat(strVSpeed, vSpeed);
+				range = Vector2.Distance(transform.position, target.position);
+				distance = transform.position.x - target.position.x;
+				theScale = transform.localScale;
 				actualDirection = Mathf.Sign(distance);
 				// Same delayed turn as the first boss. changeFACE blocks a new turn while one is
 				// pending, and isNoReverseface blocks turns during slashes.
-				if (actualDirection != actualSEE && actualDirection != actualSEE && !isNoReverseface && !changeFACE)
+				if (actualDirection != actualSEE && !isNoReverseface && !changeFACE)
 				{
 					changeFACE = true;
 					if (oldReverseFace != null)
@@ -205,8 +204,8 @@ public class AIBossPattern_2 : AIEnemy
 		if (!isNoReverseface)
 		{
 			theScale.x = Mathf.Sign(distance);
-			base.transform.localScale = theScale;
-			actualSEE = base.transform.localScale.x;
+			transform.localScale = theScale;
+			actualSEE = transform.localScale.x;
 		}
 		changeFACE = false;
 	}
@@ -248,23 +247,23 @@ public class AIBossPattern_2 : AIEnemy
 		isAttackState = true;
 		Jump();
 		yield return new WaitForSeconds(0.8f);
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.5f);
 		isNoReverseface = true;
 		anim.Play(ATTACK2);
 		yield return new WaitForSeconds(1.65f);
 		isNoReverseface = false;
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.4f);
 		Jump();
 		yield return new WaitForSeconds(0.9f);
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.45f);
 		isNoReverseface = true;
 		anim.Play(ATTACK1);
 		yield return new WaitForSeconds(1.65f);
 		isNoReverseface = false;
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.4f);
 		Dodge();
 		yield return new WaitForSeconds(0.45f);
@@ -272,7 +271,7 @@ public class AIBossPattern_2 : AIEnemy
 		yield return new WaitForSeconds(0.45f);
 		GetComponent<ShootAtPlayerInRange>().Fire();
 		yield return new WaitForSeconds(1.2f);
-		anim.Play("idle");
+		anim.Play(IDLE);
 		mAudio.PlayOneShot(voiceClips[0]);
 		yield return new WaitForSeconds(0.65f);
 		isAttackState = false;
@@ -293,7 +292,7 @@ public class AIBossPattern_2 : AIEnemy
 		isNoReverseface = false;
 		Dodge();
 		yield return new WaitForSeconds(0.35f);
-		anim.Play("idle");
+		anim.Play(IDLE);
 		mAudio.PlayOneShot(voiceClips[0]);
 		yield return new WaitForSeconds(0.7f);
 		Jump();
@@ -302,7 +301,7 @@ public class AIBossPattern_2 : AIEnemy
 		yield return new WaitForSeconds(0.9f);
 		attackOnFall = false;
 		yield return new WaitForSeconds(0.65f);
-		anim.Play("idle");
+		anim.Play(IDLE);
 		mAudio.PlayOneShot(voiceClips[0]);
 		yield return new WaitForSeconds(0.65f);
 		isAttackState = false;
@@ -318,11 +317,11 @@ public class AIBossPattern_2 : AIEnemy
 		anim.Play(ATTACK1);
 		yield return new WaitForSeconds(1.65f);
 		isNoReverseface = false;
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.5f);
 		Jump();
 		yield return new WaitForSeconds(0.65f);
-		anim.Play("idle");
+		anim.Play(IDLE);
 		yield return new WaitForSeconds(0.55f);
 		isNoReverseface = true;
 		anim.Play(ATTACK1);
@@ -343,7 +342,7 @@ public class AIBossPattern_2 : AIEnemy
 		// Second shot with no new animation, 0.75 s after the previous one.
 		GetComponent<ShootAtPlayerInRange>().Fire();
 		yield return new WaitForSeconds(0.8f);
-		anim.Play("idle");
+		anim.Play(IDLE);
 		mAudio.PlayOneShot(voiceClips[0]);
 		yield return new WaitForSeconds(0.65f);
 		isAttackState = false;
@@ -352,16 +351,16 @@ public class AIBossPattern_2 : AIEnemy
 
 	private void Dodge()
 	{
-		if (base.transform.localScale.x == -1f)
+		if (transform.localScale.x == -1f)
 		{
-			anim.Play("BackDodge");
+			anim.Play(BackDodge);
 			// Dodge speed here is twice the run speed: 40 units/s with moveSPEED 20.
 			mRigidBody.velocity = Vector2.left * moveSPEED * 2f;
 			resetDodge();
 		}
 		else
 		{
-			anim.Play("BackDodge");
+			anim.Play(BackDodge);
 			mRigidBody.velocity = Vector2.right * moveSPEED * 2f;
 			resetDodge();
 		}
@@ -371,15 +370,15 @@ public class AIBossPattern_2 : AIEnemy
 	{
 		// Opposite test to Dodge: scale x of 1 dashes left, toward the target, while Dodge moves
 		// away from it.
-		if (base.transform.localScale.x == 1f)
+		if (transform.localScale.x == 1f)
 		{
-			anim.Play("Dash");
+			anim.Play(Dash);
 			mRigidBody.velocity = Vector2.left * moveSPEED * 3f;
 			resetDodge();
 		}
 		else
 		{
-			anim.Play("Dash");
+			anim.Play(Dash);
 			mRigidBody.velocity = Vector2.right * moveSPEED * 3f;
 			resetDodge();
 		}
@@ -409,7 +408,7 @@ public class AIBossPattern_2 : AIEnemy
 
 	public void onFallAttack()
 	{
-		anim.Play("FallAttack");
+		anim.Play(FallAttack);
 		mAudio.PlayOneShot(voiceClips[2]);
 	}
 
@@ -427,11 +426,11 @@ public class AIBossPattern_2 : AIEnemy
 		mRigidBody.isKinematic = false;
 	}
 
-	public override void onAction_1()
+	public override void onObstacleHit()
 	{
-		base.onAction_1();
-		// Getting hit always turns the boss, then cancels the running pattern and replaces it with
-		// the dash.
+		base.onObstacleHit();
+		// Meeting an obstacle always turns the boss, then cancels the running pattern and replaces it
+		// with the dash.
 		Flip();
 		if (PATTERNS != null)
 		{
@@ -454,7 +453,7 @@ public class AIBossPattern_2 : AIEnemy
 		yield return new WaitForSeconds(0.65f);
 		isAttackState = false;
 		STOP_ALL = false;
-		anim.Play("idle");
+		anim.Play(IDLE);
 		mAudio.PlayOneShot(voiceClips[0]);
 		yield return new WaitForSeconds(0.6f);
 		endOfPatter = true;
@@ -462,8 +461,8 @@ public class AIBossPattern_2 : AIEnemy
 
 	public override void Flip()
 	{
-		theScale = base.transform.localScale;
+		theScale = transform.localScale;
 		theScale.x *= -1f;
-		base.transform.localScale = theScale;
+		transform.localScale = theScale;
 	}
 }

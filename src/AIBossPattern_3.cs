@@ -540,8 +540,8 @@ public class AIBossPattern_3 : AIEnemy {
 		mRigidBody.isKinematic = false;
 	}
 	
-	public override void onAction_1() {
-		base.onAction_1();
+	public override void onObstacleHit() {
+		base.onObstacleHit();
 		// Flip is suppressed while firing so shots keep their direction.
 		if(!isInFiring)
 			Flip();

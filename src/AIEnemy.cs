@@ -47,7 +47,7 @@ public class AIEnemy : MonoBehaviour {
 	 */
 	public virtual void Flip(){}
 	/** If event action is called, boss will just flip, move around or attack player */
-	public virtual void onAction_1(){}
+	public virtual void onObstacleHit(){}
 
 	public void setParent() {
 		

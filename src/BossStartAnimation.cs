@@ -63,7 +63,7 @@ public class BossStartAnimation : VideoAnimationInterface {
 	/// Timeline: 0.65 s of leap, 3 s walking to the sword, then 0.75 s of idle before control is
 	/// handed back.
 	/// </summary>
-	IEnumerator timeAnim1() {
+	IEnumerator introTimeline() {
 
 		yield return new WaitForSeconds(0.65f);
 		jumpStart		= false;
@@ -87,12 +87,12 @@ public class BossStartAnimation : VideoAnimationInterface {
 	public void Play() {
 		isStarted		= true;
 		anim.Play("StartAnimIDLE");
-		animationCo 	= timeAnim1();
+		animationCo 	= introTimeline();
 		StartCoroutine(animationCo);
 	}
 	/// <summary>
-	/// Restores the same end state as timeAnim1 without the waits. It assumes Play has already set
-	/// animationCo.
+	/// Restores the same end state as introTimeline without the waits. It assumes Play has already
+	/// set animationCo.
 	/// </summary>
 	override public void InterruptAnimation() {
 		isStarted		= false;

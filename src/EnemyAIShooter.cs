@@ -47,7 +47,7 @@ public class EnemyAIShooter : AIEnemy
     public bool isFirstFire = true;
     bool isAttack = false;
 
-    private const string S1 = "s1";
+    private const string TimedShoot = "timedShoot";
 
     // Use this for initialization
     void Start()
@@ -71,9 +71,9 @@ public class EnemyAIShooter : AIEnemy
         range = 2000;
         setParent();
 
-        // s1 repeats from Start regardless of isMoving, so moving enemies fire by timer too once
-        // in range.
-        InvokeRepeating(S1, timeToFIRSTFire, timeToFire);
+        // timedShoot repeats from Start regardless of isMoving, so moving enemies fire by timer too
+        // once in range.
+        InvokeRepeating(TimedShoot, timeToFIRSTFire, timeToFire);
     }
 
     /// <summary>
@@ -150,7 +150,7 @@ public class EnemyAIShooter : AIEnemy
         }
     }
 
-    public void s1()
+    public void timedShoot()
     {
         if (range <= RANGE_TO_SHOOT && gameObject.activeSelf && target != null)
         {

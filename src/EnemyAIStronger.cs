@@ -184,7 +184,7 @@ public class EnemyAIStronger : AIEnemy {
 			}
 		}
 		if (target != null) {
-			range = Vector2.Distance ((Vector2)transform.position, (Vector2)target.position);
+			range = Vector2.Distance (transform.position, target.position);
 			if (range <= rangeToRun) {
 				checkRangeY ();
 				onDoFixedUpdate ();

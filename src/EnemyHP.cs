@@ -25,7 +25,7 @@ public class EnemyHP : MonoBehaviour {
 	public bool isInAnim;
 	public AudioClip[] ouchClips;
 
-	private IEnumerator oldCourutine;
+	private IEnumerator oldCoroutine;
 	public bool isSHIELD;
 	public GameObject prefabToDie;
 	public GameObject RandomCoins;
@@ -121,13 +121,13 @@ public class EnemyHP : MonoBehaviour {
 				}
 				// Restarting hurtWait extends the stun from the latest hit instead of ending it
 				// early.
-				if (oldCourutine != null) {
-					StopCoroutine (oldCourutine);
-					oldCourutine = hurtWait ();
-					StartCoroutine (oldCourutine);
+				if (oldCoroutine != null) {
+					StopCoroutine (oldCoroutine);
+					oldCoroutine = hurtWait ();
+					StartCoroutine (oldCoroutine);
 				} else {
-					oldCourutine = hurtWait ();
-					StartCoroutine (oldCourutine);
+					oldCoroutine = hurtWait ();
+					StartCoroutine (oldCoroutine);
 				}
 			} else {
 				StartCoroutine (onResetCountDamaged ());
@@ -135,13 +135,13 @@ public class EnemyHP : MonoBehaviour {
 		} else {
 			if (!isDamageCountNO_HURT) {
 				// A running stun (isHit) is left to finish, so it still re-enables the controller.
-				if (oldCourutine != null && !isHit) {
-					StopCoroutine (oldCourutine);
-					oldCourutine = hurtWaitNOSTOPPED ();
-					StartCoroutine (oldCourutine);
+				if (oldCoroutine != null && !isHit) {
+					StopCoroutine (oldCoroutine);
+					oldCoroutine = hurtWaitNOSTOPPED ();
+					StartCoroutine (oldCoroutine);
 				} else {
-					oldCourutine = hurtWaitNOSTOPPED ();
-					StartCoroutine (oldCourutine);
+					oldCoroutine = hurtWaitNOSTOPPED ();
+					StartCoroutine (oldCoroutine);
 				}
 			}
 		}
@@ -197,7 +197,7 @@ public class EnemyHP : MonoBehaviour {
 				onDead ();
 			} else {
 				if (enemySliderHP != null) {
-					enemySliderHP.updateHELTHSlider ();
+					enemySliderHP.updateHealthSlider ();
 				}
 				if (healthBarSlider != null) {
 					healthBarSlider.value = HEALTH;

@@ -73,7 +73,7 @@ public class EnemyKnight : AIEnemy {
 
 	void FixedUpdate () {
 		if (target != null) {
-			range = Vector2.Distance ((Vector2)transform.position, (Vector2)target.position);
+			range = Vector2.Distance (transform.position, target.position);
 			distance = transform.position.x - target.position.x;
 			distanceDirection = Mathf.Sign (distance);
 			if (range <= startToCatch) {

@@ -23,7 +23,7 @@ public class EnemyScreenSpaceUIScript : MonoBehaviour {
         canvas = ExecutorSingleton.Instance.CANVAS_ENEMY_HEALTH;
         cam = Camera.main;
 
-        healthPanel = Instantiate(healthPrefab) as GameObject;
+        healthPanel = Instantiate(healthPrefab);
         if (canvas != null) {
             healthPanel.transform.SetParent(canvas.transform, false);
             healthSlider = healthPanel.GetComponentInChildren<Slider>();
@@ -78,7 +78,7 @@ public class EnemyScreenSpaceUIScript : MonoBehaviour {
     /// <summary>
     /// Shows the slider, then hides it again after six seconds.
     /// </summary>
-    public void updateHELTHSlider() {
+    public void updateHealthSlider() {
         healthSlider.gameObject.SetActive (true);
         StartCoroutine (Wait ());
     }

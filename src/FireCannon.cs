@@ -3,7 +3,7 @@ using UnityEngine;
 public class FireCannon : MonoBehaviour
 {
 
-	private Rigidbody2D myrigidybody2D;
+	private Rigidbody2D myRigidbody2D;
 	public float speed = 40f;
 	private float rotationSpeed = 360f;
 	public float destroyTime = 8f;
@@ -22,7 +22,7 @@ public class FireCannon : MonoBehaviour
 		if (CalveLin.ExecutorSingleton.Instance.TARGET != null) {
 			TARGET = CalveLin.ExecutorSingleton.Instance.TARGET.transform;
 		}
-		myrigidybody2D = GetComponent<Rigidbody2D>();
+		myRigidbody2D = GetComponent<Rigidbody2D>();
 		if (TARGET != null) {
 			if (TARGET.position.x < transform.position.x) {
 				speed = -speed;
@@ -31,7 +31,7 @@ public class FireCannon : MonoBehaviour
 			x = TARGET.position.x - transform.position.x;
 			y = TARGET.position.y - transform.position.y;
 			// Gravity is taken as gravityScale times 10, not the project gravity value.
-			g = myrigidybody2D.gravityScale * 10;
+			g = myRigidbody2D.gravityScale * 10;
 
 			// Discriminant of the launch-angle formula for speed v: v^4 - 2v²gy - g²x². Negative
 			// means the target is out of reach at this speed.
@@ -76,18 +76,18 @@ public class FireCannon : MonoBehaviour
 			// horizontal speed kept.
 			if (dis > 0)
 			{
-				myrigidybody2D.AddForce(new Vector2(myrigidybody2D.velocity.x, Power));
+				myRigidbody2D.AddForce(new Vector2(myRigidbody2D.velocity.x, Power));
 				theta = Mathf.Atan(dividend / (g * x));
-				myrigidybody2D.velocity = new Vector2(speed * Mathf.Cos(theta), speed * Mathf.Sin(theta));
+				myRigidbody2D.velocity = new Vector2(speed * Mathf.Cos(theta), speed * Mathf.Sin(theta));
 			}
 			else
 			{
-				myrigidybody2D.AddForce(new Vector2(myrigidybody2D.velocity.x, PowerPlus));
-				myrigidybody2D.velocity = new Vector2(speed, myrigidybody2D.velocity.y);
+				myRigidbody2D.AddForce(new Vector2(myRigidbody2D.velocity.x, PowerPlus));
+				myRigidbody2D.velocity = new Vector2(speed, myRigidbody2D.velocity.y);
 			}
 		}
 
-		myrigidybody2D.angularVelocity = rotationSpeed;
+		myRigidbody2D.angularVelocity = rotationSpeed;
 		// Called every physics step; the object still goes destroyTime after the first call.
 		Destroy(gameObject, destroyTime);
 	}

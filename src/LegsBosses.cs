@@ -27,10 +27,10 @@ public class LegsBosses : MonoBehaviour
 		}
 
 
-		// Touching a BossObstacles object always triggers onAction_1, whether or not the boss is
+		// Touching a BossObstacles object always triggers onObstacleHit, whether or not the boss is
 		// grounded.
 		if(c.gameObject.tag == BossObstacles) {
-			aiBoss.onAction_1();
+			aiBoss.onObstacleHit();
 		}
 
 
@@ -41,8 +41,8 @@ public class LegsBosses : MonoBehaviour
 
 		if(c.gameObject.tag == ground) {
 			aiBoss.grounded = false;
-			aiBoss.anim.SetBool ("Ground",aiBoss.grounded);
+			aiBoss.anim.SetBool (Ground,aiBoss.grounded);
 		}
 	}//end collisionExit
 
-}//end class 2
+}//end class

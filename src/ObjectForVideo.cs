@@ -10,7 +10,7 @@ public class ObjectForVideo : MonoBehaviour
     public Transform target;
     public float range;
     public BossStartAnimation bossAnimation;
-    public bool flag;
+    public bool isIntroStarted;
     public float distanceToVideo = 7f;
 
     void Start()
@@ -21,7 +21,7 @@ public class ObjectForVideo : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (!flag)
+        if (!isIntroStarted)
         {
             if (target == null)
             {
@@ -42,7 +42,7 @@ public class ObjectForVideo : MonoBehaviour
                 {
                     bossAnimation.Play();
                     // The flag is set before onAnimation so a throw there cannot replay the intro.
-                    flag = true;
+                    isIntroStarted = true;
                     ExecutorSingleton.Instance.menuOption.onAnimation();
                 }
             }

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class ShootForward : MonoBehaviour {
 	public float speed=15f;
-	private Rigidbody2D mRigd;
+	private Rigidbody2D mRigidbody;
 	public int fireDamage=20;
 	private float RANGE;
 	public float HURT_FORCE=900f;
@@ -24,7 +24,7 @@ public class ShootForward : MonoBehaviour {
 	private const string Player = "Player";
 	// Use this for initialization
 	void Start () {
-		mRigd=GetComponent<Rigidbody2D>();
+		mRigidbody=GetComponent<Rigidbody2D>();
 
 		try{
 			TARGET=ExecutorSingleton.Instance.TARGET.transform;
@@ -58,7 +58,7 @@ public class ShootForward : MonoBehaviour {
 	/// step; the bullet dies LifeTime seconds after the last call.
 	/// </summary>
 	void FixedUpdate () {
-		mRigd.velocity=new Vector2(speed,mRigd.velocity.y);
+		mRigidbody.velocity=new Vector2(speed,mRigidbody.velocity.y);
 		Destroy(gameObject,LifeTime);
 	}
 
