@@ -35,7 +35,6 @@ public class ControllerGOLD : MonoBehaviour
 
     public void updateScore()
     {
-        string prettyValue;
         float _value = DataGameNinjaKnight.Instance.Score;
 
         // Zero is set directly.
@@ -46,8 +45,7 @@ public class ControllerGOLD : MonoBehaviour
         else
         {
             // Adds thousands separators, so 12345 shows as "12,345" and 5 as "5".
-            prettyValue = string.Format("{0:#,0}", _value);
-            this.GoldTEXTSCORE.text = prettyValue.ToString();
+            this.GoldTEXTSCORE.text = string.Format("{0:#,0}", _value);
         }
     }
 
@@ -72,7 +70,7 @@ public class ControllerGOLD : MonoBehaviour
     /// <summary>
     /// Closes after 0.3 s so the click sound can start first.
     /// </summary>
-    IEnumerator PanelSelectWorldFALSE_2()
+    IEnumerator PanelPurchaseFALSE()
     {
         playAudio();
         yield return new WaitForSeconds(0.3f);

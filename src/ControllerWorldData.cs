@@ -23,7 +23,7 @@ public class ControllerWorldData : MonoBehaviour
     int myWorld;
     Text txt;
 
-    public void updatecontrollerWorldData()
+    public void updateControllerWorldData()
     {
         // Rebuilds with the world from the last getList call.
         initList(myWorld);

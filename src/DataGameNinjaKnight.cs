@@ -228,9 +228,9 @@ public class DataGameNinjaKnight {
 			UnityEngine.JsonUtility.ToJson(this), "CHhTR1p4V0jhQUIDEQgBPQ88UNNJKNTqgPSxBLu0A2Q87NjKtnD1L82L3.png");
 	}
 
-	public DataGameNinjaKnight loadData(string jsonSring)
+	public DataGameNinjaKnight loadData(string jsonString)
 	{
-		return UnityEngine.JsonUtility.FromJson<DataGameNinjaKnight>(jsonSring);
+		return UnityEngine.JsonUtility.FromJson<DataGameNinjaKnight>(jsonString);
 	}
 
 

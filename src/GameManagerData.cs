@@ -660,11 +660,10 @@ public class GameManagerData
                 // Reads the local file named by mSaveName, the same name used for the cloud slot.
                 string data = CalveLin.GameControllerData.readStringFromFile (mSaveName);
 				byte[] bytes = ToBytes(data);
-                TimeSpan playedTime = this.TotalPlayingTime;
                 // Session time plus the time already stored in the slot. For example, 15 minutes
                 // this session plus 2 hours stored gives 2 h 15 min. This is what lets
                 // UseLongestPlaytime prefer the newer save.
-                playedTime = this.TotalPlayingTime + game.TotalTimePlayed;
+                TimeSpan playedTime = this.TotalPlayingTime + game.TotalTimePlayed;
                 // The session is counted from here on, so the next save adds only the time since.
                 mLoadedTime = DateTime.Now;
 

@@ -97,19 +97,19 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 	/// Order matters: mArmourSet must be set before the equipped-name comparison below, and the
 	/// description is filled last.
 	/// </summary>
-	public void onPopolateItem(ItemSet Object)
+	public void onPopulateItem(ItemSet item)
 	{
-		actualLevelITEMblock = Object.blockLevel;
+		actualLevelITEMblock = item.blockLevel;
 		
 	
-		mArmourSet = Object;
+		mArmourSet = item;
 
-		nameIMG = Object.ID_Item;
+		nameIMG = item.ID_Item;
 		img.sprite = getSprite (nameIMG);
 
 		// STATE true means already bought. Otherwise the item is buyable only when its blockLevel
 		// is at or below the player's level; else it shows as locked.
-		if(Object.STATE == true) {
+		if(item.STATE == true) {
 			itemEquippedOK.SetActive(false);
 			propertyText.text = Equip; //Bought 2 Equip
 			buttonITEMSPRITE.sprite = imgButtonBought;
@@ -121,11 +121,10 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 
 		}else if(actualLevelITEMblock <= DataGameNinjaKnight.Instance.Level ) {
 			BLOCK_ITEM.SetActive(false);
-			price = Object.Price;
+			price = item.Price;
 			// With "0,0" the price gets group separators, e.g. 1500 shows as "1,500". A price of 0
 			// shows as "00".
-			string price_R = string.Format ("{0:0,0}", price);
-			propertyText.text = price_R;
+			propertyText.text = string.Format ("{0:0,0}", price);
 			propertyText.alignment = TextAnchor.MiddleRight;
 			buttonITEMSPRITE.sprite = imgButtonBought;
 			imgGOLDgameObject.SetActive(true);
@@ -155,7 +154,7 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 		
 		// Type codes: 1 helm, 2 armour, 3 hands, 5 shoes, 7 weapon, 8 tomb. Any other type
 		// compares against "0", so it never counts as equipped unless its name is "0".
-		switch(Object.Type) {
+		switch(item.Type) {
 		case 1:
 			nameOfmyTypeEquipped = PlayerPerson.Instance.getHelm()?.Name;
 			break;
@@ -199,13 +198,13 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 			}
 		}
 
-		onPopolateDescription (Object);
+		onPopulateDescription (item);
 
 	}
 
-	public void onPopolateDescription(ItemSet Object)
+	public void onPopulateDescription(ItemSet item)
 	{
-		TYPE = Object.Type;
+		TYPE = item.Type;
 		
 		// Weapons (7) show damage, element and weight; tombs (8) show only the big image; every
 		// other type shows HP, defense and weight.
@@ -217,34 +216,34 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 			imageBackName.SetActive(true);
 			
 			
-			Damage = Object.Damage;
+			Damage = item.Damage;
 			LABEL1.text = "+" + Damage + " damage";
 
 
 			// POWER 1..4 selects the fire, ice, wind or dark label; any other value shows "-" with
 			// the normal sprite.
-			switch(Object.POWER) {
+			switch(item.POWER) {
 				//FIRE
 			case 1:
-				LABEL2.text = "+" + Object.damagePW + " FIRE damage";
+				LABEL2.text = "+" + item.damagePW + " FIRE damage";
 				LABEL2.color = FIRE;
 				ImagePOWER.sprite = spriteFIRE;
 				break;
 				//ICE
 			case 2:
-				LABEL2.text = "+" + Object.damagePW + " ICE damage";
+				LABEL2.text = "+" + item.damagePW + " ICE damage";
 				LABEL2.color = ICE;
 				ImagePOWER.sprite = spriteICE;
 				break;
 				//WIND
 			case 3:
-				LABEL2.text = "+" + Object.damagePW + " WIND damage";
+				LABEL2.text = "+" + item.damagePW + " WIND damage";
 				LABEL2.color = WIND;
 				ImagePOWER.sprite = spriteWIND;
 				break;
 				//DARK
 			case 4:
-				LABEL2.text = "+" + Object.damagePW + " DARK damage";
+				LABEL2.text = "+" + item.damagePW + " DARK damage";
 				LABEL2.color = DARK;
 				ImagePOWER.sprite = spriteDARK;
 				break;
@@ -256,7 +255,7 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 			}//end switch POWER
 			
 
-			LABEL3.text = "+" + Object.Mass + " weight";
+			LABEL3.text = "+" + item.Mass + " weight";
 		}else if(TYPE == 8) {
 			ImagePOWER.gameObject.SetActive(false);
 			img.gameObject.SetActive(false);
@@ -265,7 +264,7 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 			imageBackNameBIG.SetActive(true);
 			imageBackName.SetActive(false);
 
-			imageBIG.sprite = getSprite(Object.ID_Item);
+			imageBIG.sprite = getSprite(item.ID_Item);
 
 			LABEL1.text = string.Empty;
 			LABEL2.text = string.Empty;
@@ -280,14 +279,14 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 			imageBackNameBIG.SetActive(false);
 			imageBackName.SetActive(true);
 			
-			LABEL1.text = "+" + Object.HP + " HP";
-			LABEL2.text = "+" + Object.Defense + " defense";
-			LABEL3.text =  "+" + Object.Mass + " weight";
+			LABEL1.text = "+" + item.HP + " HP";
+			LABEL2.text = "+" + item.Defense + " defense";
+			LABEL3.text =  "+" + item.Mass + " weight";
 		}
 
 
-		LABELNAME.text = Object.Description;
-		labelNAME2.text = Object.Description;
+		LABELNAME.text = item.Description;
+		labelNAME2.text = item.Description;
 
 
 		
@@ -319,8 +318,7 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 
 			// IndexOf gives -1 when no sprite has the exact name, and the resulting index error
 			// falls into the catch.
-			Sprite _spriteStore = _spritesStore[Array.IndexOf(name, nameOfSprite)] as Sprite;
-			return _spriteStore;
+			return _spritesStore[Array.IndexOf(name, nameOfSprite)];
 
 		} catch (Exception) {
 			return null;

@@ -80,7 +80,7 @@ public class MenuOption : MonoBehaviour
         if (PLAYER != null)
         {
             player = ExecutorSingleton.Instance.TARGET.GetComponent<ControllerPlayer2D>();
-            ExecutorSingleton.Instance.setMenuOpton(this);
+            ExecutorSingleton.Instance.setMenuOption(this);
         }
 
         if (mAudio == null)
@@ -114,7 +114,7 @@ public class MenuOption : MonoBehaviour
         // MenuOption or a scene change.
         if (ExecutorSingleton.Instance.menuOption == null)
         {
-            ExecutorSingleton.Instance.setMenuOpton(this);
+            ExecutorSingleton.Instance.setMenuOption(this);
         }
         // The player is made after this script starts, when the level is entered without one.
         if (player == null && ExecutorSingleton.Instance.TARGET != null)

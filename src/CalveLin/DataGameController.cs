@@ -72,21 +72,21 @@ namespace CalveLin
             // false.
             JSONClass firstLevel = worlds[0].AsObject;
 
-            bool okay = false;
+            bool isOldLayout = false;
 
             foreach (string levelData in firstLevel.keys)
             {
                 if (levelData.Equals("1"))
                 {
-                    okay = true;
+                    isOldLayout = true;
                     break;
                 }
             }
 
-            if (okay)
+            if (isOldLayout)
             {
                 JSONArray arrayWorldLevel = new JSONArray();
-                List<LevelInWorld> l = new List<LevelInWorld>();
+                List<LevelInWorld> levels = new List<LevelInWorld>();
 
                 // Values are read by position, not by key: index 0 is the first stored value of
                 // each entry.
@@ -115,10 +115,10 @@ namespace CalveLin
 
                     arrayWorldLevel.Add(world);
 
-                    l.Add(level);
+                    levels.Add(level);
                 }
 
-                DG.WORLDS = l;
+                DG.WORLDS = levels;
 
                 N["WORLDS"] = arrayWorldLevel;
                     
@@ -228,7 +228,7 @@ namespace CalveLin
                 GameControllerData.writeStringToFile(N.ToString(), "CHhTR1p4V0jhQUIDEQgBPQ88UNNJKNTqgPSxBLu0A2Q87NjKtnD1L82L3.png");
 
                 // Unlike the other loaders, this does not null-check the reader.
-                mDataReaderInterface.onUpdateReader(l, updatedItemMarket);
+                mDataReaderInterface.onUpdateReader(levels, updatedItemMarket);
                 return true;
             }
 

@@ -48,7 +48,7 @@ namespace CalveLin
 
 		public void setLoadOnClick(LoadOnClick loadOnClick) { this.loadOnClick = loadOnClick; }
 
-		public void setMenuOpton(MenuOption menuOption) { this.menuOption = menuOption; }
+		public void setMenuOption(MenuOption menuOption) { this.menuOption = menuOption; }
 
 		public void setStaticLevelValue(StaticLevelValue staticLevelValue) { mStaticLevelValue = staticLevelValue; }
 

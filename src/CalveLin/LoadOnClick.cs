@@ -11,7 +11,7 @@ namespace CalveLin
     /// </summary>
     public class LoadOnClick : MonoBehaviour
     {
-        public AsyncOperation asycProgress;
+        public AsyncOperation asyncProgress;
         public float progress;
         public GameObject PLAYER;
         public AudioSource mAudio;
@@ -171,7 +171,7 @@ namespace CalveLin
             }
         }
 		
-		public void detroyPlayer(){
+		public void destroyPlayer(){
 			Destroy(DontDestroy);
 		}
 

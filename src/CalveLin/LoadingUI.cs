@@ -18,7 +18,7 @@ namespace CalveLin
         AsyncOperation async;
         public Slider slider;
         private float progress = 0;
-        AsyncOperation asycProgress;
+        AsyncOperation asyncProgress;
         void Start()
         {
             // Survives scene loads so the same loading screen can cover the next transition.
@@ -52,39 +52,39 @@ namespace CalveLin
             // Valid indexes run 0 to count-1, so index + 1 must not exceed the count.
             if(scene + 1 <= SceneManager.sceneCountInBuildSettings){
                 if(isStart){
-                    asycProgress = SceneManager.LoadSceneAsync("INTRO_SCENE");
+                    asyncProgress = SceneManager.LoadSceneAsync("INTRO_SCENE");
                  }else{
-                    asycProgress = SceneManager.LoadSceneAsync(scene);
+                    asyncProgress = SceneManager.LoadSceneAsync(scene);
                  }
             }else{
-                ExecutorSingleton.Instance.loadOnClick.detroyPlayer();
-                // asycProgress is not set here, so the progress loop below uses an earlier
+                ExecutorSingleton.Instance.loadOnClick.destroyPlayer();
+                // asyncProgress is not set here, so the progress loop below uses an earlier
                 // operation or is skipped if none exists; the loading screen is hidden here.
                 SceneManager.LoadSceneAsync(0);
                 loadingUI.SetActive(false);
                 yield return null;
             }
             
-            if (asycProgress != null)
+            if (asyncProgress != null)
             {
                 // With activation held back, Unity stops progress at 0.9 until activation is
                 // allowed.
-                asycProgress.allowSceneActivation = false;
+                asyncProgress.allowSceneActivation = false;
 
-                while (!asycProgress.isDone)
+                while (!asyncProgress.isDone)
                 {
 
                     // Scales 0 to 0.9 onto 0 to 1: a raw progress of 0.45 shows as 0.5.
-                    progress = Mathf.Clamp01(asycProgress.progress / 0.9f);
+                    progress = Mathf.Clamp01(asyncProgress.progress / 0.9f);
 
                     slider.value = progress;
                    
                     // An exact float comparison works because Unity reports exactly 0.9 while
                     // activation is held.
-                    if (asycProgress.progress == 0.9f)
+                    if (asyncProgress.progress == 0.9f)
                     {
                         slider.value = 1;
-                        asycProgress.allowSceneActivation = true;
+                        asyncProgress.allowSceneActivation = true;
                         // Keeps the full bar visible for a second of scaled time while the new
                         // scene activates.
                         yield return new WaitForSeconds(1);
@@ -102,22 +102,22 @@ namespace CalveLin
         protected IEnumerator AsynchronousLoad(string scene)
         {
             yield return null;
-            asycProgress = SceneManager.LoadSceneAsync(scene);
-            if (asycProgress != null)
+            asyncProgress = SceneManager.LoadSceneAsync(scene);
+            if (asyncProgress != null)
             {
-                asycProgress.allowSceneActivation = false;
+                asyncProgress.allowSceneActivation = false;
 
-                while (!asycProgress.isDone)
+                while (!asyncProgress.isDone)
                 {
 
-                    progress = Mathf.Clamp01(asycProgress.progress / 0.9f);
+                    progress = Mathf.Clamp01(asyncProgress.progress / 0.9f);
 
                     slider.value = progress;
                    
-                    if (asycProgress.progress == 0.9f)
+                    if (asyncProgress.progress == 0.9f)
                     {
                         slider.value = 1;
-                        asycProgress.allowSceneActivation = true;
+                        asyncProgress.allowSceneActivation = true;
                         yield return new WaitForSeconds(1);
 
                         slider.value = 0;

@@ -112,7 +112,7 @@ namespace CalveLin
             {
 				if (DataGameNinjaKnight.Instance.MARKET [i].Type == myTYPE) {
 					GameObject item = Instantiate (itemPrefab);
-					item.GetComponent<ItemMarket> ().onPopolateItem (DataGameNinjaKnight.Instance.MARKET [i]);
+					item.GetComponent<ItemMarket> ().onPopulateItem (DataGameNinjaKnight.Instance.MARKET [i]);
 					item.transform.SetParent (CONTENT.transform);
 					item.transform.localScale = Vector3.one;
 					// For the equipped item, its ITEMS entry is replaced with the market record
@@ -235,7 +235,7 @@ namespace CalveLin
                 {
 					if (DataGameNinjaKnight.Instance.MARKET [i].Type == myTYPE) {
 						GameObject item = Instantiate (itemPrefab);
-						item.GetComponent<ItemMarket> ().onPopolateItem (DataGameNinjaKnight.Instance.MARKET [i]);
+						item.GetComponent<ItemMarket> ().onPopulateItem (DataGameNinjaKnight.Instance.MARKET [i]);
 						item.transform.SetParent (CONTENT.transform);
 						item.transform.localScale = Vector3.one;
 						if (DataGameNinjaKnight.Instance.MARKET [i].Name.Equals (str)) {

@@ -26,11 +26,11 @@ namespace CalveLin
 			
 			for (int i = 0; i <=29; i++) {
 				
-				JSONClass jsonInt = new JSONClass ();
+				JSONClass jsonLevel = new JSONClass ();
                 
 				for (int j = 1; j <= 3; j++) {
                     
-					jsonInt.Add (j.ToString (), strFalse);
+					jsonLevel.Add (j.ToString (), strFalse);
 					
 				}
                 
@@ -48,7 +48,7 @@ namespace CalveLin
                     
 				}
 				else {
-					jsonArray.Add (jsonInt);
+					jsonArray.Add (jsonLevel);
 				}
                 
 			}
@@ -68,11 +68,11 @@ namespace CalveLin
             for (int i = 0; i <= 29; i++)
             {
 
-                JSONClass jsonInt = new JSONClass();
+                JSONClass jsonLevel = new JSONClass();
 
                 for (int j = 1; j <= 3; j++)
                 {
-                    jsonInt.Add(j.ToString(), strFalse);
+                    jsonLevel.Add(j.ToString(), strFalse);
 
                 }
 
@@ -89,7 +89,7 @@ namespace CalveLin
                 }
                 else
                 {
-                    jsonArray.Add(jsonInt);
+                    jsonArray.Add(jsonLevel);
                 }
 
             }

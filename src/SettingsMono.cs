@@ -359,7 +359,7 @@ public class SettingsMono : MonoBehaviour,DataReaderInterface
 		}
 		
 		if(ExecutorSingleton.Instance.controllerWorldData!=null){
-			ExecutorSingleton.Instance.controllerWorldData.updatecontrollerWorldData();
+			ExecutorSingleton.Instance.controllerWorldData.updateControllerWorldData();
 		}
 		controllAchievementITEMS ();
 		uploadSettingsFromCloud ();
@@ -367,7 +367,7 @@ public class SettingsMono : MonoBehaviour,DataReaderInterface
 	}
 
 	public void controllAchievementITEMS(){
-		GameManagerData pippo = GameManagerData.getInstance ();
+		GameManagerData.getInstance ();
 
 		StartCoroutine ("controllerAchievement");
 
