@@ -234,7 +234,7 @@ public class Controller2DMultiplayer : PunBehaviour
     {
         if (!isDodge && !isAttack)
         {
-            axysPAD();
+            axisPAD();
         }
 
         if (grounded)
@@ -250,7 +250,7 @@ public class Controller2DMultiplayer : PunBehaviour
 
         if (!isAttack && !isDodge)
         {
-            // This direct velocity write overrides the forces added in axysPAD while the player is
+            // This direct velocity write overrides the forces added in axisPAD while the player is
             // neither attacking nor dodging.
             rigidBody.velocity = new Vector2(horizontal * myVelocity * jumpLower, rigidBody.velocity.y);
 
@@ -262,7 +262,7 @@ public class Controller2DMultiplayer : PunBehaviour
         }
     }
 
-    void axysPAD()
+    void axisPAD()
     {
         VSpeed = rigidBody.velocity.y;
 

@@ -90,7 +90,7 @@ public class OnJoinedInstantiate : Photon.PunBehaviour {
     /// <summary>
     /// Seconds to wait after STOP_GAME when the match clock isn't running to end it.
     /// </summary>
-    private float timeForBackNoPlayers_ = 10f;
+    private float timeForBackAfterStop = 10f;
     public void Start() {
 		// Every client's Start raises counter on all clients that receive it; OnJoinedRoom adds
 		// one locally as well.
@@ -168,9 +168,9 @@ public class OnJoinedInstantiate : Photon.PunBehaviour {
 		// Only reached when the match clock is not running, for example once disconnected.
 		if(STOP_GAME && !END_GAME)
 		{
-			timeForBackNoPlayers_ -= Time.deltaTime;
+			timeForBackAfterStop -= Time.deltaTime;
 			
-			if(timeForBackNoPlayers_ <= 0.0f)
+			if(timeForBackAfterStop <= 0.0f)
 			{
 				STOP_GAME = true;
 				END_GAME = true;
@@ -309,10 +309,7 @@ public class OnJoinedInstantiate : Photon.PunBehaviour {
 				//disable player
 				scores[x].player.flagDeath = true;
 				
-				GameObject maimObjects;
-				
-				maimObjects = scores[x].player.transform.GetChild(0).gameObject;
-				maimObjects.SetActive(false);
+				scores[x].player.transform.GetChild(0).gameObject.SetActive(false);
 				
 				// playerView is only set here, and the menu buttons read it, so they expect this
 				// RPC to have run.

@@ -436,7 +436,7 @@ public class PlayerManager : Photon.PunBehaviour , IPunObservable
 			break;
 		}
 
-		SWORD_PARAMETERS.setEffetc (POWER);
+		SWORD_PARAMETERS.setEffect (POWER);
 		switch (POWER) {
 		case 0:
 			foreach (SpriteRenderer slash in Slashs) {
@@ -617,7 +617,7 @@ public class PlayerManager : Photon.PunBehaviour , IPunObservable
 		}
 
 		//setEFECT
-		SWORD_PARAMETERS.setEffetc (POWER);
+		SWORD_PARAMETERS.setEffect (POWER);
 		switch (POWER) {
 		case 0:
 			foreach (SpriteRenderer slash in Slashs) {

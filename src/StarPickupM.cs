@@ -7,7 +7,7 @@ using CalveLin;
 public class StarPickupM : MonoBehaviour {
 
 	private Controller2DMultiplayer _player;
-	private Rigidbody2D mRG;
+	private Rigidbody2D mRigidbody;
 	public AudioSource mAudio;
 	public GameObject effect;
 	private PhotonView mPhoton;
@@ -21,7 +21,7 @@ public class StarPickupM : MonoBehaviour {
 	private const string Player = "Player";
 	// Use this for initialization
 	void Start () {
-		mRG=GetComponent<Rigidbody2D>();
+		mRigidbody=GetComponent<Rigidbody2D>();
 		mPhoton=GetComponent<PhotonView>();
 		// viewID is read once at Start and passed in the RPC.
 		idView=mPhoton.viewID;
@@ -56,7 +56,7 @@ public class StarPickupM : MonoBehaviour {
 				}else{
 					//debug the jump
 					mAudio.Play();
-					mRG.AddForce(new Vector2(0f,jumpForce));
+					mRigidbody.AddForce(new Vector2(0f,jumpForce));
 					
 				}				
 		}

@@ -7,7 +7,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.EventSystems;
 /// <summary>
 /// Sword hit handling. Damage, knockback and hit effect depend on the collider's tag and on the
-/// power-up set through setEffetc.
+/// power-up set through setEffect.
 /// </summary>
 public class Sword : MonoBehaviour {
 	public float
@@ -36,13 +36,13 @@ public class Sword : MonoBehaviour {
 	//Inicializa
 	void Start () {
 		// Applies the effect chosen in the Inspector so actualEffect is set before the first hit.
-		setEffetc (TYPE_EFFECT);
+		setEffect (TYPE_EFFECT);
 
 	}
 	//@method setEffect(int effect)
-	/* este m√©todo setea el efecto en el juego sobre la espada 
+	/* este método setea el efecto en el juego sobre la espada 
 	 * */ 
-	public void setEffetc(int effect) {
+	public void setEffect(int effect) {
 
 		// Effects 1 to 4 use impactEffects[effect - 1], so the array needs at least four entries.
 		// Only effect 0 resets damagePOWER. Any other value leaves the current effect unchanged.
