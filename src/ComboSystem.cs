@@ -24,8 +24,8 @@ public class ComboSystem : MonoBehaviour {
     /// <summary>
     /// Stored so a later press can stop this same coroutine instance before starting a new one.
     /// </summary>
-    private IEnumerator oldAttackCourutine;
-    private IEnumerator oldCourutine;
+    private IEnumerator oldAttackCoroutine;
+    private IEnumerator oldCoroutine;
 
 	
     private const string PlayerAttack1 = "PlayerAttack1";
@@ -53,28 +53,28 @@ public class ComboSystem : MonoBehaviour {
     /// <summary>
     /// Any value other than 1, 2 or 3 leaves the weapon state unchanged.
     /// </summary>
-    public void changeWEAPON(int weaponTye)
+    public void changeWEAPON(int weaponType)
     {
 
-        switch (weaponTye)
+        switch (weaponType)
         {
             case 1:
                 timeReset = timeL;
-                ATTACK_TYPE = weaponTye;
+                ATTACK_TYPE = weaponType;
                 player.anim.SetBool(IDLE2, false);
                 player.anim.Play(idleName);
                 IDLE = idleName;
 
                 break;
             case 2:
-                ATTACK_TYPE = weaponTye;
+                ATTACK_TYPE = weaponType;
                 timeReset = timeM;
                 player.anim.SetBool(IDLE2, true);
                 player.anim.Play(idleName2);
                 IDLE = idleName2;
                 break;
             case 3:
-                ATTACK_TYPE = weaponTye;
+                ATTACK_TYPE = weaponType;
                 timeReset = timeH;
                 player.anim.SetBool(IDLE2, false);
                 player.anim.Play(idleName2);
@@ -189,29 +189,29 @@ public class ComboSystem : MonoBehaviour {
             }
             // Runs on every accepted press, even mid-strike, so each press restarts the timeReset
             // window.
-            if (oldCourutine != null)
+            if (oldCoroutine != null)
             {
-                StopCoroutine(oldCourutine);
-                oldCourutine = timeToResetALL();
-                StartCoroutine(oldCourutine);
+                StopCoroutine(oldCoroutine);
+                oldCoroutine = timeToResetALL();
+                StartCoroutine(oldCoroutine);
             }
             else
             {
-                oldCourutine = timeToResetALL();
-                StartCoroutine(oldCourutine);
+                oldCoroutine = timeToResetALL();
+                StartCoroutine(oldCoroutine);
             }
             // Restarting on each press means speed comes back only after the last press in a
             // burst.
-            if (oldAttackCourutine != null)
+            if (oldAttackCoroutine != null)
             {
-                StopCoroutine(oldAttackCourutine);
-                oldAttackCourutine = onAttack();
-                StartCoroutine(oldAttackCourutine);
+                StopCoroutine(oldAttackCoroutine);
+                oldAttackCoroutine = onAttack();
+                StartCoroutine(oldAttackCoroutine);
             }
             else
             {
-                oldAttackCourutine = onAttack();
-                StartCoroutine(oldAttackCourutine);
+                oldAttackCoroutine = onAttack();
+                StartCoroutine(oldAttackCoroutine);
             }
         }
     }

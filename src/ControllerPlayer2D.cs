@@ -114,9 +114,9 @@ public class ControllerPlayer2D : MonoBehaviour
     protected SpriteRenderer[] cols;
     protected Vector3 theScale;
 
-    public void changeWEAPON(int weaponTye)
+    public void changeWEAPON(int weaponType)
     {
-        mComboSystem.changeWEAPON(weaponTye);
+        mComboSystem.changeWEAPON(weaponType);
     }
 
     // Use this for initialization
@@ -201,7 +201,7 @@ public class ControllerPlayer2D : MonoBehaviour
             // and the flip below uses that held value.
             if (!isDodge && !isAttack)
             {
-                axysPAD();
+                axisPAD();
             }
 
             if ((horizontal > 0 && !facingRight))
@@ -254,7 +254,7 @@ public class ControllerPlayer2D : MonoBehaviour
 
     }
 
-    private void axysPAD()
+    private void axisPAD()
     {
         // On a moving platform the vertical speed can be nonzero, so Ground is forced true to keep
         // the grounded animation.

@@ -7,7 +7,7 @@ public class ObjectVase : MonoBehaviour {
 
 	public GameObject piecesPrefab;
 
-	public void DestroyObsject () {
+	public void DestroyObject () {
 		DataGameNinjaKnight.Instance.onVasesBreak ();
 		if (piecesPrefab != null) {
 			Instantiate (piecesPrefab, transform.position, transform.rotation);

@@ -58,7 +58,7 @@ public class PlayerManager : Photon.PunBehaviour , IPunObservable
 	private string nameSP;
 	private string spriteM;
 	private string shoulderSP;
-	private string spriteSWORDCADE;
+	private string spriteSWORDCASE;
 	private string nameBase;
 
 	private float MASS_HELM;
@@ -67,8 +67,8 @@ public class PlayerManager : Photon.PunBehaviour , IPunObservable
 	private Sprite[] texture;
 	private Sprite sprite;		
 	private string[] names;
-	private int lol;
-	private int lol2;
+	private int spriteIndex;
+	private int pairedSpriteIndex;
 
 	private const string _str = "_";
 	private const string _str_6 = "_6";
@@ -141,7 +141,7 @@ public class PlayerManager : Photon.PunBehaviour , IPunObservable
 				changeShoes (_SHOES);
 				changeWeapon (_WEAPON);
 				TOMB_SPRITE = getSprite (_TOMB.Name);
-				HeadPlayer = ((GameObject)GameObject.Find ("HeadPlayer")).GetComponent<UnityEngine.UI.Image> ();
+				HeadPlayer = GameObject.Find ("HeadPlayer").GetComponent<UnityEngine.UI.Image> ();
 				HeadPlayer.sprite = getSpriteITEM (_HELM.ID_Item);
 
 				ImageMaster = GameObject.Find ("ImageMaster");
@@ -208,7 +208,7 @@ public class PlayerManager : Photon.PunBehaviour , IPunObservable
 		if (stream.isWriting) { 
 			if (index < 3) {
 				try { 
-					if ((UnityEngine.Object)ImageMaster == null) {
+					if (ImageMaster == null) {
 						ImageMaster = GameObject.Find ("ImageMaster");
 					}
 					if (ImageMaster != null) {
@@ -280,21 +280,21 @@ public class PlayerManager : Photon.PunBehaviour , IPunObservable
 				changeWeaponString (s_WEAPON);
 				TOMB_SPRITE = getSprite (s_TOMB);
 
-				if ((UnityEngine.Object)HeadOpposite == null) {
+				if (HeadOpposite == null) {
 					HeadOpposite = GameObject.Find ("HeadOpposite");
 				}
 				if (HeadOpposite != null) {
 					HeadOpposite.GetComponent<UnityEngine.UI.Image> ().sprite = getSpriteITEM (s_ID_ITEM);
 				}
 
-				if ((UnityEngine.Object)ImageGuest == null) {
+				if (ImageGuest == null) {
 					ImageGuest = GameObject.Find ("ImageGuest");
 				}
 				if (ImageGuest != null) {
 					ImageGuest.GetComponent<UnityEngine.UI.Image> ().sprite = getSpriteITEM (s_ID_ITEM);
 				}
 
-				if ((UnityEngine.Object)oppositeNameShow == null) {
+				if (oppositeNameShow == null) {
 					oppositeNameShow = GameObject.Find ("oppositeNameShow").GetComponent<Text> ();
 				}
 				if (oppositeNameShow != null) {
@@ -423,8 +423,8 @@ public class PlayerManager : Photon.PunBehaviour , IPunObservable
 		case 1:
 			SWORD_CASE.SetActive (true);
 			SWORD_CASE_SP.enabled = true;
-			spriteSWORDCADE = getNameSwordCASE (itemID);
-			SWORD_CASE.GetComponent<SpriteRenderer> ().sprite = getSprite (spriteSWORDCADE);
+			spriteSWORDCASE = getNameSwordCASE (itemID);
+			SWORD_CASE.GetComponent<SpriteRenderer> ().sprite = getSprite (spriteSWORDCASE);
 			break;
 		case 2:
 			SWORD_CASE.SetActive (false);
@@ -603,8 +603,8 @@ public class PlayerManager : Photon.PunBehaviour , IPunObservable
 		case 1:
 			SWORD_CASE.SetActive (true);
 			SWORD_CASE_SP.enabled = true;
-			spriteSWORDCADE = getNameSwordCASE (item.Name);
-			SWORD_CASE.GetComponent<SpriteRenderer> ().sprite = getSprite (spriteSWORDCADE);
+			spriteSWORDCASE = getNameSwordCASE (item.Name);
+			SWORD_CASE.GetComponent<SpriteRenderer> ().sprite = getSprite (spriteSWORDCASE);
 			break;
 		case 2:
 			SWORD_CASE.SetActive (false);
@@ -739,9 +739,9 @@ public class PlayerManager : Photon.PunBehaviour , IPunObservable
 	{
 		try {
 			nameBase = nameOfSprite.Substring (nameOfSprite.Length - 1);
-			int.TryParse (nameBase, out lol);
-			lol2 = lol + 1;
-			nameOfSprite = nameOfSprite.Replace (_str + lol, _str + lol2);
+			int.TryParse (nameBase, out spriteIndex);
+			pairedSpriteIndex = spriteIndex + 1;
+			nameOfSprite = nameOfSprite.Replace (_str + spriteIndex, _str + pairedSpriteIndex);
 			return nameOfSprite;
 		} catch (System.Exception ex) {
 			Debug.Log ("3 Exception = " + ex.Message + " ..." + nameOfSprite);
@@ -753,9 +753,9 @@ public class PlayerManager : Photon.PunBehaviour , IPunObservable
 	{
 		try {
 			nameBase = nameOfSprite.Substring (nameOfSprite.Length - 1);
-			int.TryParse (nameBase, out lol);
-			lol2 = lol - 1;
-			nameOfSprite = nameOfSprite.Replace (_str + lol, _str + lol2);
+			int.TryParse (nameBase, out spriteIndex);
+			pairedSpriteIndex = spriteIndex - 1;
+			nameOfSprite = nameOfSprite.Replace (_str + spriteIndex, _str + pairedSpriteIndex);
 			return nameOfSprite;
 		} catch (System.Exception ex) {
 			Debug.Log ("4 Exception = " + ex.Message + " ..." + nameOfSprite);

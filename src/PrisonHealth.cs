@@ -29,8 +29,8 @@ public class PrisonHealth : MonoBehaviour
     private float y;
 
 	private int scene, finalScene;
-	private List<LevelInWorld> valJson;
-	private bool isFlag;
+	private List<LevelInWorld> worlds;
+	private bool isSavedStateRead;
 
     Camera cam;
 
@@ -47,7 +47,7 @@ public class PrisonHealth : MonoBehaviour
 
         pos = new Vector3(transform.position.x, transform.position.y + Y, transform.position.z);
 
-		valJson = DataGameNinjaKnight.Instance.WORLDS;
+		worlds = DataGameNinjaKnight.Instance.WORLDS;
 
         cam = Camera.main;
 
@@ -82,13 +82,13 @@ public class PrisonHealth : MonoBehaviour
 
         // Runs once, when level values exist; a cage already freed in saved data is removed right
         // away.
-        if (ExecutorSingleton.Instance.mStaticLevelValue != null && !isFlag)
+        if (ExecutorSingleton.Instance.mStaticLevelValue != null && !isSavedStateRead)
 		{
-			isFlag = true;
+			isSavedStateRead = true;
 			switch (numberPrisoner)
 			{
 				case 0:
-					if (valJson[finalScene].prison1 == true)
+					if (worlds[finalScene].prison1 == true)
 					{
 						ExecutorSingleton.Instance.mStaticLevelValue.onFreePrisoners(numberPrisoner);
 						Object.Destroy(gameObject, 0.4f);
@@ -97,7 +97,7 @@ public class PrisonHealth : MonoBehaviour
 					break;
 				case 1:
 
-					if (valJson[finalScene].prison2 == true)
+					if (worlds[finalScene].prison2 == true)
 					{
 						ExecutorSingleton.Instance.mStaticLevelValue.onFreePrisoners(numberPrisoner);
 						Object.Destroy(gameObject, 0.4f);
@@ -106,7 +106,7 @@ public class PrisonHealth : MonoBehaviour
 					break;
 				case 2:
 
-					if (valJson[finalScene].prison3 == true)
+					if (worlds[finalScene].prison3 == true)
 					{
 						ExecutorSingleton.Instance.mStaticLevelValue.onFreePrisoners(numberPrisoner);
 						Object.Destroy(gameObject, 0.4f);
@@ -123,7 +123,7 @@ public class PrisonHealth : MonoBehaviour
 			{
                 // Clearing the flag retries the whole block next physics step if the menu call
                 // throws.
-                isFlag = false;
+                isSavedStateRead = false;
 			}
 			
 		}

@@ -16,7 +16,7 @@ public class RainCollision : MonoBehaviour {
 	{
 		// Range(2,5) with int arguments returns 2 to 4; rnd drops before each call, so 3 emits 2,
 		// 1, then 0 particles.
-		int rnd = (int)Random.Range(2,5);
+		int rnd = Random.Range(2,5);
 		while(rnd != 0)
 		{
             rnd--;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class RotateObject : MonoBehaviour
 {
-	public Rigidbody2D myrigidybody2D;
+	public Rigidbody2D myRigidbody2D;
 
 	/// <summary>
 	/// Degrees per second, reapplied every physics step so collisions cannot slow the spin for
@@ -12,14 +12,14 @@ public class RotateObject : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		if (myrigidybody2D == null)
+		if (myRigidbody2D == null)
 		{
-			myrigidybody2D = GetComponent<Rigidbody2D>();
+			myRigidbody2D = GetComponent<Rigidbody2D>();
 		}
 	}
 
 	void FixedUpdate()
 	{
-		myrigidybody2D.angularVelocity = rotationSpeed;
+		myRigidbody2D.angularVelocity = rotationSpeed;
 	}
 }

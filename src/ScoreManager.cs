@@ -43,8 +43,6 @@ public class ScoreManager : MonoBehaviour
                 ExecutorSingleton.Instance.scoreManager = this;
             }
 
-            string sScore;
-
             var score = DataGameNinjaKnight.Instance.Score;
 
             // Zero is written directly because the "0,0" format would print "00".
@@ -56,8 +54,7 @@ public class ScoreManager : MonoBehaviour
             {
                 // Adds thousands separators, e.g. 12500 becomes "12,500" in a culture using
                 // commas.
-                sScore = string.Format("{0:0,0}", score);
-                Score.text = sScore.ToString();
+                Score.text = string.Format("{0:0,0}", score);
             }
 
         }
@@ -67,23 +64,23 @@ public class ScoreManager : MonoBehaviour
         }
     }
 
-    IEnumerator corutineShow;
+    IEnumerator coroutineShow;
     /// <summary>
     /// Restarting the coroutine resets the 1.5 second timer, so rapid scores keep the plus sign
     /// visible.
     /// </summary>
     public void showScorePlus()
     {
-        if (corutineShow != null)
+        if (coroutineShow != null)
         {
-            StopCoroutine(corutineShow);
-            corutineShow = showSCORE_PLUS();
-            StartCoroutine(corutineShow);
+            StopCoroutine(coroutineShow);
+            coroutineShow = showSCORE_PLUS();
+            StartCoroutine(coroutineShow);
         }
         else
         {
-            corutineShow = showSCORE_PLUS();
-            StartCoroutine(corutineShow);
+            coroutineShow = showSCORE_PLUS();
+            StartCoroutine(coroutineShow);
         }
     }
 

@@ -6,7 +6,7 @@ using CalveLin;
 public class StarObjectsPick : MonoBehaviour {
 
 	private ControllerPlayer2D player;
-	private Rigidbody2D mRG;
+	private Rigidbody2D mRigidbody;
 	public AudioSource mAudio;
 	public GameObject effect;
 	public float jumpForce=250f;
@@ -15,7 +15,7 @@ public class StarObjectsPick : MonoBehaviour {
 	private const string PlayerCollider = "PlayerCollider";
 	// Use this for initialization
 	void Start () {
-		mRG=GetComponent<Rigidbody2D>();
+		mRigidbody=GetComponent<Rigidbody2D>();
 		player=ExecutorSingleton.Instance.PLAYER2D;
 	}
 
@@ -40,7 +40,7 @@ public class StarObjectsPick : MonoBehaviour {
 				}else{
 					//debug the jump
 					mAudio.Play();
-					mRG.AddForce(new Vector2(0f,jumpForce));
+					mRigidbody.AddForce(new Vector2(0f,jumpForce));
 					
 				}
 			}

@@ -98,7 +98,7 @@ public class Sword : MonoBehaviour {
 
 		if (col.tag == Objects) {
 			//animation of impact and objects is destroyed
-			col.GetComponent<ObjectVase>().DestroyObsject();
+			col.GetComponent<ObjectVase>().DestroyObject();
 		}
 
 
