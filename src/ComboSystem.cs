@@ -15,8 +15,8 @@ public class ComboSystem : MonoBehaviour {
     /// Seconds without a press before the combo drops back to its first strike; changeWEAPON
     /// overwrites it.
     /// </summary>
-    public float timeReset = 0.5f;
-    public string IDLE = "idle";
+    public float timeReset = timeL;
+    public string IDLE = idleName;
     public ControllerPlayer2D player;
     private float velocityForAttack = 3.5f;
     private int ATTACK_TYPE = 1;

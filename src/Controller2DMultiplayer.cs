@@ -41,7 +41,7 @@ public class Controller2DMultiplayer : PunBehaviour
     public float speedInLiquid = 8;
     
     protected float horizontal;
-    protected float jumpLower = 1;
+    protected float jumpLower = jumpLowerValue1;
     public float jumpForce = 700;
     protected float gravityScale;
 

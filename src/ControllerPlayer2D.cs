@@ -55,7 +55,7 @@ public class ControllerPlayer2D : MonoBehaviour
 
     protected float horizontal = 0;
 
-    protected float jumpLower = 1f;
+    protected float jumpLower = jumpLowerValue1;
     public float jumpForce = 700.0f;
 
     protected float gravityScale = 0;
