@@ -40,7 +40,7 @@ public class ItemMarket : MonoBehaviour {
 	//PRIVATES
 	private string nameIMG;
 	private Toggle btnToggle;
-	public ItemSet mArmourSet;
+	public ItemSet mItemSet;
 	private ToggleGroup mToggleGroup;
 	private Toggle mToggleSCRIPT;
 	public AudioSource mAudio;
@@ -90,11 +90,11 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 		buttonITEMSPRITE.color = TRANSPARENT;
 		imgGOLDgameObject.SetActive(false);
 		propertyText.alignment = TextAnchor.MiddleCenter;
-		ItemCheckIsEquipped.Instance ().setEquipped (this, mArmourSet.Type, mArmourSet.Name);
+		ItemCheckIsEquipped.Instance ().setEquipped (this, mItemSet.Type, mItemSet.Name);
 	}
 
 	/// <summary>
-	/// Order matters: mArmourSet must be set before the equipped-name comparison below, and the
+	/// Order matters: mItemSet must be set before the equipped-name comparison below, and the
 	/// description is filled last.
 	/// </summary>
 	public void onPopulateItem(ItemSet item)
@@ -102,7 +102,7 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 		actualLevelITEMblock = item.blockLevel;
 		
 	
-		mArmourSet = item;
+		mItemSet = item;
 
 		nameIMG = item.ID_Item;
 		img.sprite = getSprite (nameIMG);
@@ -187,7 +187,7 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 			break;
 		}
 
-		if(mArmourSet.Name.Equals(nameOfmyTypeEquipped)) {
+		if(mItemSet.Name.Equals(nameOfmyTypeEquipped)) {
 			itemEquippedOK.SetActive(true);
 			ItemCheckIsEquipped.Instance().mOrigin = this;
 			// isOn is only set when the toggle was still unresolved, which happens when this runs
@@ -348,7 +348,7 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 	{
 		controllerAudio ();
 
-		if(mArmourSet.STATE == true) {
+		if(mItemSet.STATE == true) {
 			setITEM();
 			mAudio.Play();
 		}
@@ -373,7 +373,7 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 		// The gold is taken before the item is saved, so a failure in updateITEM leaves the gold
 		// already spent.
 		DataGameNinjaKnight.Instance.removeSCORE (price);
-		updateITEM(mArmourSet);
+		updateITEM(mItemSet);
 
 		try {
 			ControllerGOLD.Instance().updateScore();
@@ -388,7 +388,7 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 		
 		string name = ITEM.Name;
 		// OLDSCORE is taken after the purchase, so it holds the reduced score.
-		SecureDataMarket.onUpdateWEAPON(name, ITEM);
+		SecureDataMarket.onUpdateITEM(name, ITEM);
 		ControllPrisoners.Instance.OLDSCORE = DataGameNinjaKnight.Instance.Score;
 
 
@@ -406,11 +406,11 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 		ItemCheckIsEquipped.Instance ().switchItemEquipped ();
 		setEquippedStartedItem ();
 
-		ItemCheckIsEquipped.Instance ().setEquipped (this, mArmourSet.Type, mArmourSet.Name);
+		ItemCheckIsEquipped.Instance ().setEquipped (this, mItemSet.Type, mItemSet.Name);
 		//troca o Item na lista do Jogador
 		for(int i = 0; i < DataGameNinjaKnight.Instance.ITEMS.Count; i++) {
-			if(DataGameNinjaKnight.Instance.ITEMS[i].Type.Equals(mArmourSet.Type)) {
-				DataGameNinjaKnight.Instance.ITEMS[i] = mArmourSet;
+			if(DataGameNinjaKnight.Instance.ITEMS[i].Type.Equals(mItemSet.Type)) {
+				DataGameNinjaKnight.Instance.ITEMS[i] = mItemSet;
 				break;
 			}
 		}
@@ -422,34 +422,34 @@ public Color NORMAL, FIRE, ICE, DARK, WIND;
 
 
 		
-		switch(mArmourSet.Type) {
+		switch(mItemSet.Type) {
 		case 1:
-			PlayerPerson.Instance.addHelm(mArmourSet);
+			PlayerPerson.Instance.addHelm(mItemSet);
 			break;
 			
 		case 2:
 			
-			PlayerPerson.Instance.addArmour(mArmourSet);
+			PlayerPerson.Instance.addArmour(mItemSet);
 			break;
 		
 		case 3:
-			PlayerPerson.Instance.addHands(mArmourSet);
+			PlayerPerson.Instance.addHands(mItemSet);
 			break;
 			
 		case 5:
 			
-			PlayerPerson.Instance.addShoes(mArmourSet);
+			PlayerPerson.Instance.addShoes(mItemSet);
 			break;
 			
 		case 7:
 			
-			PlayerPerson.Instance.addWeapons(mArmourSet);
+			PlayerPerson.Instance.addWeapons(mItemSet);
 			break;
 
 
 		case 8:
 			
-			PlayerPerson.Instance.addTomb(mArmourSet);
+			PlayerPerson.Instance.addTomb(mItemSet);
 			break;
 
 			default:

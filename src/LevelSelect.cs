@@ -13,7 +13,7 @@ public class LevelSelect : MonoBehaviour {
 
 	void Start (){
 		//CENAS POR ORDEM
-		back.onClick.AddListener(()=> onBackPRessed());
+		back.onClick.AddListener(()=> onBackPressed());
 		for(int i = 0; i < buttons.Length; i++){
 			// The label text is read once at Start, so later label changes do not change the
 			// target level.
@@ -22,7 +22,7 @@ public class LevelSelect : MonoBehaviour {
 		}
 	}
 	
-	public void onBackPRessed() {
+	public void onBackPressed() {
 		gameObject.SetActive(false);
 	}
 

@@ -10,7 +10,7 @@ namespace CalveLin
 		/// to ITEM so the caller's copy agrees without a new lookup. The match is on Name and is
 		/// exact and case-sensitive. If nothing matches, neither the list nor ITEM changes.
 		/// </summary>
-		public static void onUpdateWEAPON(string name,ItemSet ITEM)
+		public static void onUpdateITEM(string name,ItemSet ITEM)
 		{
 			for(int i=0;i<DataGameNinjaKnight.Instance.MARKET.Count;i++)
 			{
