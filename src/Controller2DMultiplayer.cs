@@ -101,9 +101,9 @@ public class Controller2DMultiplayer : PunBehaviour
 
     public GameObject Player;
 
-    public void changeWEAPON(int weaponTye)
+    public void changeWEAPON(int weaponType)
     {
-        mComboSystem.changeWEAPON(weaponTye);
+        mComboSystem.changeWEAPON(weaponType);
     }
 
     //PHOTON FUNCTIONS
